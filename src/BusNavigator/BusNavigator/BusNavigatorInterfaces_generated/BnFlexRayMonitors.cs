@@ -1,0 +1,604 @@
+namespace torneTec.ToolAutomation.ControlDeskNG.Internal
+{
+    using System;
+    using System.Collections.Generic;
+    using GalviTia.Automation.Util;
+    using torneTec.BusNavigator.Automation.Internal;
+    using torneTec.BusNavigator.Accessor;
+    using System.Collections;
+    using System.Diagnostics.CodeAnalysis;
+
+    /// <summary>Class for FlexRayMonitors objects.</summary>
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
+    [System.Runtime.InteropServices.ComVisible(true)]
+    [System.Runtime.InteropServices.ComDefaultInterface(typeof(global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors))]
+    public class BnFlexRayMonitors : global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors, IEnumerable, IEnumerator, global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnCollectionClearRemoveInternal, global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal
+    {
+        private object _parent;
+        private string _key;
+        private IDictionary<string, IBnFlexRayMonitorInternal> _cache;
+        private global::System.Collections.IEnumerator _internalenumerator;
+        private IBusAccessManager _keyaccess;
+
+        private IAutomationDispatcher dispatcher = new AutomationDispatcher();
+        private global::torneTec.BusNavigator.Automation.ProtocolType _protocoltype = global::torneTec.BusNavigator.Automation.ProtocolType.PROT_FLEXRAY;
+
+        #region Constructor
+        /// <summary>Internal only: Constructor.</summary>
+        /// <param name="parent">System Object.</param>
+        /// <param name="childCollection">The collection returned from the internal object model.</param>
+        /// <param name="keyAccess">The KeyAccess_ProjectService instance.</param>
+        public BnFlexRayMonitors(object parent, IBnMonitors childCollection, IBusAccessManager keyAccess)
+        {
+            this.Parent = parent;
+            this.KeyAccess = keyAccess;
+            this._cache = new Dictionary<string, IBnFlexRayMonitorInternal>();
+
+            if (null == childCollection)
+            {
+                this.Key = null;
+            }
+            else
+            {
+                this.Key = GetKey(childCollection);
+            }
+        }
+        #endregion
+
+        public void AddExistingItem(IBnFlexRayMonitorInternal Item, string key)
+        {
+            if (!this.IsTemporary)
+            {
+                throw new System.InvalidOperationException("Call only valid for temporary collection.");
+            }
+
+            if (this.Cache.ContainsKey(key))
+            {
+                this.Cache[key] = Item;
+                return;
+            }
+
+            this.Cache.Add(key, Item);
+        }
+
+        #region Properties
+
+        /// <summary>Gets the parent object.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Gets the parent object.")]
+        public object Parent
+        {
+            get
+            {
+                return this._parent;
+            }
+
+            internal set
+            {
+                this._parent = value;
+            }
+        }
+
+        /// <summary>Internal only.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Internal only.")]
+        public global::torneTec.BusNavigator.Automation.ProtocolType ProtocolType
+        {
+            get
+            {
+                return this._protocoltype;
+            }
+
+            internal set
+            {
+                this._protocoltype = value;
+            }
+        }
+
+        /// <summary>Gets a unqiue key for this instance.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Gets a unqiue key for this instance.")]
+        public string Key
+        {
+            get
+            {
+                return this._key;
+            }
+
+            internal set
+            {
+                this._key = value;
+            }
+        }
+
+        /// <summary>Gets the number of elements in the collection.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Gets the number of elements in the collection.")]
+        public int Count
+        {
+            get
+            {
+                if (this.IsTemporary)
+                {
+                    return this.Cache.Count;
+                }
+                else
+                {
+                    return GetItem(this.Key).Count;
+                }
+            }
+        }
+
+        /// <summary>Internal only: holds the generated wrapper objects by their key.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Internal only: holds the generated wrapper objects by their key.")]
+        public IDictionary<string, IBnFlexRayMonitorInternal> Cache
+        {
+            get
+            {
+                return this._cache;
+            }
+
+            internal set
+            {
+                this._cache = value;
+            }
+        }
+
+        /// <summary>Internal only: Auxiliar Property to cache the inner Enumerator.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Internal only: Auxiliar Property to cache the inner Enumerator.")]
+        public global::System.Collections.IEnumerator InternalEnumerator
+        {
+            get
+            {
+                return this._internalenumerator;
+            }
+
+            internal set
+            {
+                this._internalenumerator = value;
+            }
+        }
+
+        /// <summary>Internal only: Part for IEnumerator</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(false)]
+        [System.ComponentModel.Description("Internal only: Part for IEnumerator")]
+        public object Current
+        {
+            get
+            {
+                if (this.InternalEnumerator == null)
+                {
+                    return null;
+                }
+
+                if (this.IsTemporary)
+                {
+                    return Cache[(string)this.InternalEnumerator.Current];
+                }
+                else
+                {
+                    IBnMonitor internalItem = null;
+                    {
+                        torneTec.BusNavigator.Automation.Internal.IBnMonitor tmp = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)this.InternalEnumerator.Current;
+                        internalItem = tmp;
+                    }
+                    string key = GetKey(internalItem);
+
+                    if (null == internalItem)
+                    {
+                        return null;
+                    }
+
+                    if (null == key)
+                    {
+                        return null;
+                    }
+
+                    if (!Cache.ContainsKey(key))
+                    {
+                        Cache.Add(key, CreateItem(this.Parent, internalItem));
+                    }
+
+                    return Cache[key];
+                }
+            }
+        }
+
+        /// <summary>Internal only: BusNavigator Serialization Service</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Internal only: BusNavigator Serialization Service")]
+        [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
+        public IBusAccessManager KeyAccess
+        {
+            get
+            {
+                return this._keyaccess;
+            }
+
+            internal set
+            {
+                this._keyaccess = value;
+            }
+        }
+
+        /// <summary>Internal only: True if no Key available which means that this collection has no shadow in the internal object model.</summary>
+        [System.ComponentModel.Category("XmlDocSummary")]
+        [System.ComponentModel.Browsable(true)]
+        [System.ComponentModel.Description("Internal only: True if no Key available which means that this collection has no shadow in the internal object model.")]
+        public bool IsTemporary
+        {
+            get
+            {
+                return (null == this.Key);
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        /// <summary>Determines if a given item is a member of the collection.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>True, if the given item is a member of the collection.</returns>
+        public bool Contains(
+            object Index)
+        {
+            return null != this.Item(Index);
+        }
+
+        /// <summary>Internal only: Gets a element by its index.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>A internal object model object.</returns>
+        public IBnFlexRayMonitorInternal ItemInternal(
+            object Index)
+        {
+            if (this.IsTemporary)
+            {
+                return this.ItemFromCache(Index);
+            }
+
+            IBnMonitor internalItem = null;
+
+            IBnMonitors internalChildCollection = GetItem(this.Key);
+
+            if (Index is int)
+            {
+                int nIndex = (int)Index;
+                if (nIndex >= 0 && nIndex < internalChildCollection.Count)
+                {
+                    internalItem = internalChildCollection.Item(nIndex);
+                }
+            }
+            else if (Index is string)
+            {
+                string strIndex = Index as string;
+                foreach (IBnMonitor elem in internalChildCollection)
+                {
+                    if (elem.Name == strIndex)
+                    {
+                        internalItem = elem;
+                        break;
+                    }
+                }
+            }
+
+            if (internalItem == null)
+            {
+                return null;
+            }
+
+            string key = GetKey(internalItem);
+
+            if (null == key)
+            {
+                return null;
+            }
+
+            if (!Cache.ContainsKey(key))
+            {
+                Cache.Add(key, CreateItem(this.Parent, internalItem));
+            }
+
+            return Cache[key];
+        }
+
+        /// <summary>Gets a element by its index.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>A torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor object.</returns>
+        public IBnFlexRayMonitorInternal Item(
+            object Index)
+        {
+            return ItemInternal(Index);
+        }
+
+        /// <summary>Internal only: Gets a element in a temporary collection by its index.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>A torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor object.</returns>
+        public IBnFlexRayMonitorInternal ItemFromCache(
+            object Index)
+        {
+            if (!this.IsTemporary)
+            {
+                throw new InvalidOperationException("Call only valid for temporary collection.");
+            }
+
+            List<String> keys = new List<string>(Cache.Keys);
+
+            IBnMonitor internalItem = null;
+
+            if (Index is int)
+            {
+                int nIndex = (int)Index;
+                if (nIndex >= 0 && nIndex < keys.Count)
+                {
+                    internalItem = GetItemItem(keys[nIndex]);
+                    return Cache[keys[nIndex]];
+                }
+            }
+            else if (Index is string)
+            {
+                string strIndex = Index as string;
+                foreach (string strKey in keys)
+                {
+                    internalItem = GetItemItem(strKey);
+                    if (internalItem.Name == strIndex)
+                    {
+                        return Cache[strKey];
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>Returns an enumerator that iterates through the collection of elements.</summary>
+        /// <returns>An IEnumerator object that can be used to iterate through the collection.</returns>
+        public global::System.Collections.IEnumerator GetEnumerator()
+        {
+            if (this.IsTemporary)
+            {
+                this.InternalEnumerator = Cache.Keys.GetEnumerator();
+            }
+            else
+            {
+                this.InternalEnumerator = GetItem(this.Key).GetEnumerator();
+            }
+            this.Reset();
+            return this;
+        }
+
+        /// <summary>Internal only: Creates a new wrapper object from an internal object model object.</summary>
+        /// <param name="parent">System Object.</param>
+        /// <param name="internalItem">An element of an internal object model collection object.</param>
+        /// <returns>torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor object.</returns>
+        public IBnFlexRayMonitorInternal CreateItem(object parent, IBnMonitor internalItem)
+        {
+            return new BnFlexRayMonitor(parent, internalItem, this, this.KeyAccess);
+        }
+
+        /// <summary>Internal only: Return the matching object model collection object based on the given key.</summary>
+        /// <param name="Key">The key of the object model collection object.</param>
+        /// <returns>An internal object model object.</returns>
+        public IBnMonitors GetItem(string Key)
+        {
+            IBnMonitors childCollection = (IBnMonitors)KeyAccess.GetItem(Key);
+            if (null == childCollection)
+            {
+                throw new System.NullReferenceException("Object is not valid any more.");
+            }
+            return (childCollection);
+        }
+
+        /// <summary>Internal only: Return the matching object model object based on the given key.</summary>
+        /// <param name="Key">The key of the object model object.</param>
+        /// <returns>An internal object model object.</returns>
+        public IBnMonitor GetItemItem(string Key)
+        {
+            IBnMonitor childCollection = (IBnMonitor)KeyAccess.GetItem(Key);
+            if (null == childCollection)
+            {
+                throw new System.NullReferenceException("Object is not valid any more.");
+            }
+            return (childCollection);
+        }
+
+        /// <summary>Internal only: Return the matching key.</summary>
+        /// <param name="Item">Internal object model object or wrapper object.</param>
+        /// <returns>key as string.</returns>
+        public string GetKey(object Item)
+        {
+            return KeyAccess.GetSerializationInfo(Item);
+        }
+
+        /// <summary>Internal only: Part for IEnumerator</summary>
+        public void Reset()
+        {
+            if (this.InternalEnumerator != null)
+            {
+                this.InternalEnumerator.Reset();
+            }
+        }
+
+        /// <summary>Internal only: Part for IEnumerator</summary>
+        public bool MoveNext()
+        {
+            if (this.InternalEnumerator == null)
+            {
+                return false;
+            }
+            return this.InternalEnumerator.MoveNext();
+        }
+
+        /// <summary>Adds a new members item.</summary>
+        /// <returns>A FlexRayMonitor object.</returns>
+        public IBnFlexRayMonitorInternal Add()
+        {
+            if (this.IsTemporary)
+            {
+                throw new InvalidOperationException("Can not add to temporary collection.");
+            }
+
+            IBnMonitor resItem = GetItem(this.Key).Add(this.ProtocolType);
+
+            if (resItem == null)
+            {
+                if (this.Count == 0)
+                {
+                    throw new InvalidOperationException("Can not add item.");
+                }
+                throw new InvalidOperationException("Can not add another item.");
+            }
+
+            string key = GetKey(resItem);
+            if (key == null)
+            {
+                throw new InvalidOperationException("Can not add item, internal error.");
+            }
+
+            if (!Cache.ContainsKey(key))
+            {
+                Cache.Add(key, CreateItem(this.Parent, resItem));
+            }
+
+            return Cache[key];
+        }
+
+        /// <summary>Adds a new members item.</summary>
+        /// <param name="Name">Name of the element.</param>
+        /// <returns>A FlexRayMonitor object.</returns>
+        public IBnFlexRayMonitorInternal Add(string Name)
+        {
+            if (this.IsTemporary)
+            {
+                throw new InvalidOperationException("Can not add to temporary collection.");
+            }
+
+            IBnFlexRayMonitorInternal createdItem = this.Add();
+            if ((createdItem != null) && (Name != "") && (Name != null))
+            {
+                createdItem.Name = Name;
+            }
+            return createdItem;
+        }
+
+        public void Remove(object Item)
+        {
+            if (this.IsTemporary)
+            {
+                throw new InvalidOperationException("Can not remove from temporary collection.");
+            }
+
+            if (null == Item)
+            {
+                return;
+            }
+
+            string strkey = (Item as BnFlexRayMonitor).Key;
+
+            if (Cache.ContainsKey(strkey))
+            {
+                Cache.Remove(strkey);
+            }
+
+            IBnMonitor internalitem = GetItemItem(strkey);
+
+            GetItem(this.Key).Remove(internalitem);
+        }
+
+        /// <summary>Remove all members items</summary>
+        public void Clear()
+        {
+            if (this.IsTemporary)
+            {
+                List<BnFlexRayMonitor> todel = new List<BnFlexRayMonitor>();
+
+                foreach (BnFlexRayMonitor item in this)
+                {
+                    todel.Add(item);
+                }
+
+                foreach (BnFlexRayMonitor item in todel)
+                {
+                    item.Remove();
+                }
+            }
+
+            this.Cache.Clear();
+
+            if (!this.IsTemporary)
+            {
+                GetItem(this.Key).Clear();
+            }
+        }
+
+        /// <summary>Adds a new monitor item.</summary>
+        /// <param name="Name">A name for the element.</param>
+        /// <returns>A torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor object.</returns>
+        global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Add(
+            string Name)
+        {
+            return (global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor)dispatcher.Method(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Add", new object[] { Name }, new System.Type[] { typeof(string) }, "Add( String )");
+        }
+
+        /// <summary>Removes all monitor items.</summary>
+        void global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Clear()
+        {
+            dispatcher.MethodVoid(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Clear", new object[] {}, new System.Type[] {}, "Clear()");
+        }
+
+        /// <summary>Determines if a given item is a member of the collection.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>True, if the given item is a member of the collection.</returns>
+        bool global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Contains(object Index)
+        {
+            return (bool)dispatcher.Method(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Contains", new object[] { Index }, new System.Type[] { typeof(object) }, "Contains( object )");
+        }
+
+        /// <summary>Gets a element by its index.</summary>
+        /// <param name="Index">The index of the element, supported types are string and integer.</param>
+        /// <returns>A torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor object.</returns>
+        global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Item(object Index)
+        {
+            return (global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitor)dispatcher.Method(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Item", new object[] { Index }, new System.Type[] { typeof(object) }, "Item( object )");
+
+        }
+
+        /// <summary>Returns an enumerator that iterates through the collection of elements.</summary>
+        /// <returns>An IEnumerator object that can be used to iterate through the collection.</returns>
+        global::System.Collections.IEnumerator global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.GetEnumerator()
+        {
+            return (global::System.Collections.IEnumerator)dispatcher.Method(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "GetEnumerator", new object[] {}, new System.Type[] {}, "GetEnumerator()");
+        }
+        #endregion
+        #region Properties (Explicit interface)
+
+        /// <summary>Gets the parent object.</summary>
+        object global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Parent
+        {
+            get
+            {
+                return dispatcher.PropertyGet(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Parent", typeof(object), "get_Parent");
+            }
+        }
+
+        /// <summary>Gets the number of elements in the collection.</summary>
+        int global::torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayMonitors.Count
+        {
+            get
+            {
+                return  (int)dispatcher.PropertyGet(this, typeof(global::torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayMonitorsInternal), "Count", typeof(int), "get_Count");
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,584 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using torneTec.BusNavigator.Automation.Internal;
+using GalviTia.Automation.Util;
+using torneTec.BusNavigator.Accessor;
+using torneTec.ToolAutomation.ControlDeskNG;
+
+namespace torneTec.ToolAutomation.ControlDeskNG.Internal
+{
+	/// <summary>
+	/// Represents a bus A Bus Navigator system. A bus navigator system is a system containing all signals, messages and nodes belonging to one real-time system. A configured application, which has no I/O board, but uses real of virtual bus devices can have one or more BnSystems as well.
+	/// </summary>
+	[ClassInterface(ClassInterfaceType.None), System.Runtime.InteropServices.ComVisible(true)]
+	[ComDefaultInterface(typeof(IBnSystem))]
+	public class BnSystem : IBnSystemInternal, IBnSystem
+	{
+		IAutomationDispatcher dispatcher = new AutomationDispatcher();
+		#region Constructors
+
+		/// <summary>
+		/// Internal constructor.
+		/// </summary>
+		public BnSystem(IBnBusNavigatorInternal parent, IBnBusConfiguration configuration, IBnSystemsInternal collection, IBusAccessManager keyAccess)
+		{
+
+			this.Parent = parent;
+			this.KeyAccess = keyAccess;
+			this.Key = GetKey(configuration);
+			this.BusPlatforms = new BnBusPlatforms(this, configuration.Processors, keyAccess);
+			this.Monitors = new BnMonitors(this, configuration.Monitors, keyAccess);
+			this.Loggers = new BnLoggers(this, configuration.Loggings, keyAccess);
+			this.Filters = new BnFilters(this, configuration.Filters, keyAccess);
+		}
+
+		#endregion
+
+		#region members
+
+			string _key = null;
+
+			IBusAccessManager _keyaccess = null;
+
+			IBnBusNavigatorInternal _parent;
+			IBnBusPlatformsInternal _busplatforms;
+			IBnMonitorsInternal _monitors;
+			IBnLoggersInternal _loggers;
+			IBnFiltersInternal _filters;
+
+		#endregion
+
+		#region IBnSystem implementation
+
+		/// <summary>
+		/// Gets the name of the object.
+		/// </summary>
+		[Browsable(true), Category("XmlDocSummary"), Description("Gets the name of the object.")]
+		public string Name
+		{
+			get
+			{
+
+
+				return GetItem(this.Key).Name;
+			}
+		}
+
+		/// <summary>
+		/// Internal only: BusNavigator Serialization Service
+		/// </summary>
+		[Browsable(true), Category("XmlDocSummary"), TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)), Description("Internal only: BusNavigator Serialization Service")]
+		public IBusAccessManager KeyAccess
+		{
+			get
+			{
+				return _keyaccess;
+			}
+			internal set
+			{
+				_keyaccess = value;
+			}
+		}
+
+		/// <summary>
+		/// Internal only: BusNavigator Serialization Service
+		/// </summary>
+		public IBnBusConfiguration GetItem(string Key)
+		{
+
+
+			IBnBusConfiguration result = (IBnBusConfiguration)KeyAccess.GetItem(Key);
+			if (result == null)
+				throw new NullReferenceException("Object is not valid any more.");
+
+			return result;
+		}
+
+		/// <summary>
+		/// Internal only: BusNavigator Serialization Service
+		/// </summary>
+		public string GetKey(object Item)
+		{
+
+
+			string result = KeyAccess.GetSerializationInfo(Item);
+			return result;
+		}
+
+
+		/// <summary>
+		/// Internal only: BusNavigator Serialization Service
+		/// </summary>
+		[Browsable(true), Category("XmlDocSummary"), Description("Gets a unique key for this instance.")]
+		public string Key
+		{
+			get
+			{
+				return _key;
+			}
+			internal set
+			{
+				_key = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the parent object.
+		/// </summary>
+		[Browsable(true), Category("XmlDocSummary"), TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)), Description("Gets the parent object.")]
+		public IBnBusNavigatorInternal Parent
+		{
+			get
+			{
+				return _parent;
+			}
+			internal set
+			{
+				_parent = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the collection of the individual platforms of the system.
+		/// </summary>
+		[Browsable(true),
+		GalviTia.Automation.Util.Hierarchy("IBnPlatform"),
+		Category("XmlDocSummary"),
+		TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)),
+		Description("Gets the collection of the individual platforms of the system.")]
+		public IBnBusPlatformsInternal BusPlatforms
+		{
+			get
+			{
+				return _busplatforms;
+			}
+			internal set
+			{
+				_busplatforms = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the monitor collection.
+		/// </summary>
+		[Browsable(true), GalviTia.Automation.Util.Hierarchy("IBnMonitor"), Category("XmlDocSummary"), TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)), Description("Gets the monitor collection.")]
+		public IBnMonitorsInternal Monitors
+		{
+			get
+			{
+				return _monitors;
+			}
+			internal set
+			{
+				_monitors = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the logger collection.
+		/// </summary>
+		[Browsable(true), GalviTia.Automation.Util.Hierarchy("IBnLogger"), Category("XmlDocSummary"), TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)), Description("Gets the logger collection.")]
+		public IBnLoggersInternal Loggers
+		{
+			get
+			{
+				return _loggers;
+			}
+			internal set
+			{
+				_loggers = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the filter collection.
+		/// </summary>
+		[Browsable(true), GalviTia.Automation.Util.Hierarchy("IBnFilter"), Category("XmlDocSummary"), TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter)), Description("Gets the filter collection.")]
+		public IBnFiltersInternal Filters
+		{
+			get
+			{
+				return _filters;
+			}
+			internal set
+			{
+				_filters = value;
+			}
+		}
+
+
+		/// <summary>
+		/// Gets all bus platforms with the specified bus type.
+		/// </summary>
+		public IBnBusPlatformsInternal GetBusPlatforms(BusType BusType)
+		{
+			IBnBusConfiguration baseItem = GetItem(this.Key);
+
+			BnBusPlatforms result = new BnBusPlatforms(this, null, KeyAccess);
+			foreach (BnBusPlatform element in BusPlatforms)
+			{
+				if (element.GetBusSystems(BusType).Count > 0)
+				{
+					result.AddExistingItem(element, element.Key);
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all monitors in this system.
+		/// </summary>
+		public IBnMonitorsInternal GetMonitors(BusType BusType)
+		{
+
+
+			BnMonitors result = new BnMonitors(this, null, KeyAccess);
+			foreach (BnMonitor element in Monitors)
+			{
+				if (element.BusType == BusType || BusType == BusType.None)
+				{
+					result.AddExistingItem(element, element.Key);
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all loggers in this system.
+		/// </summary>
+		public IBnLoggersInternal GetLoggers(BusType BusType)
+		{
+
+
+			BnLoggers result = new BnLoggers(this, null, KeyAccess);
+			foreach (BnLogger element in Loggers)
+			{
+				if (element.BusType == BusType || BusType == BusType.None)
+				{
+					result.AddExistingItem(element, element.Key);
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all filters in this system.
+		/// </summary>
+		public IBnFiltersInternal GetFilters(BusType BusType)
+		{
+
+
+			BnFilters result = new BnFilters(this, null, KeyAccess);
+			foreach (BnFilter element in Filters)
+			{
+				if (element.BusType == BusType || BusType == BusType.None)
+				{
+					result.AddExistingItem(element, element.Key);
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all monitors, in the whole bus communication.
+		/// </summary>
+		public IBnMonitorsInternal GetAllMonitors(BusType BusType)
+		{
+
+
+			BnMonitors result = new BnMonitors(this, null, KeyAccess);
+			foreach (BnMonitor element1 in GetMonitors(BusType))
+			{
+				result.AddExistingItem(element1, element1.Key);
+			}
+			foreach (BnFilter element3 in GetFilters(BusType))
+			{
+				foreach (BnMonitor element2 in element3.GetMonitors(BusType))
+				{
+					result.AddExistingItem(element2, element2.Key);
+				}
+			}
+			foreach (BnBusPlatform element6 in GetBusPlatforms(BusType))
+			{
+				foreach (BnBusSystem element5 in element6.GetBusSystems(BusType))
+				{
+					foreach (BnMonitor element4 in element5.GetMonitors(BusType))
+					{
+						result.AddExistingItem(element4, element4.Key);
+					}
+					foreach (BnFilter element7 in element5.GetFilters(BusType))
+					{
+						foreach (BnMonitor element8 in element7.GetMonitors(BusType))
+						{
+							result.AddExistingItem(element8, element8.Key);
+						}
+					}
+					foreach (BnPhysicalBusAccess element10 in element5.GetPhysicalBusAccesses(BusType))
+					{
+						foreach (BnMonitor element9 in element10.GetMonitors(BusType))
+						{
+							result.AddExistingItem(element9, element9.Key);
+						}
+						foreach (BnFilter element11 in element10.GetFilters(BusType))
+						{
+							foreach (BnMonitor element12 in element11.GetMonitors(BusType))
+							{
+								result.AddExistingItem(element12, element12.Key);
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all loggers, in the whoel bus communication.
+		/// </summary>
+		public IBnLoggersInternal GetAllLoggers(BusType BusType)
+		{
+
+
+			BnLoggers result = new BnLoggers(this, null, KeyAccess);
+			foreach (BnLogger element1 in GetLoggers(BusType))
+			{
+				result.AddExistingItem(element1, element1.Key);
+			}
+			foreach (BnFilter element3 in GetFilters(BusType))
+			{
+				foreach (BnLogger element2 in element3.GetLoggers(BusType))
+				{
+					result.AddExistingItem(element2, element2.Key);
+				}
+			}
+			foreach (BnBusPlatform element6 in GetBusPlatforms(BusType))
+			{
+				foreach (BnBusSystem element5 in element6.GetBusSystems(BusType))
+				{
+					foreach (BnLogger element4 in element5.GetLoggers(BusType))
+					{
+						result.AddExistingItem(element4, element4.Key);
+					}
+					foreach (BnFilter element7 in element5.GetFilters(BusType))
+					{
+						foreach (BnLogger element8 in element7.GetLoggers(BusType))
+						{
+							result.AddExistingItem(element8, element8.Key);
+						}
+					}
+					foreach (BnPhysicalBusAccess element10 in element5.GetPhysicalBusAccesses(BusType))
+					{
+						foreach (BnLogger element9 in element10.GetLoggers(BusType))
+						{
+							result.AddExistingItem(element9, element9.Key);
+						}
+						foreach (BnFilter element11 in element10.GetFilters(BusType))
+						{
+							foreach (BnLogger element12 in element11.GetLoggers(BusType))
+							{
+								result.AddExistingItem(element12, element12.Key);
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all replays, in the whole bus communication.
+		/// </summary>
+		public IBnReplaysInternal GetAllReplays(BusType BusType)
+		{
+
+
+			BnReplays result = new BnReplays(this, null, KeyAccess);
+			foreach (BnFilter element1 in GetFilters(BusType))
+			{
+				foreach (BnReplay element2 in element1.GetReplays(BusType))
+				{
+					result.AddExistingItem(element2, element2.Key);
+				}
+			}
+			foreach (BnBusPlatform element5 in GetBusPlatforms(BusType))
+			{
+				foreach (BnBusSystem element4 in element5.GetBusSystems(BusType))
+				{
+					foreach (BnFilter element6 in element4.GetFilters(BusType))
+					{
+						foreach (BnReplay element7 in element6.GetReplays(BusType))
+						{
+							result.AddExistingItem(element7, element7.Key);
+						}
+					}
+					foreach (BnPhysicalBusAccess element9 in element4.GetPhysicalBusAccesses(BusType))
+					{
+						foreach (BnReplay element8 in element9.GetReplays(BusType))
+						{
+							result.AddExistingItem(element8, element8.Key);
+						}
+						foreach (BnFilter element10 in element9.GetFilters(BusType))
+						{
+							foreach (BnReplay element11 in element10.GetReplays(BusType))
+							{
+								result.AddExistingItem(element11, element11.Key);
+							}
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+
+		/// <summary>
+		/// Gets all filters, in the whole bus communication.
+		/// </summary>
+		public IBnFiltersInternal GetAllFilters(BusType BusType)
+		{
+
+
+			BnFilters result = new BnFilters(this, null, KeyAccess);
+			foreach (BnFilter element1 in GetFilters(BusType))
+			{
+				result.AddExistingItem(element1, element1.Key);
+			}
+			foreach (BnBusPlatform element4 in GetBusPlatforms(BusType))
+			{
+				foreach (BnBusSystem element3 in element4.GetBusSystems(BusType))
+				{
+					foreach (BnFilter element2 in element3.GetFilters(BusType))
+					{
+						result.AddExistingItem(element2, element2.Key);
+					}
+					foreach (BnPhysicalBusAccess element6 in element3.GetPhysicalBusAccesses(BusType))
+					{
+						foreach (BnFilter element5 in element6.GetFilters(BusType))
+						{
+							result.AddExistingItem(element5, element5.Key);
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		#endregion
+
+
+		#region IBnSystem explicit implementation
+
+			string IBnSystem.Name
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Name", typeof(string), "get_Name");
+					return (string)(value);
+				}
+			}
+
+			IBnBusNavigator IBnSystem.Parent
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Parent", typeof(IBnBusNavigatorInternal), "get_Parent");
+					return (IBnBusNavigator)(value);
+				}
+			}
+
+			IBnBusPlatforms IBnSystem.BusPlatforms
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "BusPlatforms", typeof(IBnBusPlatformsInternal), "get_BusPlatforms");
+					return (IBnBusPlatforms)(value);
+				}
+			}
+
+			IBnMonitors IBnSystem.Monitors
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Monitors", typeof(IBnMonitorsInternal), "get_Monitors");
+					return (IBnMonitors)(value);
+				}
+			}
+
+			IBnLoggers IBnSystem.Loggers
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Loggers", typeof(IBnLoggersInternal), "get_Loggers");
+					return (IBnLoggers)(value);
+				}
+			}
+
+			IBnFilters IBnSystem.Filters
+			{
+				get
+				{
+					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Filters", typeof(IBnFiltersInternal), "get_Filters");
+					return (IBnFilters)(value);
+				}
+			}
+
+			IBnBusPlatforms IBnSystem.GetBusPlatforms(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetBusPlatforms", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetBusPlatforms( BusType )");
+				return (IBnBusPlatforms)(value);
+			}
+
+			IBnMonitors IBnSystem.GetMonitors(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetMonitors( BusType )");
+				return (IBnMonitors)(value);
+			}
+
+			IBnLoggers IBnSystem.GetLoggers(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetLoggers( BusType )");
+				return (IBnLoggers)(value);
+			}
+
+			IBnFilters IBnSystem.GetFilters(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetFilters( BusType )");
+				return (IBnFilters)(value);
+			}
+
+			IBnMonitors IBnSystem.GetAllMonitors(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllMonitors( BusType )");
+				return (IBnMonitors)(value);
+			}
+
+			IBnLoggers IBnSystem.GetAllLoggers(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllLoggers( BusType )");
+				return (IBnLoggers)(value);
+			}
+
+			IBnReplays IBnSystem.GetAllReplays(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllReplays", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllReplays( BusType )");
+				return (IBnReplays)(value);
+			}
+
+			IBnFilters IBnSystem.GetAllFilters(BusType BusType)
+			{
+				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllFilters( BusType )");
+				return (IBnFilters)(value);
+			}
+
+		#endregion
+
+
+	}
+}

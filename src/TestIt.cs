@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+
+using torneTec.ToolAutomation.ControlDeskNG;
+
+namespace Test
+{
+    public class TestIt
+    {
+        /* BusNavigator objects */
+        private static IBnSystem _bnsystem;
+        private static IBnBusPlatform _bnplatform;
+        private static IBnBusSystem _bnbussystem;
+        private static IBnCANBusSystem _bncanbussystem;
+        private static IBnLINBusSystem _bnlinbussystem;
+        private static IBnFlexRayBusSystem _bnflexraybussystem;
+        private static IBnPhysicalBusAccess _bnphysicalbusaccess;
+        private static IBnPhysicalCANBusAccess _bnphysicalcanbusaccess;
+        private static IBnPhysicalLINBusAccess _bnphysicallinbusaccess;
+        private static IBnPhysicalFlexRayBusAccess _bnphysicalflexraybusaccess;
+        private static IBnFilter _bnfilter;
+        private static IBnCANFilter _bncanfilter;
+        private static IBnLINFilter _bnlinfilter;
+        private static IBnFlexRayFilter _bnflexrayfilter;
+        private static IBnMonitor _bnmonitor;
+        private static IBnCANMonitor _bncanmonitor;
+        private static IBnLINMonitor _bnlinmonitor;
+        private static IBnFlexRayMonitor _bnflexraymonitor;
+        private static IBnMonitorConfiguration _bnmonitorconfiguration;
+        private static IBnCANMonitorConfiguration _bncanmonitorconfiguration;
+        private static IBnLINMonitorConfiguration _bnlinmonitorconfiguration;
+        private static IBnFlexRayMonitorConfiguration _bnflexraymonitorconfiguration;
+        private static IBnLogger _bnlogger;
+        private static IBnCANLogger _bncanlogger;
+        private static IBnLINLogger _bnlinlogger;
+        private static IBnFlexRayLogger _bnflexraylogger;
+        private static IBnLoggerConfiguration _bnloggerconfiguration;
+        private static IBnCANLoggerConfiguration _bncanloggerconfiguration;
+        private static IBnLINLoggerConfiguration _bnlinloggerconfiguration;
+        private static IBnFlexRayLoggerConfiguration _bnflexrayloggerconfiguration;
+        private static IBnReplay _bnreplay;
+        private static IBnCANReplay _bncanreplay;
+        private static IBnReplayConfiguration _bnreplayconfiguration;
+        private static IBnCANReplayConfiguration _bncanreplayconfiguration;
+
+        /// <summary>
+        /// Execute a BusNavigatorSelfTest for CAN, LIN and FlexRay bussystems.
+        /// <param name="_bnbusnavigator">BusNavigator bus navigator</param>
+        /// </summary>
+        public static void SelfTest(IBnBusNavigator _bnbusnavigator)
+        {
+            IBnCANMonitorConfiguration _canmonitorconfiguration;
+            IBnLINLoggerConfiguration _linloggerconfiguration;
+
+            {
+                /* Exercise BusNavigator */
+                IBnSystems j;
+                IBnSystems actSystems;
+                string sName;
+
+                actSystems = _bnbusnavigator.Systems;
+                sName = _bnbusnavigator.Name;
+
+                BusType _bustype = default(BusType);
+                j = _bnbusnavigator.GetSystems(_bustype);
+                _bnsystem = j.Item(0);
+            }
+
+            /* members of IBnSystem */
+            /************************/
+            {
+                object _parent;
+                object _platforms;
+                IBnMonitors monitors;
+                IBnMonitor _mon1;
+                IBnLoggers loggers;
+                IBnLogger _log1;
+                IBnFilters filters;
+                IBnFilter _flt1;
+                BusType _bustype;
+                IBnBusPlatforms j;
+                IBnMonitors j2;
+
+                _parent = _bnsystem.Parent;
+                _platforms = _bnsystem.BusPlatforms;
+
+                monitors = _bnsystem.Monitors;
+                _mon1 = monitors.Add(BusType.btCAN, "CAN Mon");
+
+                loggers = _bnsystem.Loggers;
+                _log1 = loggers.Add(BusType.btLIN, "");
+
+                filters = _bnsystem.Filters;
+                _flt1 = filters.Add(BusType.btFlexRay, null);
+
+                _bustype = default(BusType);
+                j = _bnsystem.GetBusPlatforms(_bustype);
+
+                _bustype = default(BusType);
+                j2 = _bnsystem.GetMonitors(_bustype);
+                try
+                {
+                    _mon1 = j2.Add(BusType.btCAN, "");
+                }
+                catch (Exception)
+                {
+                    // Ignore error
+                }
+                
+                j2.Clear();
+
+                _bustype = default(BusType);
+                _bnsystem.GetLoggers(_bustype);
+
+                _bustype = default(BusType);
+                _bnsystem.GetFilters(_bustype);
+
+                _bustype = default(BusType);
+                _bnsystem.GetAllMonitors(_bustype);
+
+                _bustype = default(BusType);
+                _bnsystem.GetAllLoggers(_bustype);
+
+                _bustype = default(BusType);
+                _bnsystem.GetAllReplays(_bustype);
+
+                _bustype = default(BusType);
+                _bnsystem.GetAllFilters(_bustype);
+
+                _bnplatform = j.Item(0);
+            }
+
+            /* members of IBnBusPlatform */
+            /*****************************/
+            {
+                IBnSystem _s1;
+                IBnBusSystems b;
+
+                _s1 = _bnplatform.Parent;
+                b = _bnplatform.BusSystems;
+                BusPlatformType _platformType = _bnplatform.Platform;
+
+                BusType _bt = default(BusType);
+                b = _bnplatform.GetBusSystems(_bt);
+                _bnbussystem = (IBnBusSystem)b.Item(0);
+            }
+
+            /* members of IBnBusSystem */
+            /***************************/
+
+            {
+                IBnBusSystem _bus1;
+                IBnBusPlatform _platform;
+                BusType _busType;
+                IBnCANBusSystem _bus2;
+                object _collection;
+
+                _platform = _bnbussystem.Parent;
+                _busType = _bnbussystem.BusType;
+
+                _busType = default(BusType);
+                _bnbussystem.GetPhysicalBusAccesses(_busType);
+
+                _busType = default(BusType);
+                _bnbussystem.GetMonitors(_busType);
+                _busType = default(BusType);
+                _bnbussystem.GetLoggers(_busType);
+                _busType = default(BusType);
+                _bnbussystem.GetFilters(_busType);
+
+                _bncanbussystem = (IBnCANBusSystem)_bnplatform.GetBusSystems(BusType.btCAN).Item(0);
+                _bus1 = (IBnBusSystem)_bncanbussystem;
+                _bus2 = _bus1 as IBnCANBusSystem;
+                _bus2 = _bncanbussystem;
+                _collection = _bncanbussystem.PhysicalBusAccesses;
+                _collection = _bncanbussystem.Monitors;
+                _collection = _bncanbussystem.Loggers;
+                _collection = _bncanbussystem.Filters;
+
+                _busType = BusType.btLIN;
+                _bnlinbussystem = (IBnLINBusSystem)_bnplatform.GetBusSystems(_busType).Item(0);
+                _collection = _bnlinbussystem.PhysicalBusAccesses;
+                _collection = _bnlinbussystem.Monitors;
+                _collection = _bnlinbussystem.Loggers;
+                _collection = _bnlinbussystem.Filters;
+
+                _busType = BusType.btFlexRay;
+                _bnflexraybussystem = (IBnFlexRayBusSystem)_bnplatform.GetBusSystems(_busType).Item(0);
+                _collection = _bnflexraybussystem.PhysicalBusAccesses;
+                _collection = _bnflexraybussystem.Monitors;
+                _collection = _bnflexraybussystem.Loggers;
+                _collection = _bnflexraybussystem.Filters;
+            }
+
+            /* members of IBnPhysicalBusAccess */
+            /***********************************/
+            {
+                BusType _busType;
+
+                _bnphysicalbusaccess = (IBnPhysicalBusAccess)_bnflexraybussystem.PhysicalBusAccesses.Item(0);
+                _busType = _bnphysicalbusaccess.BusType;
+
+                _busType = default(BusType);
+                _bnphysicalbusaccess.GetMonitors(_busType);
+
+                _busType = default(BusType);
+                _bnphysicalbusaccess.GetLoggers(_busType);
+
+                _busType = default(BusType);
+                _bnphysicalbusaccess.GetReplays(_busType);
+
+                _busType = default(BusType);
+                _bnphysicalbusaccess.GetFilters(_busType);
+            }
+
+            /* members of IBnPhysicalCANBusAccess */
+            /**************************************/
+            {
+                object b;
+                object j;
+
+                _bnphysicalcanbusaccess = _bncanbussystem.PhysicalBusAccesses.Item(0);
+                b = _bnphysicalcanbusaccess.Parent;
+
+                j = _bnphysicalcanbusaccess.Replays;
+                j = _bnphysicalcanbusaccess.Monitors;
+                j = _bnphysicalcanbusaccess.Loggers;
+                j = _bnphysicalcanbusaccess.Filters;
+            }
+
+            /* members of IBnPhysicalLINBusAccess */
+            /**************************************/
+
+            {
+                object _parent;
+                object j;
+
+                _bnphysicallinbusaccess = _bnlinbussystem.PhysicalBusAccesses.Item(0);
+                _parent = _bnphysicallinbusaccess.Parent;
+
+                j = _bnphysicallinbusaccess.Monitors;
+                j = _bnphysicallinbusaccess.Loggers;
+                j = _bnphysicallinbusaccess.Filters;
+            }
+
+            /* members of IBnPhysicalFlexRayBusAccess */
+            /******************************************/
+            {
+                object _parent;
+                object j;
+
+                _bnphysicalflexraybusaccess = _bnflexraybussystem.PhysicalBusAccesses.Item(0);
+                _parent = _bnphysicalflexraybusaccess.Parent;
+
+                j = _bnphysicalflexraybusaccess.Monitors;
+                j = _bnphysicalflexraybusaccess.Loggers;
+
+                IBnFlexRayFilters j6_2 = _bnphysicalflexraybusaccess.Filters;
+                _bnfilter = (IBnFilter)j6_2.Item(0);
+            }
+
+            /* members of IBnFilter */
+            /************************/
+            {
+                BusType _busType;
+
+                _busType = _bnfilter.BusType;
+
+                _busType = default(BusType);
+                _bnfilter.GetMonitors(_busType);
+                _busType = default(BusType);
+                _bnfilter.GetLoggers(_busType);
+                _busType = default(BusType);
+                _bnfilter.GetReplays(_busType);
+            }
+
+            /* members of IBnCANFilter */
+            /***************************/
+            {
+                IBnPhysicalCANBusAccess b;
+                object j;
+
+                /* CAN */
+                _bncanfilter = _bnphysicalcanbusaccess.Filters.Item(0);
+
+                b = _bncanfilter.Parent;
+
+                j = _bncanfilter.Monitors;
+                j = _bncanfilter.Loggers;
+                j = _bncanfilter.Replays;
+            }
+
+            /* members of IBnLINFilter */
+            /***************************/
+            {
+                IBnPhysicalLINBusAccess b;
+                object j;
+
+                /* LIN */
+                _bnlinfilter = _bnphysicallinbusaccess.Filters.Item(0);
+
+                b = _bnlinfilter.Parent;
+
+                j = _bnlinfilter.Monitors;
+                j = _bnlinfilter.Loggers;
+            }
+
+            /* members of IBnFlexRayFilter */
+            /*******************************/
+            {
+                IBnPhysicalFlexRayBusAccess b;
+                object j;
+
+                /* FlexRay */
+                _bnflexrayfilter = _bnphysicalflexraybusaccess.Filters.Item(0);
+
+                b = _bnflexrayfilter.Parent;
+
+                j = _bnflexrayfilter.Monitors;
+                j = _bnflexrayfilter.Loggers;
+            }
+
+            /* members of IBnMonitor */
+            /*************************/
+            {
+                _bnmonitor = (IBnMonitor)_bncanfilter.Monitors.Item(0);
+                BusType _eType = _bnmonitor.BusType;
+                RunState _runState = _bnmonitor.State;
+
+                _bnmonitor.Start();
+                _bnmonitor.Stop();
+
+                string sFileName;
+                LogFileFormat eLogFileFormat;
+                int resyncMode;
+
+                sFileName = "aString";
+                eLogFileFormat = LogFileFormat.mdfVersion2;
+                _bnmonitor.SaveData(sFileName, eLogFileFormat);
+                sFileName = "aString";
+                resyncMode = 0;
+                _bnmonitor.LoadData(sFileName, resyncMode);
+            }
+
+            /* members of IBnCANMonitor */
+            /*****************************/
+            {
+                IBnCANFilter b;
+
+                /* CAN */
+                _bncanmonitor = _bncanfilter.Monitors.Item(0);
+                b = _bncanmonitor.Parent;
+                _canmonitorconfiguration = _bncanmonitor.Configuration;
+            }
+
+            /* members of IBnLINMonitor */
+            /*****************************/
+            {
+                IBnLINFilter c;
+                IBnLINMonitorConfiguration d;
+
+                /* LIN */
+                _bnlinmonitor = _bnlinfilter.Monitors.Item(0);
+                c = _bnlinmonitor.Parent;
+                d = _bnlinmonitor.Configuration;
+
+                _bnlinmonitor.Remove();
+            }
+
+            /* members of IBnFlexRayMonitor */
+            /**********************************/
+            {
+                IBnFlexRayFilter _filter;
+                IBnFlexRayMonitorConfiguration _configuration;
+
+                /* FlexRay */
+                _bnflexraymonitor = _bnflexrayfilter.Monitors.Item(0);
+                _filter = _bnflexraymonitor.Parent;
+                _configuration = _bnflexraymonitor.Configuration;
+
+                _bnflexraymonitor.Remove();
+            }
+
+            /* members of IBnMonitorConfiguration */
+            /**************************************/
+            {
+                int _bufferSize;
+                BufferMode _bufferMode;
+
+                _bnmonitorconfiguration = (IBnMonitorConfiguration)_canmonitorconfiguration;
+
+                _bufferSize = _bnmonitorconfiguration.BufferSize;
+                _bnmonitorconfiguration.BufferSize = _bufferSize;
+
+                _bufferMode = _bnmonitorconfiguration.BufferMode;
+                _bnmonitorconfiguration.BufferMode = _bufferMode;
+            }
+
+            /* members of IBnCANMonitorConfiguration */
+            /*********************************************/
+            {
+                bool b;
+
+                /* CAN */
+                _bncanmonitorconfiguration = _canmonitorconfiguration;
+
+                b = _bncanmonitorconfiguration.J1939PGNResolving;
+                _bncanmonitorconfiguration.J1939PGNResolving = b;
+            }
+
+            /* members of IBnCANMonitor */
+            /****************************/
+            {
+                /* CAN */
+                _bncanmonitor.Remove();
+            }
+
+            /* members of IBnLogger */
+            /************************/
+            {
+                bool b;
+                _bnlogger = (IBnLogger)_bnflexrayfilter.Loggers.Item(0);
+                BusType _eType;
+                _eType = _bnlogger.BusType;
+                b = _bnlogger.Activated;
+                _bnlogger.Activated = true;
+                RunState _runState = _bnlogger.State;
+
+                _bnlogger.Start();
+                _bnlogger.Stop();
+            }
+
+            /* members of IBnCANLogger */
+            /***************************/
+            {
+                IBnCANFilter b;
+                IBnCANLoggerConfiguration c;
+
+                /* CAN */
+                _bncanlogger = _bncanfilter.Loggers.Item(0);
+
+                b = _bncanlogger.Parent;
+                c = _bncanlogger.Configuration;
+
+                _bncanlogger.Remove();
+            }
+
+            /* members of IBnLINLogger */
+            /***************************/
+            {
+                IBnLINFilter b;
+
+                /* LIN */
+                _bnlinlogger = _bnlinfilter.Loggers.Item(0);
+
+                b = _bnlinlogger.Parent;
+                _linloggerconfiguration = _bnlinlogger.Configuration;
+            }
+
+            /* members of IBnFlexRayLogger */
+            /***************************/
+            {
+                IBnFlexRayFilter b;
+                IBnFlexRayLoggerConfiguration c;
+
+                /* FlexRay */
+                _bnflexraylogger = _bnflexrayfilter.Loggers.Item(0);
+
+                b = _bnflexraylogger.Parent;
+                c = _bnflexraylogger.Configuration;
+
+                _bnflexraylogger.Remove();
+            }
+
+            /* members of IBnLoggerConfiguration */
+            /*************************************/
+            {
+                string s;
+                double d;
+                bool b;
+
+                _bnloggerconfiguration = (IBnLoggerConfiguration)_linloggerconfiguration;
+
+                s = _bnloggerconfiguration.LogFileFullPath;
+                _bnloggerconfiguration.LogFileFullPath = s;
+
+                d = _bnloggerconfiguration.Duration;
+                _bnloggerconfiguration.Duration = d;
+
+                b = _bnloggerconfiguration.OverwriteMode;
+                _bnloggerconfiguration.OverwriteMode = b;
+            }
+
+            /* members of IBnLINLogger */
+            /***************************/
+            {
+                _bnlinlogger.Remove();
+            }
+
+            /* members of IBnReplay */
+            /************************/
+            {
+                bool b;
+                _bnreplay = (IBnReplay)_bncanfilter.Replays.Item(0);
+                BusType _eType;
+                _bnreplay.Name = "CANReplay";
+                _eType = _bnreplay.BusType;
+                b = _bnreplay.Activated;
+                _bnreplay.Activated = true;
+                RunState _runState = _bnreplay.State;
+
+                _bnreplay.Start();
+                _bnreplay.Stop();
+                _bnreplay.Activated = false;
+            }
+
+            /* members of IBnCANReplay */
+            /***************************/
+            {
+                IBnCANFilter _parent;
+                IBnCANReplayConfiguration _configuration;
+
+                _bncanreplay = _bnreplay as IBnCANReplay;
+                _parent = _bncanreplay.Parent;
+                _configuration = _bncanreplay.Configuration;
+
+                _bnreplayconfiguration = (IBnReplayConfiguration)_configuration;
+            }
+
+            /* members of IBnReplayConfiguration */
+            /*************************************/
+            {
+                string s;
+                int i;
+                double d;
+                ReplayMode eMode;
+
+                s = _bnreplayconfiguration.LogFileFullPath;
+                _bnreplayconfiguration.LogFileFullPath = s;
+
+                i = _bnreplayconfiguration.LogFileSection;
+                _bnreplayconfiguration.LogFileSection = i;
+
+                i = _bnreplayconfiguration.NumberOfPasses;
+                _bnreplayconfiguration.NumberOfPasses = i;
+
+                d = _bnreplayconfiguration.Duration;
+                _bnreplayconfiguration.Duration = d;
+
+                eMode = _bnreplayconfiguration.Mode;
+                _bnreplayconfiguration.Mode = eMode;
+
+                _bnreplayconfiguration.StartMonitorOnReplay = true;
+            }
+
+            /* members of IBnCANReplay */
+            /***************************/
+            {
+                _bncanreplay.Remove();
+            }
+        }
+    }
+}
