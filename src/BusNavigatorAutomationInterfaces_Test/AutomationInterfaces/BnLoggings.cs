@@ -13,9 +13,9 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
         {
             Parent = parent;
             IsValid = true;
-            addObjects(count, BusType.BusType_CAN);
-            addObjects(count, BusType.BusType_LIN);
-            addObjects(count, BusType.BusType_FlexRay);
+            addObjects(count, BusType.CAN);
+            addObjects(count, BusType.LIN);
+            addObjects(count, BusType.FlexRay);
         }
 
 
@@ -42,14 +42,14 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
             {
                 switch (busType)
                 {
-                    case BusType.BusType_FlexRay:
-                        loggings.Add(new BnLogging(Parent, "Logger_FlexRay_"+i + "_"+ name,ProtocolType.ProtocolType_FlexRay));
+                    case BusType.FlexRay:
+                        loggings.Add(new BnLogging(Parent, "Logger_FlexRay_"+i + "_"+ name,ProtocolType.FlexRay));
                         break;
-                    case BusType.BusType_CAN:
-                        loggings.Add(new BnLogging(Parent, "Logger_CAN_" + i + "_" + name,ProtocolType.ProtocolType_Can));
+                    case BusType.CAN:
+                        loggings.Add(new BnLogging(Parent, "Logger_CAN_" + i + "_" + name,ProtocolType.CAN));
                         break;
-                    case BusType.BusType_LIN:
-                        loggings.Add(new BnLogging(Parent, "Logger_LIN_" + i + "_" + name,ProtocolType.ProtocolType_Lin));
+                    case BusType.LIN:
+                        loggings.Add(new BnLogging(Parent, "Logger_LIN_" + i + "_" + name,ProtocolType.LIN));
                         break;
                 }
                 

@@ -39,6 +39,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
         public void LoadMonitoringData(string LogFileFullPath, int SectionIndex)
         {
+            System.IO.File.ReadAllText(LogFileFullPath);
         }
 
         public IMonitoringViewSettings MonitoringViewSettings
@@ -49,6 +50,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
         public void SaveMonitoringData(string LogFileFullPath)
         {
+            System.IO.File.WriteAllText(LogFileFullPath, Name);
         }
 
         #endregion

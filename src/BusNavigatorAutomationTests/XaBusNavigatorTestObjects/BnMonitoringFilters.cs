@@ -80,18 +80,19 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
         public IBnMonitoringFilter Add(torneTec.BusNavigator.Automation.ProtocolType protocolType)
         {
-            var busType = BusType.Multimedia;
+            var busType = BusType.CAN;
             switch (protocolType)
             {
                 case ProtocolType.FlexRay:
                     busType = BusType.FlexRay;
                     break;
+                case ProtocolType.CAN:
                 case ProtocolType.J1939:
                 case ProtocolType.J1587:
-                    busType = BusType.Multimedia;
+                    busType = BusType.CAN;
                     break;
                 case ProtocolType.LIN:
-                    busType = BusType.Lin;
+                    busType = BusType.LIN;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using torneTec.BusNavigator.Automation;
+using torneTec.BusNavigator.Automation.Internal;
 using System.ComponentModel;
 
 namespace torneTec.BusNavigator.BusNavigatorInterfaces

@@ -3,7 +3,7 @@ using System;
 
 namespace torneTec.BusNavigator.Automation.Internal.Test
 {
-  public class BnBusConfiguration : IBnBusConfiguration
+  public class BnBusConfiguration : IBnBusConfiguration, IIdentity
   {
 
     private readonly string _id = Guid.NewGuid().ToString();
@@ -16,9 +16,9 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
       this.Loggings = new BnLoggings(this, count);
       this.Monitors = new BnMonitors(this, count);
       this.Processors = new BnProcessors(this, count);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.btCAN);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.btFLEXRAY);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.btLIN);
+      this.Filters = new BnMonitoringFilters(this, count, BusType.CAN);
+      this.Filters = new BnMonitoringFilters(this, count, BusType.FlexRay);
+      this.Filters = new BnMonitoringFilters(this, count, BusType.LIN);
     }
 
     #region IBnBusConfiguration Members

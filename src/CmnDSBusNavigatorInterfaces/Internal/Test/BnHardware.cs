@@ -3,7 +3,7 @@ using System;
 
 namespace torneTec.BusNavigator.Automation.Internal.Test
 {
-  public class BnHardware : IBnHardware
+  public class BnHardware : IBnHardware, IIdentity
   {
 
     private readonly string _id = Guid.NewGuid().ToString();

@@ -26,7 +26,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
                 case BusType.LIN:
                     ProtocolType = ProtocolType.LIN;
                     break;
-                case BusType.FLEXRAY:
+                case BusType.FlexRay:
                     ProtocolType = ProtocolType.FlexRay;
                     break;
                 default:

@@ -100,7 +100,7 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util
 	// not implemented methods
 	public object GetItem(string serializationInfo, params object[] priviledged)
 	{
-	    throw new NotImplementedException();
+	    return GetItem(serializationInfo);
 	}
 
 	public object GetItem(object root, string serializationInfo)

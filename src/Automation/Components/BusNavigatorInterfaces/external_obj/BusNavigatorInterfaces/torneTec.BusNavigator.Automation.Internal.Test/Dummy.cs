@@ -4,11 +4,8 @@ using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation;
-using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Interfaces;
-using torneTec.BusNavigator.Constant;
-using torneTec.BusNavigator.DataObjects;
 
 namespace torneTec.BusNavigator.Automation.Internal.Test
 {

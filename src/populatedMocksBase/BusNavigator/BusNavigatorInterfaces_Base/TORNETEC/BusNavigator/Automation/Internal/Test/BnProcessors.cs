@@ -68,7 +68,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
         public BnHostMonitoringOptions()
         {
             this.IsValid = true;
-            this.RingBufferMode = RingBufferMode.Time; 
+            this.RingBufferMode = RingBufferMode.RingBuffer; 
             this.RingBufferSize = 1000;
             this.SyncMonitoringWithParent = false;
             this.UseJ1939PGNResolving = false;

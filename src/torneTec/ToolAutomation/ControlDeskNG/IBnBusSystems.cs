@@ -1,0 +1,46 @@
+using System.Collections;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace torneTec.ToolAutomation.ControlDeskNG
+{
+	/// <summary>
+	/// Represents the collection of bus systems of a platform.
+	/// </summary>
+	[ComVisible(true)]
+	[Description("Represents the collection of bus systems of a platform.")]
+	public interface IBnBusSystems
+	{
+		/// <summary>
+		/// Gets the parent object.
+		/// </summary>
+		[Description("Gets the parent object.")]
+		IBnBusPlatform Parent { get; }
+
+		/// <summary>
+		/// Gets the number of elements in the collection.
+		/// </summary>
+		[Description("Gets the number of elements in the collection.")]
+		int Count { get; }
+
+		/// <summary>
+		/// Checks whether the index exists.
+		/// </summary>
+		/// <param name="Index">Index of the element: an integer or the name of the element.</param>
+		[Description("Checks whether the index exists.")]
+		bool Contains(object Index);
+
+		/// <summary>
+		/// Returns the item from the collection.
+		/// </summary>
+		/// <param name="Index">Index of the element: an integer or the name of the element.</param>
+		[Description("Returns the item from the collection.")]
+		object Item(object Index);
+
+		/// <summary>
+		/// Returns this collection as enumerator over its bus systems.
+		/// </summary>
+		[Description("Returns this collection as enumerator over its bus systems.")]
+		IEnumerator GetEnumerator();
+	}
+}

@@ -1,0 +1,55 @@
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace torneTec.ToolAutomation.ControlDeskNG.Internal
+{
+	/// <summary>
+	/// Internal only: automation interface of BnCANBusSystem.
+	/// </summary>
+	[ComVisible(false)]
+	[Description("Internal only: automation interface of BnCANBusSystem.")]
+	public interface IBnCANBusSystemInternal
+	{
+		/// <summary>
+		/// Gets the name of the object.
+		/// </summary>
+		[Description("Gets the name of the object.")]
+		string Name { get; }
+
+		/// <summary>
+		/// Gets the parent object.
+		/// </summary>
+		[Description("Gets the parent object.")]
+		IBnBusPlatformInternal Parent { get; }
+
+		/// <summary>
+		/// Gets the type of a bus system.
+		/// </summary>
+		[Description("Gets the type of a bus system.")]
+		BusType BusType { get; }
+
+		/// <summary>
+		/// Gets the physical bus accesses of a bus system.
+		/// </summary>
+		[Description("Gets the physical bus accesses of a bus system.")]
+		IBnPhysicalCANBusAccessesInternal PhysicalBusAccesses { get; }
+
+		/// <summary>
+		/// Gets the monitor collection.
+		/// </summary>
+		[Description("Gets the monitor collection.")]
+		IBnCANMonitorsInternal Monitors { get; }
+
+		/// <summary>
+		/// Gets the logger collection.
+		/// </summary>
+		[Description("Gets the logger collection.")]
+		IBnCANLoggersInternal Loggers { get; }
+
+		/// <summary>
+		/// Gets the filter collection.
+		/// </summary>
+		[Description("Gets the filter collection.")]
+		IBnCANFiltersInternal Filters { get; }
+	}
+}

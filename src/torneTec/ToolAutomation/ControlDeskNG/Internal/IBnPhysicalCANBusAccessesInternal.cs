@@ -1,0 +1,46 @@
+using System.Collections;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace torneTec.ToolAutomation.ControlDeskNG.Internal
+{
+	/// <summary>
+	/// Internal only: automation interface of BnPhysicalCANBusAccesses.
+	/// </summary>
+	[ComVisible(false)]
+	[Description("Internal only: automation interface of BnPhysicalCANBusAccesses.")]
+	public interface IBnPhysicalCANBusAccessesInternal
+	{
+		/// <summary>
+		/// Gets the parent object.
+		/// </summary>
+		[Description("Gets the parent object.")]
+		IBnCANBusSystemInternal Parent { get; }
+
+		/// <summary>
+		/// Gets the number of elements in the collection.
+		/// </summary>
+		[Description("Gets the number of elements in the collection.")]
+		int Count { get; }
+
+		/// <summary>
+		/// Checks whether the collection contains the object with the given name or index.
+		/// </summary>
+		/// <param name="Index">Name (string) or index (int) of the object.</param>
+		[Description("Checks whether the collection contains the object with the given name or index.")]
+		bool Contains(object Index);
+
+		/// <summary>
+		/// Gets the object with the given name or index.
+		/// </summary>
+		/// <param name="Index">Name (string) or index (int) of the object.</param>
+		[Description("Gets the object with the given name or index.")]
+		IBnPhysicalCANBusAccessInternal Item(object Index);
+
+		/// <summary>
+		/// Returns an enumerator over the collection.
+		/// </summary>
+		[Description("Returns an enumerator over the collection.")]
+		IEnumerator GetEnumerator();
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for BusType of the BusNavigator core's object model (torneTec.BusNavigator.Automation), which is not available here.
+namespace torneTec.BusNavigator.Automation
+{
+    public enum BusType
+    {
+        CAN,
+        LIN,
+        FlexRay
+    }
+}

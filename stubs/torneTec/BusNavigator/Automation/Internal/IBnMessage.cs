@@ -1,0 +1,7 @@
+// Stand-in for IBnMessage of the BusNavigator core's object model (torneTec.BusNavigator.Automation.Internal), which is not available here.
+namespace torneTec.BusNavigator.Automation.Internal
+{
+    public interface IBnMessage
+    {
+    }
+}

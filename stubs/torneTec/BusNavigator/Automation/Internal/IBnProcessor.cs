@@ -1,0 +1,10 @@
+// Stand-in for IBnProcessor of the BusNavigator core's object model (torneTec.BusNavigator.Automation.Internal), which is not available here.
+namespace torneTec.BusNavigator.Automation.Internal
+{
+    public interface IBnProcessor
+    {
+        string Name { get; }
+
+        IBnHardwares Hardwares { get; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for RingBufferMode of the BusNavigator core's object model (torneTec.BusNavigator.Automation), which is not available here.
+namespace torneTec.BusNavigator.Automation
+{
+    public enum RingBufferMode
+    {
+        FixedBuffer,
+        RingBuffer
+    }
+}
