@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.Automation.Internal;
-using torneTec.Tools.BaseTypes;
 using GalviTia.Automation.Util;
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
@@ -125,7 +124,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     throw new ArgumentException("LogFileFullPath should not be null or empty.");
                 }
 
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }
@@ -145,7 +144,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }
@@ -165,7 +164,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }
@@ -185,7 +184,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }
@@ -216,7 +215,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }
@@ -257,7 +256,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if (Parent.State != RunState.rsStopped || Parent.Activated)
+                if (Parent.State != RunState.Stopped || Parent.Activated)
                 {
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 }

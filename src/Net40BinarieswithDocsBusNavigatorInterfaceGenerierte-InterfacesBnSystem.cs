@@ -237,7 +237,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			BnMonitors result = new BnMonitors(this, null, KeyAccess);
 			foreach (BnMonitor element in Monitors)
 			{
-				if (element.BusType == BusType || BusType == BusType.None)
+				if (element.BusType == BusType || BusType == BusType.btALL)
 				{
 					result.AddExistingItem(element, element.Key);
 				}
@@ -256,7 +256,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			BnLoggers result = new BnLoggers(this, null, KeyAccess);
 			foreach (BnLogger element in Loggers)
 			{
-				if (element.BusType == BusType || BusType == BusType.None)
+				if (element.BusType == BusType || BusType == BusType.btALL)
 				{
 					result.AddExistingItem(element, element.Key);
 				}
@@ -275,7 +275,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			BnFilters result = new BnFilters(this, null, KeyAccess);
 			foreach (BnFilter element in Filters)
 			{
-				if (element.BusType == BusType || BusType == BusType.None)
+				if (element.BusType == BusType || BusType == BusType.btALL)
 				{
 					result.AddExistingItem(element, element.Key);
 				}

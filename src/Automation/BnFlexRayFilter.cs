@@ -178,7 +178,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             Parent = parent;
             KeyAccess = keyAccess;
             Key = GetKey(monitoringFilter);
-            BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.FlexRay;
+            BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btFlexRay;
             
 			Collection = collection;
 			//MonitorWrapper => Monitors

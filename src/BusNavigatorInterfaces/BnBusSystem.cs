@@ -296,7 +296,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             Parent = parent;
             KeyAccess = keyAccess;
             Key = GetKey(hardware);
-            this.BusType = BusType.Unspecified;
+            this.BusType = BusType.btALL;
             PhysicalBusAccesses = new BnPhysicalBusAccesses(this, hardware.Controllers, keyAccess);
             Monitors = new BnMonitors(this, hardware.Monitors, keyAccess);
             Loggers = new BnLoggers(this, hardware.Loggings, keyAccess);
@@ -314,7 +314,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 var item = (BnPhysicalBusAccess) i;
 
-                if (item.BusType == BusType || BusType == BusType.Unspecified)
+                if (item.BusType == BusType || BusType == BusType.btALL)
                 {
                     cln.AddExistingItem(item, item.Key);
                 }
@@ -334,7 +334,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 var item = (BnMonitor) i;
 
-                if (item.BusType == BusType || BusType == BusType.Unspecified)
+                if (item.BusType == BusType || BusType == BusType.btALL)
                 {
                     cln.AddExistingItem(item, item.Key);
                 }
@@ -354,7 +354,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 var item = (BnLogger) i;
 
-                if (item.BusType == BusType || BusType == BusType.Unspecified)
+                if (item.BusType == BusType || BusType == BusType.btALL)
                 {
                     cln.AddExistingItem(item, item.Key);
                 }
@@ -374,7 +374,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 var item = (BnFilter) i;
 
-                if (item.BusType == BusType || BusType == BusType.Unspecified)
+                if (item.BusType == BusType || BusType == BusType.btALL)
                 {
                     cln.AddExistingItem(item, item.Key);
                 }

@@ -290,7 +290,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             Parent = parent;
             KeyAccess = keyAccess;
             Key = GetKey(logger);
-            this.BusType = BusType.FlexRay;
+            this.BusType = BusType.btFlexRay;
             Collection = collection;
             Configuration = new BnFlexRayLoggerConfiguration(this, logger.HostLoggingOptions, KeyAccess);
         }

@@ -37,7 +37,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = GetKey(logger);
-            this.BusType = BusType.CAN;
+            this.BusType = BusType.btCAN;
 
             this.Collection = collection;
 

@@ -38,7 +38,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = GetKey(monitoringFilter);
-            this.BusType = BusType.LIN;
+            this.BusType = BusType.btLIN;
 
             this.Collection = collection;
 

@@ -36,7 +36,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = GetKey(controller);
-            this.BusType = BusType.LIN;
+            this.BusType = BusType.btLIN;
 
             this.Monitors = new BnLINMonitors(this, controller.Monitors, keyAccess);
             this.Loggers = new BnLINLoggers(this, controller.Loggings, keyAccess);

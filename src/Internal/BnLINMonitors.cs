@@ -11,6 +11,8 @@ using torneTec.ToolAutomation.ControlDeskNG.Internal;
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 {
+  using IBnMonitor = torneTec.BusNavigator.Automation.Internal.IBnMonitor;
+  using IBnMonitors = torneTec.BusNavigator.Automation.Internal.IBnMonitors;
   /// <summary>
   /// Implementation of the IBnLINMonitors interface.
   /// </summary> 
@@ -269,7 +271,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     /// </summary>
     public bool Contains(object Index)
     {
-      IBnLINMonitor item = Item(Index);
+      IBnLINMonitorInternal item = Item(Index);
       return !(item == null);
     }
     /// <summary>

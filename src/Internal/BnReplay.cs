@@ -32,11 +32,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (System.String)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Name", typeof(string), "get_Name");
+        return (System.String)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Name", typeof(string), "get_Name");
       }
       set
       {
-        this.dispatcher.PropertySet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Name", value, typeof(string), "set_Name");
+        this.dispatcher.PropertySet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Name", value, typeof(string), "set_Name");
       }
     }
 
@@ -44,7 +44,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (System.Object)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Parent", typeof(object), "get_Parent");
+        return (System.Object)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Parent", typeof(object), "get_Parent");
       }
     }
 
@@ -52,7 +52,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (BusType)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "BusType", typeof(BusType), "get_BusType");
+        return (BusType)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "BusType", typeof(BusType), "get_BusType");
       }
     }
 
@@ -60,11 +60,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (System.Boolean)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Activated", typeof(bool), "get_Activated");
+        return (System.Boolean)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Activated", typeof(bool), "get_Activated");
       }
       set
       {
-        this.dispatcher.PropertySet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Activated", value, typeof(bool), "set_Activated");
+        this.dispatcher.PropertySet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Activated", value, typeof(bool), "set_Activated");
       }
     }
 
@@ -72,7 +72,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (RunState)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "State", typeof(RunState), "get_State");
+        return (RunState)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "State", typeof(RunState), "get_State");
       }
     }
 
@@ -80,23 +80,23 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (torneTec.ToolAutomation.ControlDeskNG.IBnReplayConfiguration)this.dispatcher.PropertyGet(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Configuration", typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayConfigurationInternal), "get_Configuration");
+        return (torneTec.ToolAutomation.ControlDeskNG.IBnReplayConfiguration)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Configuration", typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayConfigurationInternal), "get_Configuration");
       }
     }
 
     void IBnReplay.Remove()
     {
-      this.dispatcher.MethodVoid(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Remove", new object[] {  }, new Type[] {  }, "Remove()");
+      this.dispatcher.MethodVoid(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Remove", new object[] {  }, new Type[] {  }, "Remove()");
     }
 
     void IBnReplay.Start()
     {
-      this.dispatcher.MethodVoid(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Start", new object[] {  }, new Type[] {  }, "Start()");
+      this.dispatcher.MethodVoid(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Start", new object[] {  }, new Type[] {  }, "Start()");
     }
 
     void IBnReplay.Stop()
     {
-      this.dispatcher.MethodVoid(this, typeof(torneTec.BusNavigator.Automation.Internal.IBnReplayInternal), "Stop", new object[] {  }, new Type[] {  }, "Stop()");
+      this.dispatcher.MethodVoid(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Stop", new object[] {  }, new Type[] {  }, "Stop()");
     }
 
     #endregion // IBnReplay implementation
@@ -262,7 +262,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			this.Parent = parent;
       this.KeyAccess = keyAccess;
       this.Key = GetKey(replay);
-      this.BusType = BusType.CAN;
+      this.BusType = BusType.btCAN;
       this.Collection = collection;
 			this.Configuration = new BnReplayConfiguration(this, replay, this.KeyAccess);
     }

@@ -111,10 +111,10 @@ public class BnLINMonitorConfiguration : IBnLINMonitorConfigurationInternal, IBn
 			switch (value)
 			{
 				case BufferMode.FixedBuffer:
-					GetItem(Key).RingBufferMode = RingBufferMode.StopOnOverflow;
+					GetItem(Key).RingBufferMode = RingBufferMode.FixedBuffer;
 					break;
-				case BufferMode.Ringbuffer:
-					GetItem(Key).RingBufferMode = RingBufferMode.WrapAround;
+				case BufferMode.RingBuffer:
+					GetItem(Key).RingBufferMode = RingBufferMode.RingBuffer;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -124,10 +124,10 @@ public class BnLINMonitorConfiguration : IBnLINMonitorConfigurationInternal, IBn
 		{
 			switch (GetItem(Key).RingBufferMode)
 			{
-				case RingBufferMode.StopOnOverflow:
+				case RingBufferMode.FixedBuffer:
 					return BufferMode.FixedBuffer;
-				case RingBufferMode.WrapAround:
-					return BufferMode.Ringbuffer;
+				case RingBufferMode.RingBuffer:
+					return BufferMode.RingBuffer;
 				default:
 					throw new ArgumentOutOfRangeException();
 			}

@@ -41,16 +41,16 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
 		switch (internalItem.ProtocolType)
 		{
 			case ProtocolType.CAN:
-			case ProtocolType.CANFD:
-				Logging.BusType = BusType.CAN;
+			case ProtocolType.J1939:
+				Logging.BusType = BusType.btCAN;
 				break;
 
 			case ProtocolType.LIN:
-				Logging.BusType = BusType.LIN;
+				Logging.BusType = BusType.btLIN;
 				break;
 
 			case ProtocolType.FlexRay:
-				Logging.BusType = BusType.FlexRay;
+				Logging.BusType = BusType.btFlexRay;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException();
@@ -344,13 +344,13 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
 
 		switch (BusType)
 		{
-			case BusType.FlexRay:
+			case BusType.btFlexRay:
 				internalBusType = ProtocolType.FlexRay;
 				break;
-			case BusType.CAN:
+			case BusType.btCAN:
 				internalBusType = ProtocolType.CAN;
 				break;
-			case BusType.LIN:
+			case BusType.btLIN:
 				internalBusType = ProtocolType.LIN;
 				break;
 			default:

@@ -37,10 +37,10 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         BnFilter ret =  new BnFilter(parent, internalItem, this, KeyAccess);
         switch (internalItem.ProtocolType)
         {
-          case BNA.ProtocolType.Asc1:
-          case BNA.ProtocolType.Ams:    ret.BusType = ControlDeskNG.BusType.Asc1; break;
-          case BNA.ProtocolType.Can:    ret.BusType = ControlDeskNG.BusType.Can; break;            
-          case BNA.ProtocolType.FlexRay: ret.BusType = ControlDeskNG.BusType.FlexRay; break;
+          case BNA.ProtocolType.CAN:
+          case BNA.ProtocolType.J1939:    ret.BusType = ControlDeskNG.BusType.btCAN; break;
+          case BNA.ProtocolType.LIN:    ret.BusType = ControlDeskNG.BusType.btLIN; break;            
+          case BNA.ProtocolType.FlexRay: ret.BusType = ControlDeskNG.BusType.btFlexRay; break;
           default : throw new ArgumentOutOfRangeException();
         }
 
@@ -382,12 +382,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       {
         throw new InvalidOperationException("Can not add to temporary collection.");
       }
-      BNA.ProtocolType protocol = BNA.ProtocolType.Asc1;
+      BNA.ProtocolType protocol = BNA.ProtocolType.CAN;
       switch (BusType)
       {
-        case ControlDeskNG.BusType.FlexRay: protocol = BNA.ProtocolType.FlexRay; break;
-        case ControlDeskNG.BusType.Asc1:    protocol = BNA.ProtocolType.Asc1; break;
-        case ControlDeskNG.BusType.Can:     protocol = BNA.ProtocolType.Can; break;
+        case ControlDeskNG.BusType.btFlexRay: protocol = BNA.ProtocolType.FlexRay; break;
+        case ControlDeskNG.BusType.btCAN:    protocol = BNA.ProtocolType.CAN; break;
+        case ControlDeskNG.BusType.btLIN:     protocol = BNA.ProtocolType.LIN; break;
         default: throw new ArgumentException("Unsupported bus type.");
       }
       BNAI.IBnMonitoringFilter item = GetItem(Key).Add(protocol);

@@ -381,14 +381,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             switch (internalItem.BusType)
             {
-                case BusNavigator.Automation.BusType.Can:
-                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.Can;
+                case BusNavigator.Automation.BusType.CAN:
+                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.btCAN;
                     break;
-                case BusNavigator.Automation.BusType.Dio:
-                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.Dio;
+                case BusNavigator.Automation.BusType.LIN:
+                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.btLIN;
                     break;
-                case BusNavigator.Automation.BusType.Aio:
-                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.Aio;
+                case BusNavigator.Automation.BusType.FlexRay:
+                    newBusSystem.BusType = ToolAutomation.ControlDeskNG.BusType.btFlexRay;
                     break;
                 default:
                     throw new System.ArgumentOutOfRangeException();

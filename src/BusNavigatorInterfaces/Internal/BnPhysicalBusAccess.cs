@@ -39,7 +39,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             Parent = parent;
             KeyAccess = keyAccess;
             Key = GetKey(controller);
-            BusType = BusType.Undefined;
+            BusType = BusType.btALL;
 
             Monitors = new BnMonitors(this, controller.Monitors, keyAccess);
             Loggers = new BnLoggers(this, controller.Loggings, keyAccess);
@@ -59,7 +59,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnMonitors monitors = new BnMonitors(this, null, KeyAccess);
             foreach (BnMonitor current in Monitors)
             {
-                if (current.BusType == BusType || BusType == BusType.Undefined)
+                if (current.BusType == BusType || BusType == BusType.btALL)
                 {
                     monitors.AddExistingItem(current, current.Key);
                 }
@@ -72,7 +72,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnLoggers loggers = new BnLoggers(this, null, KeyAccess);
             foreach (BnLogger current in Loggers)
             {
-                if (current.BusType == BusType || BusType == BusType.Undefined)
+                if (current.BusType == BusType || BusType == BusType.btALL)
                 {
                     loggers.AddExistingItem(current, current.Key);
                 }
@@ -85,7 +85,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnReplays replays = new BnReplays(this, null, KeyAccess);
             foreach (BnReplay current in Replays)
             {
-                if (current.BusType == BusType || BusType == BusType.Undefined)
+                if (current.BusType == BusType || BusType == BusType.btALL)
                 {
                     replays.AddExistingItem(current, current.Key);
                 }
@@ -98,7 +98,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnFilters filters = new BnFilters(this, null, KeyAccess);
             foreach (BnFilter current in Filters)
             {
-                if (current.BusType == BusType || BusType == BusType.Undefined)
+                if (current.BusType == BusType || BusType == BusType.btALL)
                 {
                     filters.AddExistingItem(current, current.Key);
                 }

@@ -150,11 +150,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 if ((GetItem(Key)).IsMonitoring)
                 {
-                    return ControlDeskNG.RunState.StateRunning;
+                    return ControlDeskNG.RunState.Running;
                 }
                 else
                 {
-                    return ControlDeskNG.RunState.StateStopped;
+                    return ControlDeskNG.RunState.Stopped;
                 }
             }
         }
@@ -227,7 +227,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             Key = GetKey(monitor);
 
-            BusType = BusType.BTypeCan;
+            BusType = BusType.btCAN;
             Collection = collection;
 
             Configuration = new BnCANMonitorConfiguration(this, monitor.HostMonitoringOptions, KeyAccess);

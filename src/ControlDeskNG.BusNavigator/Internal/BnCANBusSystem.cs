@@ -28,7 +28,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = GetKey(hardware);
-            this.BusType = BusType.eBT_CAN;
+            this.BusType = BusType.btCAN;
             this.PhysicalBusAccesses = new BnPhysicalCANBusAccesses(this, hardware.Controllers, keyAccess);
             this.Monitors = new BnCANMonitors(this, hardware.Monitors, keyAccess);
             this.Loggers = new BnCANLoggers(this, hardware.Loggings, keyAccess);

@@ -166,7 +166,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     throw new ArgumentException("LogFileFullPath should not be null or empty.");
                 }
-                if ((this.Parent.State != RunState.eRSTOP) || (this.Parent.Activated))
+                if ((this.Parent.State != RunState.Stopped) || (this.Parent.Activated))
                 {
                     throw new InvalidOperationException("Logger must be stopped and deactivated to configure it.");
                 }
@@ -185,7 +185,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if ((this.Parent.State != RunState.eRSTOP) || (this.Parent.Activated))
+                if ((this.Parent.State != RunState.Stopped) || (this.Parent.Activated))
                 {
                     throw new InvalidOperationException("Logger must be stopped and deactivated to configure it.");
                 }
@@ -204,7 +204,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             set
             {
-                if ((this.Parent.State != RunState.eRSTOP) || (this.Parent.Activated))
+                if ((this.Parent.State != RunState.Stopped) || (this.Parent.Activated))
                 {
                     throw new InvalidOperationException("Logger must be stopped and deactivated to configure it.");
                 }

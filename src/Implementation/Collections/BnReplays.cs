@@ -364,20 +364,20 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             if( IsTemporary )
                 throw new InvalidOperationException("Can not add to temporary collection.") ;
-            ProtocolType protocolType = ProtocolType.Can;
+            ProtocolType protocolType = ProtocolType.CAN;
 
             switch (BusType)
             {
-                case BusType.BUS_TYPE_CAN:
-                    protocolType = ProtocolType.Can;
+                case BusType.btCAN:
+                    protocolType = ProtocolType.CAN;
                     break;
 
-                case BusType.BUS_TYPE_FLEXRAY_2_0:
-                    protocolType = ProtocolType.Flexray;
+                case BusType.btFlexRay:
+                    protocolType = ProtocolType.FlexRay;
                     break;
 
-                case BusType.BUS_TYPE_LIN:
-                    protocolType = ProtocolType.Lin;
+                case BusType.btLIN:
+                    protocolType = ProtocolType.LIN;
                     break;
 
                 default:
@@ -485,17 +485,17 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnReplay replay = new BnReplay(parent , internalItem , this , KeyAccess );
             switch (internalItem.ProtocolType)
             {
-                case ProtocolType.Can:
-                case ProtocolType.J1722:
-                    replay.BusType = BusType.BUS_TYPE_CAN;
+                case ProtocolType.CAN:
+                case ProtocolType.J1939:
+                    replay.BusType = BusType.btCAN;
                     break;
 
-                case ProtocolType.Lin:
-                    replay.BusType = BusType.BUS_TYPE_LIN;
+                case ProtocolType.LIN:
+                    replay.BusType = BusType.btLIN;
                     break;
 
-                case ProtocolType.Flexray:
-                    replay.BusType = BusType.BUS_TYPE_FLEXRAY_2_0;
+                case ProtocolType.FlexRay:
+                    replay.BusType = BusType.btFlexRay;
                     break;
 
                 default:

@@ -13,7 +13,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     [ComVisible(true)]
     [ComDefaultInterface(typeof(torneTec.ToolAutomation.ControlDeskNG.IBnFilter))]
     [SuppressMessage("Microsoft.Design", "CA1011")]
-    public class BnFilter : torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFilterInternal
+    public class BnFilter : torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFilterInternal, torneTec.ToolAutomation.ControlDeskNG.IBnFilter
     {
         IAutomationDispatcher dispatcher = new AutomationDispatcher();
 
@@ -171,7 +171,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.KeyAccess = keyAccess;
             this.Key = GetKey(monitoringFilter);
 
-            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.None;
+            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btALL;
             this.Collection = collection;
 
             this.Monitors = new BnMonitors(this, monitoringFilter.Monitors, keyAccess);
@@ -210,7 +210,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             foreach (BnMonitor monitor in this.Monitors)
             {
-                if (monitor.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.None))
+                if (monitor.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.btALL))
                 {
                     monitors.AddExistingItem(monitor, monitor.Key);
                 }
@@ -225,7 +225,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             foreach (BnLogger logger in this.Loggers)
             {
-                if (logger.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.None))
+                if (logger.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.btALL))
                 {
                     loggers.AddExistingItem(logger, logger.Key);
                 }
@@ -240,7 +240,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             foreach (BnReplay replay in this.Replays)
             {
-                if (replay.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.None))
+                if (replay.BusType.Equals(BusType) || BusType.Equals(ControlDeskNG.BusType.btALL))
                 {
                     replays.AddExistingItem(replay, replay.Key);
                 }

@@ -12,7 +12,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     [ComVisible(true)]
     [ComDefaultInterface(typeof(torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayBusSystem))]
     [SuppressMessage("Microsoft.Maintainability", "CA1506")]
-    public class BnFlexRayBusSystem : torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayBusSystemInternal
+    public class BnFlexRayBusSystem : torneTec.ToolAutomation.ControlDeskNG.Internal.IBnFlexRayBusSystemInternal, torneTec.ToolAutomation.ControlDeskNG.IBnFlexRayBusSystem
     {
         IAutomationDispatcher dispatcher = new AutomationDispatcher();
 
@@ -176,7 +176,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.KeyAccess = keyAccess;
             this.Key = GetKey(hardware);
 
-            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.FlexRay;
+            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btFlexRay;
 
             this.PhysicalBusAccesses = new BnPhysicalFlexRayBusAccesses(this, hardware.Controllers, keyAccess);
             this.Monitors = new BnFlexRayMonitors(this, hardware.Monitors, keyAccess);

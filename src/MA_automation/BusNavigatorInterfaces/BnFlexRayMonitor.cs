@@ -9,6 +9,7 @@ using torneTec.ToolAutomation.ControlDeskNG;
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 {
+    using IBnMonitor = torneTec.BusNavigator.Automation.Internal.IBnMonitor;
     [ClassInterface(ClassInterfaceType.None)]
     [ComDefaultInterface(typeof(IBnFlexRayMonitor))]
     [ComVisible(true)]
@@ -139,7 +140,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             Parent = parent;
             KeyAccess = keyAccess;
             Key = GetKey(monitor);
-            BusType = BusType.FlexRay;
+            BusType = BusType.btFlexRay;
             Collection = collection;
             Configuration = new BnFlexRayMonitorConfiguration(this, monitor.HostMonitoringOptions, KeyAccess);
         }

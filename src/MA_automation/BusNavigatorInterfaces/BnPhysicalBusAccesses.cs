@@ -140,14 +140,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             BnPhysicalBusAccess newItem = new BnPhysicalBusAccess(parent, internalItem, null, KeyAccess);
             switch (controllerHardware.BusType)
             {
-                case torneTec.BusNavigator.Automation.BusType.Can:
-                    newItem.BusType = BusType.Can;
+                case torneTec.BusNavigator.Automation.BusType.CAN:
+                    newItem.BusType = BusType.btCAN;
                     break;
-                case torneTec.BusNavigator.Automation.BusType.Lin:
-                    newItem.BusType = BusType.Lin;
+                case torneTec.BusNavigator.Automation.BusType.LIN:
+                    newItem.BusType = BusType.btLIN;
                     break;
                 case torneTec.BusNavigator.Automation.BusType.FlexRay:
-                    newItem.BusType = BusType.FlexRay;
+                    newItem.BusType = BusType.btFlexRay;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -21,7 +21,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         private IBusAccessManager _keyaccess;
 
         private IAutomationDispatcher dispatcher = new AutomationDispatcher();
-        private global::torneTec.BusNavigator.Automation.ProtocolType _protocoltype = global::torneTec.BusNavigator.Automation.ProtocolType.PROT_FLEXRAY;
+        private global::torneTec.BusNavigator.Automation.ProtocolType _protocoltype = global::torneTec.BusNavigator.Automation.ProtocolType.FlexRay;
 
         #region Constructor
         /// <summary>Internal only: Constructor.</summary>

@@ -63,7 +63,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		IDictionary<string, IBnLINFilterInternal> _cache;
 		IEnumerator _internalenumerator;
 		torneTec.BusNavigator.Accessor.IBusAccessManager _keyaccess;
-		torneTec.BusNavigator.Automation.ProtocolType _protocoltype=  torneTec.BusNavigator.Automation.ProtocolType.ProtocolType_Lin;
+		torneTec.BusNavigator.Automation.ProtocolType _protocoltype=  torneTec.BusNavigator.Automation.ProtocolType.LIN;
 		#endregion
 		#region Attribute Properties of IBnLINFilters 
 

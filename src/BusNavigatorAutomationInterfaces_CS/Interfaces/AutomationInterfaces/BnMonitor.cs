@@ -368,7 +368,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			Parent=parent;
 			KeyAccess = keyAccess;
 			Key = GetKey(monitor);
-			BusType=BusType.BusType_Invalid; 
+			BusType=BusType.btALL; 
 			Collection = collection;
 			Configuration = new BnMonitorConfiguration(this, monitor.HostMonitoringOptions, KeyAccess);
 		}

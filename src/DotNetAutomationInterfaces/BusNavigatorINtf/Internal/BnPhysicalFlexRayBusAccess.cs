@@ -120,7 +120,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = this.GetKey(controller);
-            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btFLEXRAY;
+            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btFlexRay;
             this.Monitors = new BnFlexRayMonitors(this, controller.Monitors, keyAccess);
             this.Loggers = new BnFlexRayLoggers(this, controller.Loggings, keyAccess);
             this.Filters = new BnFlexRayFilters(this, controller.Filters, keyAccess);

@@ -274,12 +274,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 switch(GetItem(Key).RepeatType)
                 {
-                    case torneTec.BusNavigator.Automation.RepeatType.ByDuration:
-                        return ReplayMode.Duration;
-                    case torneTec.BusNavigator.Automation.RepeatType.ByPasses:
-                        return ReplayMode.Passes;
-                    case torneTec.BusNavigator.Automation.RepeatType.ByUser:
-                        return ReplayMode.Continuous;
+                    case torneTec.BusNavigator.Automation.RepeatType.RepeatOnDuration:
+                        return ReplayMode.rmDuration;
+                    case torneTec.BusNavigator.Automation.RepeatType.RepeatOnNumberOfPasses:
+                        return ReplayMode.rmNOP;
+                    case torneTec.BusNavigator.Automation.RepeatType.NoRepeat:
+                        return ReplayMode.rmNoRepeat;
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
@@ -291,14 +291,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     throw new InvalidOperationException("Replay must be stopped and deactivated to configure it.");
                 switch(value)
                 {
-                    case ReplayMode.Duration:
-                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.ByDuration;
+                    case ReplayMode.rmDuration:
+                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.RepeatOnDuration;
                         break;
-                    case ReplayMode.Continuous:
-                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.ByUser;
+                    case ReplayMode.rmNoRepeat:
+                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.NoRepeat;
                         break;
-                    case ReplayMode.Passes:
-                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.ByPasses;
+                    case ReplayMode.rmNOP:
+                        GetItem(Key).RepeatType = torneTec.BusNavigator.Automation.RepeatType.RepeatOnNumberOfPasses;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

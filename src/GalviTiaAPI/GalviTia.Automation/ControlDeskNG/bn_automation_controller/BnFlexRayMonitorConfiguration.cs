@@ -1,12 +1,10 @@
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using GalviTia.Automation.Design;
 using GalviTia.Automation.Util;
 
 using torneTec.BusNavigator.Automation;
 using torneTec.ToolAutomation.ControlDeskNG;
-using torneTec.ToolAutomation.ControlDeskNG.Design;
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 {
@@ -81,7 +79,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             get { return ((int)(GetItem(Key).RingBufferSize)); }
             set
             {
-                if((Parent.State != RunState.RunState_Stopped))
+                if((Parent.State != RunState.Stopped))
                 {
                     throw new System.InvalidOperationException("Monitor must be stopped to configure it.");
                 }
@@ -98,27 +96,27 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 switch (GetItem(Key).RingBufferMode)
                 {
-                    case RingBufferMode.RingBufferMode_FixedBuffer:
-                        return BufferMode.BufferMode_FixedBuffer;
-                    case RingBufferMode.RingBufferMode_RingBuffer:
-                        return BufferMode.BufferMode_RingBuffer;
+                    case RingBufferMode.FixedBuffer:
+                        return BufferMode.FixedBuffer;
+                    case RingBufferMode.RingBuffer:
+                        return BufferMode.RingBuffer;
                     default:
                         throw new System.ArgumentOutOfRangeException();
                 }
             }
             set
             {
-                if((Parent.State != RunState.RunState_Stopped))
+                if((Parent.State != RunState.Stopped))
                 {
                     throw new System.InvalidOperationException("Monitor must be stopped to configure it.");
                 }
                 switch (value)
                 {
-                    case BufferMode.BufferMode_FixedBuffer:
-                        GetItem(Key).RingBufferMode = RingBufferMode.RingBufferMode_FixedBuffer;
+                    case BufferMode.FixedBuffer:
+                        GetItem(Key).RingBufferMode = RingBufferMode.FixedBuffer;
                         break;
-                    case BufferMode.BufferMode_RingBuffer:
-                        GetItem(Key).RingBufferMode = RingBufferMode.RingBufferMode_RingBuffer;
+                    case BufferMode.RingBuffer:
+                        GetItem(Key).RingBufferMode = RingBufferMode.RingBuffer;
                         break;
                     default:
                         throw new System.ArgumentOutOfRangeException();
@@ -134,7 +132,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             get { return GetItem(Key).UpdateRate; }
             set
             {
-                if((Parent.State != RunState.RunState_Stopped))
+                if((Parent.State != RunState.Stopped))
                 {
                     throw new System.InvalidOperationException("Monitor must be stopped to configure it.");
                 }

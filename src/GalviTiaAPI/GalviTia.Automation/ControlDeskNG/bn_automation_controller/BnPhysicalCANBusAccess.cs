@@ -2,14 +2,12 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using GalviTia.Automation.Design;
 using GalviTia.Automation.Util;
 
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.ToolAutomation.ControlDeskNG;
-using torneTec.ToolAutomation.ControlDeskNG.Design;
 
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
@@ -150,7 +148,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             KeyAccess = keyAccess;
             Key = GetKey(controller);
 
-            this.BusType = BusType.BusType_CAN;
+            this.BusType = BusType.btCAN;
 
             Monitors = new BnCANMonitors(this, controller.Monitors, keyAccess);
 

@@ -94,13 +94,13 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     case global::torneTec.BusNavigator.Automation.ProtocolType.CAN:
                     case global::torneTec.BusNavigator.Automation.ProtocolType.J1939:
-                        monitor.BusType = ControlDeskNG.BusType.CAN;
+                        monitor.BusType = ControlDeskNG.BusType.btCAN;
                         break;
                     case global::torneTec.BusNavigator.Automation.ProtocolType.LIN:
-                        monitor.BusType = ControlDeskNG.BusType.LIN;
+                        monitor.BusType = ControlDeskNG.BusType.btLIN;
                         break;
                     case global::torneTec.BusNavigator.Automation.ProtocolType.FlexRay:
-                        monitor.BusType = ControlDeskNG.BusType.FlexRay;
+                        monitor.BusType = ControlDeskNG.BusType.btFlexRay;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -383,13 +383,13 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		torneTec.BusNavigator.Automation.ProtocolType protocoltype = global::torneTec.BusNavigator.Automation.ProtocolType.CAN;
 		switch (BusType)
 		{
-			case torneTec.ToolAutomation.ControlDeskNG.BusType.FlexRay:
+			case torneTec.ToolAutomation.ControlDeskNG.BusType.btFlexRay:
 				protocoltype = torneTec.BusNavigator.Automation.ProtocolType.FlexRay;
 				break;
-			case torneTec.ToolAutomation.ControlDeskNG.BusType.CAN:
+			case torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN:
 				protocoltype = torneTec.BusNavigator.Automation.ProtocolType.CAN;
 				break;
-			case torneTec.ToolAutomation.ControlDeskNG.BusType.LIN:
+			case torneTec.ToolAutomation.ControlDeskNG.BusType.btLIN:
 				protocoltype = torneTec.BusNavigator.Automation.ProtocolType.LIN;
 				break;
 			default:

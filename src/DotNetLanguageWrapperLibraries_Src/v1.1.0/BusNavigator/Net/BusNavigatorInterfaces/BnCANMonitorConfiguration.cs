@@ -188,10 +188,10 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			get { 
                 switch(GetItem(Key).RingBufferMode)
                 {
-                    case RingBufferMode.StopWhenFull:
-                        return BufferMode.Fixed;
-                    case RingBufferMode.OverwriteWhenFull:
-                        return BufferMode.Ring;
+                    case RingBufferMode.FixedBuffer:
+                        return BufferMode.FixedBuffer;
+                    case RingBufferMode.RingBuffer:
+                        return BufferMode.RingBuffer;
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
@@ -202,11 +202,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 switch(value)
                 {
-                    case BufferMode.Fixed:
-                        GetItem(Key).RingBufferMode = RingBufferMode.StopWhenFull;
+                    case BufferMode.FixedBuffer:
+                        GetItem(Key).RingBufferMode = RingBufferMode.FixedBuffer;
                         break;
-                    case BufferMode.Ring:
-                        GetItem(Key).RingBufferMode = RingBufferMode.OverwriteWhenFull;
+                    case BufferMode.RingBuffer:
+                        GetItem(Key).RingBufferMode = RingBufferMode.RingBuffer;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

@@ -21,7 +21,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         #region member variables
         private IAutomationDispatcher dispatcher = new AutomationDispatcher();
         private object _parent;
-        private ProtocolType _protocoltype = ProtocolType.Linbus;
+        private ProtocolType _protocoltype = ProtocolType.LIN;
         private string _key;
         private IDictionary<string, IBnLINLoggerInternal> _cache;
         private System.Collections.IEnumerator _internalenumerator;

@@ -12,7 +12,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 	[System.Runtime.InteropServices.ComVisible(true)]
 	[System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
 	public class BnLINMonitor : 
-		IBnLINMonitorInternal
+		IBnLINMonitorInternal, torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor
 	{
         public BnLINMonitor(object parent, IBnMonitor monitor, IBnCollectionClearRemoveInternal collection, IBusAccessManager keyAccess)
         {
@@ -20,7 +20,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.KeyAccess = keyAccess;
             this.Key = this.GetKey(monitor);
 
-            this.BusType = BusType.LIN;
+            this.BusType = BusType.btLIN;
             this.Collection = collection;
 
             this.Configuration = new BnLINMonitorConfiguration( this, monitor.HostMonitoringOptions, this.KeyAccess);

@@ -13,7 +13,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 	[System.Runtime.InteropServices.ComDefaultInterface(typeof(torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses))]
 	[System.Runtime.InteropServices.ComVisible(true)]
 	public class BnPhysicalCANBusAccesses :
-		IBnPhysicalCANBusAccessesInternal
+		IBnPhysicalCANBusAccessesInternal, torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses, System.Collections.IEnumerable, System.Collections.IEnumerator
 	{   
 		public BnPhysicalCANBusAccesses(IBnCANBusSystemInternal parent, IBnControllers childCollection, IBusAccessManager keyAccess) 
 		{

@@ -9,7 +9,6 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 	using torneTec.BusNavigator.Accessor;
 	using torneTec.BusNavigator.Automation;
-	using torneTec.BusNavigator.Automation.Internal.Project;
 
 	using torneTec.ToolAutomation.ControlDeskNG;
 
@@ -260,7 +259,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			Parent = parent;
 			KeyAccess = keyAccess;
 			Key = GetKey(logger);
-			BusType = CmnDsTypes.BusType.CAN;
+			BusType = CmnDsTypes.BusType.btCAN;
 			Collection = collection;
 			Configuration = new BnLoggerConfiguration(this, logger.HostLoggingOptions, KeyAccess);
 		}

@@ -22,7 +22,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             this.Parent = parent;
             this.KeyAccess = keyAccess;
             this.Key = this.GetKey(logger);
-            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.LINBus;
+            this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btLIN;
             this.Collection = collection;
             this.Configuration = new BnLINLoggerConfiguration(this, logger.HostLoggingOptions, this.KeyAccess);
         }
@@ -236,9 +236,9 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 if (this.GetItem(this.Key).IsLoggingRunning)
                 {
-                    return torneTec.ToolAutomation.ControlDeskNG.RunState.RunStateRunning;
+                    return torneTec.ToolAutomation.ControlDeskNG.RunState.Running;
                 }
-                return torneTec.ToolAutomation.ControlDeskNG.RunState.RunStateStopped;
+                return torneTec.ToolAutomation.ControlDeskNG.RunState.Stopped;
             }
         }
 

@@ -273,7 +273,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
           foreach (IBnBusSystemInternal busSystem in busPlatform.BusSystems)
           {
-            if (busSystem.BusType == BusType || BusType == torneTec.ToolAutomation.ControlDeskNG.BusType.busNone)
+            if (busSystem.BusType == BusType || BusType == torneTec.ToolAutomation.ControlDeskNG.BusType.btALL)
             {
               result.AddExistingItem(system, system.Key);
             }

@@ -52,13 +52,13 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       {
         switch (hardware.BusType)
         {
-          case BusType.busFlexray:
+          case BusType.FlexRay:
             this.FlexRayBusSystem = new BnFlexRayBusSystem(this, hardware, keyAccess);
             break;
-          case BusType.busCan:
+          case BusType.CAN:
             this.CANBusSystem = new BnCANBusSystem(this, hardware, keyAccess);
             break;
-          case BusType.busLin:
+          case BusType.LIN:
             this.LINBusSystem = new BnLINBusSystem(this, hardware, keyAccess);
             break;
           default:
@@ -273,7 +273,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       BnBusSystems result = new BnBusSystems(this, null, this.KeyAccess);
       foreach (BnBusSystem system in this.BusSystems)
       {
-        if (system.BusType == BusType || BusType == torneTec.ToolAutomation.ControlDeskNG.BusType.busNone)
+        if (system.BusType == BusType || BusType == torneTec.ToolAutomation.ControlDeskNG.BusType.btALL)
         {
           result.AddExistingItem(system, system.Key);
         }

@@ -40,7 +40,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       this.KeyAccess = keyAccess;
       this.Key = this.GetKey(replay);
 
-      this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.busCan;
+      this.BusType = torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN;
       this.Collection = collection;
 
       this.Configuration = new BnCANReplayConfiguration(this, replay, this.KeyAccess);
@@ -196,7 +196,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return this.GetItem(this.Key).IsReplayRunning ? torneTec.ToolAutomation.ControlDeskNG.RunState.stateRunning : torneTec.ToolAutomation.ControlDeskNG.RunState.stateStopped;
+        return this.GetItem(this.Key).IsReplayRunning ? torneTec.ToolAutomation.ControlDeskNG.RunState.Running : torneTec.ToolAutomation.ControlDeskNG.RunState.Stopped;
       }
     }
 
