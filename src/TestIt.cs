@@ -138,7 +138,7 @@ namespace Test
 
                 _s1 = _bnplatform.Parent;
                 b = _bnplatform.BusSystems;
-                BusPlatformType _platformType = _bnplatform.Platform;
+                object _platformType = _bnplatform.Platform;
 
                 BusType _bt = default(BusType);
                 b = _bnplatform.GetBusSystems(_bt);
@@ -168,8 +168,8 @@ namespace Test
                 _busType = default(BusType);
                 _bnbussystem.GetFilters(_busType);
 
-                _bncanbussystem = (IBnCANBusSystem)_bnplatform.GetBusSystems(BusType.btCAN).Item(0);
-                _bus1 = (IBnBusSystem)_bncanbussystem;
+                _bncanbussystem = _bnplatform.CANBusSystem;
+                _bus1 = (IBnBusSystem)_bnplatform.GetBusSystems(BusType.btCAN).Item(0);
                 _bus2 = _bus1 as IBnCANBusSystem;
                 _bus2 = _bncanbussystem;
                 _collection = _bncanbussystem.PhysicalBusAccesses;
@@ -178,14 +178,14 @@ namespace Test
                 _collection = _bncanbussystem.Filters;
 
                 _busType = BusType.btLIN;
-                _bnlinbussystem = (IBnLINBusSystem)_bnplatform.GetBusSystems(_busType).Item(0);
+                _bnlinbussystem = _bnplatform.LINBusSystem;
                 _collection = _bnlinbussystem.PhysicalBusAccesses;
                 _collection = _bnlinbussystem.Monitors;
                 _collection = _bnlinbussystem.Loggers;
                 _collection = _bnlinbussystem.Filters;
 
                 _busType = BusType.btFlexRay;
-                _bnflexraybussystem = (IBnFlexRayBusSystem)_bnplatform.GetBusSystems(_busType).Item(0);
+                _bnflexraybussystem = _bnplatform.FlexRayBusSystem;
                 _collection = _bnflexraybussystem.PhysicalBusAccesses;
                 _collection = _bnflexraybussystem.Monitors;
                 _collection = _bnflexraybussystem.Loggers;
@@ -197,7 +197,7 @@ namespace Test
             {
                 BusType _busType;
 
-                _bnphysicalbusaccess = (IBnPhysicalBusAccess)_bnflexraybussystem.PhysicalBusAccesses.Item(0);
+                _bnphysicalbusaccess = ((IBnBusSystem)_bnplatform.GetBusSystems(BusType.btFlexRay).Item(0)).PhysicalBusAccesses.Item(0);
                 _busType = _bnphysicalbusaccess.BusType;
 
                 _busType = default(BusType);
@@ -256,7 +256,7 @@ namespace Test
                 j = _bnphysicalflexraybusaccess.Loggers;
 
                 IBnFlexRayFilters j6_2 = _bnphysicalflexraybusaccess.Filters;
-                _bnfilter = (IBnFilter)j6_2.Item(0);
+                _bnfilter = _bnphysicalbusaccess.Filters.Item(0);
             }
 
             /* members of IBnFilter */
@@ -283,7 +283,7 @@ namespace Test
                 /* CAN */
                 _bncanfilter = _bnphysicalcanbusaccess.Filters.Item(0);
 
-                b = _bncanfilter.Parent;
+                b = (IBnPhysicalCANBusAccess)_bncanfilter.Parent;
 
                 j = _bncanfilter.Monitors;
                 j = _bncanfilter.Loggers;
@@ -299,7 +299,7 @@ namespace Test
                 /* LIN */
                 _bnlinfilter = _bnphysicallinbusaccess.Filters.Item(0);
 
-                b = _bnlinfilter.Parent;
+                b = (IBnPhysicalLINBusAccess)_bnlinfilter.Parent;
 
                 j = _bnlinfilter.Monitors;
                 j = _bnlinfilter.Loggers;
@@ -314,7 +314,7 @@ namespace Test
                 /* FlexRay */
                 _bnflexrayfilter = _bnphysicalflexraybusaccess.Filters.Item(0);
 
-                b = _bnflexrayfilter.Parent;
+                b = (IBnPhysicalFlexRayBusAccess)_bnflexrayfilter.Parent;
 
                 j = _bnflexrayfilter.Monitors;
                 j = _bnflexrayfilter.Loggers;
@@ -323,7 +323,7 @@ namespace Test
             /* members of IBnMonitor */
             /*************************/
             {
-                _bnmonitor = (IBnMonitor)_bncanfilter.Monitors.Item(0);
+                _bnmonitor = _bnbussystem.Monitors.Item(0);
                 BusType _eType = _bnmonitor.BusType;
                 RunState _runState = _bnmonitor.State;
 
@@ -335,7 +335,7 @@ namespace Test
                 int resyncMode;
 
                 sFileName = "aString";
-                eLogFileFormat = LogFileFormat.mdfVersion2;
+                eLogFileFormat = LogFileFormat.lffMDF;
                 _bnmonitor.SaveData(sFileName, eLogFileFormat);
                 sFileName = "aString";
                 resyncMode = 0;
@@ -349,7 +349,7 @@ namespace Test
 
                 /* CAN */
                 _bncanmonitor = _bncanfilter.Monitors.Item(0);
-                b = _bncanmonitor.Parent;
+                b = (IBnCANFilter)_bncanmonitor.Parent;
                 _canmonitorconfiguration = _bncanmonitor.Configuration;
             }
 
@@ -361,7 +361,7 @@ namespace Test
 
                 /* LIN */
                 _bnlinmonitor = _bnlinfilter.Monitors.Item(0);
-                c = _bnlinmonitor.Parent;
+                c = (IBnLINFilter)_bnlinmonitor.Parent;
                 d = _bnlinmonitor.Configuration;
 
                 _bnlinmonitor.Remove();
@@ -375,7 +375,7 @@ namespace Test
 
                 /* FlexRay */
                 _bnflexraymonitor = _bnflexrayfilter.Monitors.Item(0);
-                _filter = _bnflexraymonitor.Parent;
+                _filter = (IBnFlexRayFilter)_bnflexraymonitor.Parent;
                 _configuration = _bnflexraymonitor.Configuration;
 
                 _bnflexraymonitor.Remove();
@@ -387,7 +387,7 @@ namespace Test
                 int _bufferSize;
                 BufferMode _bufferMode;
 
-                _bnmonitorconfiguration = (IBnMonitorConfiguration)_canmonitorconfiguration;
+                _bnmonitorconfiguration = _bnmonitor.Configuration;
 
                 _bufferSize = _bnmonitorconfiguration.BufferSize;
                 _bnmonitorconfiguration.BufferSize = _bufferSize;
@@ -419,7 +419,7 @@ namespace Test
             /************************/
             {
                 bool b;
-                _bnlogger = (IBnLogger)_bnflexrayfilter.Loggers.Item(0);
+                _bnlogger = _bnbussystem.Loggers.Item(0);
                 BusType _eType;
                 _eType = _bnlogger.BusType;
                 b = _bnlogger.Activated;
@@ -439,7 +439,7 @@ namespace Test
                 /* CAN */
                 _bncanlogger = _bncanfilter.Loggers.Item(0);
 
-                b = _bncanlogger.Parent;
+                b = (IBnCANFilter)_bncanlogger.Parent;
                 c = _bncanlogger.Configuration;
 
                 _bncanlogger.Remove();
@@ -453,7 +453,7 @@ namespace Test
                 /* LIN */
                 _bnlinlogger = _bnlinfilter.Loggers.Item(0);
 
-                b = _bnlinlogger.Parent;
+                b = (IBnLINFilter)_bnlinlogger.Parent;
                 _linloggerconfiguration = _bnlinlogger.Configuration;
             }
 
@@ -466,7 +466,7 @@ namespace Test
                 /* FlexRay */
                 _bnflexraylogger = _bnflexrayfilter.Loggers.Item(0);
 
-                b = _bnflexraylogger.Parent;
+                b = (IBnFlexRayFilter)_bnflexraylogger.Parent;
                 c = _bnflexraylogger.Configuration;
 
                 _bnflexraylogger.Remove();
@@ -479,7 +479,7 @@ namespace Test
                 double d;
                 bool b;
 
-                _bnloggerconfiguration = (IBnLoggerConfiguration)_linloggerconfiguration;
+                _bnloggerconfiguration = _bnsystem.GetAllLoggers(BusType.btLIN).Item(0).Configuration;
 
                 s = _bnloggerconfiguration.LogFileFullPath;
                 _bnloggerconfiguration.LogFileFullPath = s;
@@ -501,7 +501,7 @@ namespace Test
             /************************/
             {
                 bool b;
-                _bnreplay = (IBnReplay)_bncanfilter.Replays.Item(0);
+                _bnreplay = _bnsystem.GetAllReplays(BusType.btCAN).Item(0);
                 BusType _eType;
                 _bnreplay.Name = "CANReplay";
                 _eType = _bnreplay.BusType;
@@ -520,11 +520,11 @@ namespace Test
                 IBnCANFilter _parent;
                 IBnCANReplayConfiguration _configuration;
 
-                _bncanreplay = _bnreplay as IBnCANReplay;
-                _parent = _bncanreplay.Parent;
+                _bncanreplay = _bncanfilter.Replays.Item(0);
+                _parent = (IBnCANFilter)_bncanreplay.Parent;
                 _configuration = _bncanreplay.Configuration;
 
-                _bnreplayconfiguration = (IBnReplayConfiguration)_configuration;
+                _bnreplayconfiguration = _bnreplay.Configuration;
             }
 
             /* members of IBnReplayConfiguration */

@@ -57,20 +57,20 @@ namespace Test
           names.Add(item.Name);
         }
 
-        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnCANLogger item in system.GetAllLoggers(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
+        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnLogger item in system.GetAllLoggers(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
         {
           names.Add(item.Name);
         }
-        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnCANReplay item in system.GetAllReplays(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
+        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnReplay item in system.GetAllReplays(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
         {
           names.Add(item.Name);
         }
-        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnCANFilter item in system.GetAllFilters(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
+        foreach (torneTec.ToolAutomation.ControlDeskNG.IBnFilter item in system.GetAllFilters(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))
         {
           names.Add(item.Name);
         }
 
-        torneTec.ToolAutomation.ControlDeskNG.IBnBusSystem busSystem = bnv.Systems.Item(0).BusPlatforms.Item(0).BusSystems.Item(0);
+        torneTec.ToolAutomation.ControlDeskNG.IBnBusSystem busSystem = (torneTec.ToolAutomation.ControlDeskNG.IBnBusSystem)bnv.Systems.Item(0).BusPlatforms.Item(0).BusSystems.Item(0);
       }
       catch (Exception)
       {
