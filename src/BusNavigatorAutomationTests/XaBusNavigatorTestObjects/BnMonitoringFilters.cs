@@ -76,6 +76,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
         public void Remove(IBnMonitoringFilter MonitoringFilter)
         {
             filters.Remove(MonitoringFilter);
+            (MonitoringFilter as IIdentity).IsValid = false;
         }
 
         public IBnMonitoringFilter Add(torneTec.BusNavigator.Automation.ProtocolType protocolType)
