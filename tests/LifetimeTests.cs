@@ -2,16 +2,12 @@ using System;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.ToolAutomation.ControlDeskNG;
 using Xunit;
+using static BusNavigatorAutomation.Tests.Root;
 
 namespace BusNavigatorAutomation.Tests
 {
     public class LifetimeTests
     {
-        private static void AssertNotValid(Action call)
-        {
-            Assert.Equal("Object is not valid any more.", Assert.Throws<NullReferenceException>(call).Message);
-        }
-
         // Job 13: a removed object answers that it is not valid any more; the others still answer.
         [Fact]
         public void ARemovedMonitorIsNotValidAnyMore()

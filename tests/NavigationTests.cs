@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.ToolAutomation.ControlDeskNG;
 using Xunit;
+using static BusNavigatorAutomation.Tests.Root;
 
 namespace BusNavigatorAutomation.Tests
 {
     public class NavigationTests
     {
         private static readonly BusType[] AllBusTypes = { BusType.btALL, BusType.btCAN, BusType.btLIN, BusType.btFlexRay };
-
-        private static void AssertNotValid(Action call)
-        {
-            Assert.Equal("Object is not valid any more.", Assert.Throws<NullReferenceException>(call).Message);
-        }
 
         // Job 2: the systems are counted, found by index and by name, enumerated, and queried by bus type.
         [Fact]

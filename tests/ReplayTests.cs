@@ -3,6 +3,7 @@ using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.ToolAutomation.ControlDeskNG;
 using torneTec.ToolAutomation.ControlDeskNG.Internal;
 using Xunit;
+using static BusNavigatorAutomation.Tests.Root;
 using CoreReplay = torneTec.BusNavigator.Automation.Internal.IBnReplay;
 using RepeatType = torneTec.BusNavigator.Automation.RepeatType;
 
@@ -20,11 +21,6 @@ namespace BusNavigatorAutomation.Tests
         private static IBnCANReplays CANReplays(IBnBusNavigator root)
         {
             return root.Systems.Item(0).BusPlatforms.Item(0).CANBusSystem.PhysicalBusAccesses.Item(0).Replays;
-        }
-
-        private static void AssertNotValid(Action call)
-        {
-            Assert.Equal("Object is not valid any more.", Assert.Throws<NullReferenceException>(call).Message);
         }
 
         // Job 10: add, find, run, remove and clear replays in the generic and the typed CAN collection.

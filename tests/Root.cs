@@ -1,7 +1,9 @@
+using System;
 using torneTec.BusNavigator.Automation.Internal.Test;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.ToolAutomation.ControlDeskNG;
 using torneTec.ToolAutomation.ControlDeskNG.Internal;
+using Xunit;
 
 namespace BusNavigatorAutomation.Tests
 {
@@ -16,6 +18,12 @@ namespace BusNavigatorAutomation.Tests
         public static IBnBusNavigator Create(BusAccessManager keyAccess)
         {
             return new BnBusNavigator(XaBusNavigator.CreateExample(), keyAccess);
+        }
+
+        /// <summary>Asserts that the call answers that its object is not valid any more.</summary>
+        public static void AssertNotValid(Action call)
+        {
+            Assert.Equal("Object is not valid any more.", Assert.Throws<NullReferenceException>(call).Message);
         }
     }
 }
