@@ -127,7 +127,7 @@ namespace BusNavigatorAutomation.Tests
             system.Filters.Add(BusType.btFlexRay, "FlexRay");
 
             IBnFilters temporary = system.GetFilters(BusType.btCAN);
-            Assert.Equal(2, temporary.Count);
+            Assert.Equal(3, temporary.Count);
             Assert.Same(can, temporary.Item("Can"));
 
             temporary.Clear();

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using torneTec.BusNavigator.Automation.Internal.Test;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
 using torneTec.ToolAutomation.ControlDeskNG;
+using torneTec.ToolAutomation.ControlDeskNG.Internal;
 using Xunit;
 using static BusNavigatorAutomation.Tests.Root;
 
@@ -86,6 +88,26 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(BusType.btFlexRay, platform.FlexRayBusSystem.BusType);
             Assert.Same(platform, platform.FlexRayBusSystem.Parent);
             Assert.Equal(BusType.btFlexRay, platform.FlexRayBusSystem.Filters.Item(0).BusType);
+        }
+
+        // Job 3: a loop over a collection inside a loop over the same collection leaves the outer loop's place alone.
+        [Fact]
+        public void NestedLoopsOverOneCollectionEachGoThroughAllItems()
+        {
+            IBnBusNavigator root = new BnBusNavigator(new XaBusNavigator(2), new BusAccessManager());
+            IBnSystem system = root.Systems.Item(0);
+            int platformPairs = 0;
+            foreach (IBnBusPlatform outer in system.BusPlatforms)
+                foreach (IBnBusPlatform inner in system.BusPlatforms)
+                    platformPairs++;
+            IBnBusSystems busSystems = system.BusPlatforms.Item(0).BusSystems;
+            int busSystemPairs = 0;
+            foreach (IBnBusSystem outer in busSystems)
+                foreach (IBnBusSystem inner in busSystems)
+                    busSystemPairs++;
+
+            Assert.Equal(system.BusPlatforms.Count * system.BusPlatforms.Count, platformPairs);
+            Assert.Equal(busSystems.Count * busSystems.Count, busSystemPairs);
         }
 
         // Job 4: the physical bus accesses of each bus system, typed and generic, and what an access holds by bus type.

@@ -30,13 +30,13 @@ namespace BusNavigatorAutomation.Tests
                 Assert.Equal(typeof(BnBusNavigator).Module.FullyQualifiedName, server.GetValue(null));
             using (RegistryKey progId = Registry.ClassesRoot.OpenSubKey(@"CLSID\" + Clsid + @"\ProgId"))
                 Assert.Equal("BusNavigator", progId.GetValue(null));
-            using (RegistryKey clsid = Registry.ClassesRoot.OpenSubKey(@"CLSID\BusNavigator"))
+            using (RegistryKey clsid = Registry.ClassesRoot.OpenSubKey(@"BusNavigator\CLSID"))
                 Assert.Equal(Clsid, clsid.GetValue(null));
 
             BnBusNavigator.UnregisterFunction(typeof(BnBusNavigator));
 
             Assert.Null(Registry.ClassesRoot.OpenSubKey(@"CLSID\" + Clsid));
-            Assert.Null(Registry.ClassesRoot.OpenSubKey(@"CLSID\BusNavigator"));
+            Assert.Null(Registry.ClassesRoot.OpenSubKey("BusNavigator"));
         }
     }
 }

@@ -271,7 +271,7 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
       InternalEnumerator = GetItem(Key).GetEnumerator();
     }
     Reset();
-    return this;
+    return (IEnumerator)MemberwiseClone();
   }
 
 

@@ -276,7 +276,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         InternalEnumerator = GetItem(Key).GetEnumerator();
       }
       Reset();
-      return this;
+      return (IEnumerator)MemberwiseClone();
     }
 
 

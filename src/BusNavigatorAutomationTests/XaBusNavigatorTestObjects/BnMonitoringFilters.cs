@@ -13,11 +13,12 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
         private readonly string _id = Guid.NewGuid().ToString();
         private readonly List<IBnMonitoringFilter> filters = new List<IBnMonitoringFilter>();
 
-        public BnMonitoringFilters(object parent, int count, BusType busType)
+        public BnMonitoringFilters(object parent, int count, params BusType[] busTypes)
         {
             Parent = parent;
             IsValid = true;
 
+            foreach (BusType busType in busTypes)
             for (int i = 0; i < count; i++)
             {
                 filters.Add(new BnMonitoringFilter(parent, "Filter_" + i, count, busType));

@@ -313,7 +313,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
 
         /// <summary>
-        /// Returns this collection as enumerator over its bus systems.
+        /// Returns a copy of this collection as enumerator over its bus systems, with a cursor of its own.
         /// </summary>
         /// <returns>The enumerator of the collection</returns>
         public IEnumerator GetEnumerator()
@@ -327,7 +327,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 InternalEnumerator = GetItem(Key).GetEnumerator();
             }
             Reset();
-            return (IEnumerator)this;
+            return (IEnumerator)MemberwiseClone();
         }
 
         /// <summary>

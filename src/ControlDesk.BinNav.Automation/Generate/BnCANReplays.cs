@@ -343,7 +343,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             // Reset
             Reset();
             // Done
-            return this;
+            return (System.Collections.IEnumerator)MemberwiseClone();
         }
         
         /// <summary>

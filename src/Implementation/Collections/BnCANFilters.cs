@@ -367,7 +367,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 InternalEnumerator = GetItem(Key).GetEnumerator() ;
             
             Reset();
-            return this ;
+            return (IEnumerator)MemberwiseClone() ;
        }
 
        public IBnCANFilterInternal CreateItem( object parent , IBnMonitoringFilter internalItem )

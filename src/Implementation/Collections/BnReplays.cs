@@ -299,7 +299,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 InternalEnumerator = GetItem(Key).GetEnumerator() ;
 
             Reset();
-            return this ;
+            return (IEnumerator)MemberwiseClone() ;
         }
 
         public torneTec.BusNavigator.Automation.Internal.IBnReplays GetItem(String Key)

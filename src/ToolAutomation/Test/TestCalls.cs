@@ -74,7 +74,7 @@ namespace Test
       }
       catch (Exception)
       {
-        
+        throw;
       }
 
       foreach (torneTec.ToolAutomation.ControlDeskNG.IBnSystem item in bnv.GetSystems(torneTec.ToolAutomation.ControlDeskNG.BusType.btCAN))

@@ -373,7 +373,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 this.InternalEnumerator = GetItem(this.Key).GetEnumerator();
             }
             this.Reset();
-            return this;
+            return (global::System.Collections.IEnumerator)this.MemberwiseClone();
         }
 
         /// <summary>Internal only: Creates a new wrapper object from an internal object model object.</summary>

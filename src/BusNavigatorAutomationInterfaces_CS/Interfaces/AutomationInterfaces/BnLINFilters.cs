@@ -377,7 +377,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 			Reset();
 
-			return this;
+			return (IEnumerator)MemberwiseClone();
 		}
 		#endregion
 

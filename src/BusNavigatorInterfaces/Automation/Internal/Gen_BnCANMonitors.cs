@@ -301,7 +301,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				this.InternalEnumerator = this.GetItem(this.Key).GetEnumerator();
 			}
 			this.Reset();
-			return this;
+			return (IEnumerator)this.MemberwiseClone();
 		}
 
         public IBnCANMonitorInternal CreateItem(object parent, torneTec.BusNavigator.Automation.Internal.IBnMonitor internalItem)

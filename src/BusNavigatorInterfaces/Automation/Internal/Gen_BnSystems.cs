@@ -284,7 +284,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				this.InternalEnumerator = this.GetItem(this.Key).GetEnumerator();
 			}
 			this.Reset();
-			return this;
+			return (IEnumerator)this.MemberwiseClone();
 		}
 
 		public IBnSystemInternal CreateItem(IBnBusNavigatorInternal parent, torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration internalItem)

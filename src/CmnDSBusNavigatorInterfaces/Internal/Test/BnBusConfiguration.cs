@@ -16,9 +16,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
       this.Loggings = new BnLoggings(this, count);
       this.Monitors = new BnMonitors(this, count);
       this.Processors = new BnProcessors(this, count);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.CAN);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.FlexRay);
-      this.Filters = new BnMonitoringFilters(this, count, BusType.LIN);
+      this.Filters = new BnMonitoringFilters(this, count, BusType.CAN, BusType.FlexRay, BusType.LIN);
     }
 
     #region IBnBusConfiguration Members

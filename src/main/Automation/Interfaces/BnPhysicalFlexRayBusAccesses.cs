@@ -403,7 +403,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             // Start to enumerate
             Reset();
-            return this;
+            return (IEnumerator)MemberwiseClone();
         }
 
         /// <summary>

@@ -303,7 +303,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             InternalEnumerator = GetItem(Key).GetEnumerator();
 
 		Reset();
-		return this;
+		return (System.Collections.IEnumerator)MemberwiseClone();
 	}
 	
     public torneTec.BusNavigator.Automation.Internal.IBnMonitors GetItem(string Key)

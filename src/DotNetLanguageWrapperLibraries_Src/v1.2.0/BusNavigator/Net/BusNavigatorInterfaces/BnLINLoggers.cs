@@ -345,7 +345,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 InternalEnumerator = GetItem(Key).GetEnumerator();
             }
             Reset();
-            return (this);
+            return (System.Collections.IEnumerator)MemberwiseClone();
         }
         /// <summary>
         /// Creates a dynamic instance of the BnLINLogger wrapper class. This allows to call ControlDeskNG-like methods.

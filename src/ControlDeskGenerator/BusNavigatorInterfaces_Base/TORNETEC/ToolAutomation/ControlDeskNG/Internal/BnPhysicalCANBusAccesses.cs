@@ -268,7 +268,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				this.InternalEnumerator = ((IBnControllers)this.GetItem(this.Key)).GetEnumerator();
 			}
 			this.Reset();
-			return this;
+			return (System.Collections.IEnumerator)this.MemberwiseClone();
 		}
 
         public IBnPhysicalCANBusAccessInternal CreateItem(IBnCANBusSystemInternal parent, IBnController internalItem)

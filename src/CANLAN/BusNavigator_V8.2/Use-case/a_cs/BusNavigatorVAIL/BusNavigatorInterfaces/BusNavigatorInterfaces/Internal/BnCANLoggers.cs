@@ -258,7 +258,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 this.InternalEnumerator = this.GetItem(this.Key).GetEnumerator();
             }
             this.Reset();
-            return this;
+            return (IEnumerator)this.MemberwiseClone();
         }
 
         public string GetKey(object Item)

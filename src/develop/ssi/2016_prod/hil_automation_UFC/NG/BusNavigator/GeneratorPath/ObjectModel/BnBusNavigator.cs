@@ -103,15 +103,15 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       string strClaId = "{" + guAttribute.Value + "}";
 
       // register server (exe) for GUID
-      RegistryKey registerGuidKey = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\LocalServer32", strClaId));
+      using RegistryKey registerGuidKey = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\LocalServer32", strClaId));
       registerGuidKey.SetValue(null, t.Module.FullyQualifiedName);
 
       // register program id for GUID
-      RegistryKey registerProgId = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\ProgId", strClaId));
+      using RegistryKey registerProgId = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\ProgId", strClaId));
       registerProgId.SetValue(null, progID);
 
       // register GUID for program id
-      RegistryKey registerClsid = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}", progID));
+      using RegistryKey registerClsid = Registry.ClassesRoot.CreateSubKey(string.Format(@"{0}\CLSID", progID));
       registerClsid.SetValue(null, strClaId);
     }
 
@@ -127,7 +127,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
       // remove keys
       Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\{" + t.GUID + "}", false);
-      Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\" + progID, false);
+      Registry.ClassesRoot.DeleteSubKeyTree(progID, false);
     }
 
     #endregion
