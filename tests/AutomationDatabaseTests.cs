@@ -7,7 +7,7 @@ namespace BusNavigatorAutomation.Tests
 {
     public class AutomationDatabaseTests
     {
-        // Job 16: Register, GetItem, ClearAll.
+        // Register, GetItem, ClearAll.
         [Fact]
         public void RegisterKeepsTheFirstItemOfAnIdUntilClearAll()
         {

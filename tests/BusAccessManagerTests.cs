@@ -9,7 +9,7 @@ namespace BusNavigatorAutomation.Tests
 {
     public class BusAccessManagerTests
     {
-        // Job 13: the key service over the stand-in core.
+        // The key service over the stand-in core.
         [Fact]
         public void ObjectsOfTheCoreGetKeysAreFoundByThemAndAreNotFoundAfterInvalidateAll()
         {

@@ -74,7 +74,7 @@ namespace BusNavigatorAutomation.Tests
             return new AutomationDispatcher().PropertyGet(new Probe(), typeof(IProbe), property, property == "FlagSet" ? typeof(bool) : typeof(int), "get_" + property);
         }
 
-        // Job 14: a call runs on the main thread under an AutomationFlag, which is gone after the call.
+        // A call runs on the main thread under an AutomationFlag, which is gone after the call.
         [Fact]
         public void ACallRunsUnderAnAutomationFlag()
         {
@@ -84,7 +84,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.False(AutomationFlag.IsSet);
         }
 
-        // Job 14: a call from another thread is run on the main thread through the STAInvoker.
+        // A call from another thread is run on the main thread through the STAInvoker.
         [Fact]
         public void ACallFromAnotherThreadRunsOnTheMainThread()
         {
@@ -97,7 +97,7 @@ namespace BusNavigatorAutomation.Tests
             }
         }
 
-        // Job 14: where the main thread cannot run the call, it is refused.
+        // Where the main thread cannot run the call, it is refused.
         [Fact]
         public void ACallFromAnotherThreadIsRefusedWhereTheMainThreadCannotRunIt()
         {

@@ -10,7 +10,7 @@ namespace BusNavigatorAutomation.Tests
 {
     public class FilterTests
     {
-        // Job 5: filters of the system are added, found, renamed, filled, removed and cleared.
+        // Filters of the system are added, found, renamed, filled, removed and cleared.
         [Fact]
         public void SystemFiltersAreAddedFoundRenamedFilledRemovedAndCleared()
         {

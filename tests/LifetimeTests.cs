@@ -8,7 +8,7 @@ namespace BusNavigatorAutomation.Tests
 {
     public class LifetimeTests
     {
-        // Job 13: a removed object answers that it is not valid any more; the others still answer.
+        // A removed object answers that it is not valid any more; the others still answer.
         [Fact]
         public void ARemovedMonitorIsNotValidAnyMore()
         {
@@ -23,7 +23,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal("Second", second.Name);
         }
 
-        // Job 13: after InvalidateAll every object answers that it is not valid any more.
+        // After InvalidateAll every object answers that it is not valid any more.
         [Fact]
         public void AfterInvalidateAllNoObjectIsValid()
         {

@@ -20,7 +20,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(message, Assert.Throws<T>(call).Message);
         }
 
-        // Job 8: add, find, run, remove and clear loggers in the system's collection and in a typed one.
+        // Add, find, run, remove and clear loggers in the system's collection and in a typed one.
         [Fact]
         public void LoggersAreAddedRunRemovedAndCleared()
         {
@@ -69,7 +69,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(0, canLoggers.Count);
         }
 
-        // Job 8: each typed collection (bus system, physical bus access, filter) adds loggers of its own bus type
+        // Each typed collection (bus system, physical bus access, filter) adds loggers of its own bus type
         // to the core, where the system's aggregated view finds them; it removes and clears them.
         [Fact]
         public void TypedCollectionsAddLoggersOfTheirBusType()
@@ -105,7 +105,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(0, flexRayLoggers.Count);
         }
 
-        // Job 8: a logger that is not activated neither starts nor stops, in each of the four classes.
+        // A logger that is not activated neither starts nor stops, in each of the four classes.
         [Fact]
         public void StartAndStopAreRefusedUntilTheLoggerIsActivated()
         {
@@ -130,7 +130,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(RunState.Stopped, flexRay.State);
         }
 
-        // Job 8: harmless mistakes on the collections: a bus type that has no logger, an empty name,
+        // Harmless mistakes on the collections: a bus type that has no logger, an empty name,
         // a name or an index that is not there, Add on a temporary collection.
         [Fact]
         public void CollectionsRefuseMistakesAndAnswerNullForMissingItems()
@@ -158,7 +158,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(count, loggers.Count);
         }
 
-        // Job 8: a temporary collection (GetLoggers) clears by removing its items from their own collection.
+        // A temporary collection (GetLoggers) clears by removing its items from their own collection.
         [Fact]
         public void ClearOnATemporaryCollectionRemovesOnlyItsItems()
         {
@@ -178,7 +178,7 @@ namespace BusNavigatorAutomation.Tests
             AssertThrows<NullReferenceException>("Object is not valid any more.", () => { string name = lin.Name; });
         }
 
-        // Job 8: a logger removed through its typed collection is gone from the generic one of the same bus
+        // A logger removed through its typed collection is gone from the generic one of the same bus
         // system too, and neither wrapper nor its configuration answers any more.
         [Fact]
         public void ARemovedLoggerIsNotValidAnyMoreInBothCollections()
@@ -199,7 +199,7 @@ namespace BusNavigatorAutomation.Tests
             AssertThrows<NullReferenceException>("Object is not valid any more.", () => typed.Remove());
         }
 
-        // Job 9: configure a generic logger and a typed one of each bus type; another logger keeps its own values.
+        // Configure a generic logger and a typed one of each bus type; another logger keeps its own values.
         [Fact]
         public void LoggerConfigurationsKeepWhatIsSet()
         {
@@ -244,7 +244,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.True(other.OverwriteMode);
         }
 
-        // Job 9: a configuration change is refused while the logger is activated, and while it runs even once
+        // A configuration change is refused while the logger is activated, and while it runs even once
         // deactivated; the value stays. Stopped and deactivated, the change is taken.
         [Fact]
         public void ConfigurationIsRefusedWhileTheLoggerIsActivatedOrRuns()
@@ -292,7 +292,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.NotEqual("x.asc", flexRay.Configuration.LogFileFullPath);
         }
 
-        // Job 9: an empty or missing log file path is refused, and the path stays.
+        // An empty or missing log file path is refused, and the path stays.
         [Fact]
         public void AnEmptyLogFilePathIsRefused()
         {

@@ -17,7 +17,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal("Monitor must be stopped to configure it.", Assert.Throws<InvalidOperationException>(call).Message);
         }
 
-        // Job 6: monitors of the system are added, found, started, stopped, saved and loaded, removed and cleared.
+        // Monitors of the system are added, found, started, stopped, saved and loaded, removed and cleared.
         [Fact]
         public void SystemMonitorsAreAddedRunSavedLoadedRemovedAndCleared()
         {
@@ -153,7 +153,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal("LogFileFullPath does not exist.", Assert.Throws<ArgumentException>(() => load(TempFile(), 0)).Message);
         }
 
-        // Job 7: a monitor's configuration takes buffer size, buffer mode and update rate, and keeps them per monitor.
+        // A monitor's configuration takes buffer size, buffer mode and update rate, and keeps them per monitor.
         [Fact]
         public void MonitorConfigurationIsSetAndKeptPerMonitor()
         {

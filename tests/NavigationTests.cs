@@ -13,7 +13,7 @@ namespace BusNavigatorAutomation.Tests
     {
         private static readonly BusType[] AllBusTypes = { BusType.btALL, BusType.btCAN, BusType.btLIN, BusType.btFlexRay };
 
-        // Job 2: the systems are counted, found by index and by name, enumerated, and queried by bus type.
+        // The systems are counted, found by index and by name, enumerated, and queried by bus type.
         [Fact]
         public void SystemsAreFoundByIndexOrNameEnumeratedAndQueriedByBusType()
         {
@@ -43,7 +43,7 @@ namespace BusNavigatorAutomation.Tests
             }
         }
 
-        // Job 3: the platforms of a system and their bus systems, generic (filtered by bus type) and typed.
+        // The platforms of a system and their bus systems, generic (filtered by bus type) and typed.
         [Fact]
         public void PlatformsAndBusSystemsAreFoundAndFilteredByBusType()
         {
@@ -90,7 +90,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(BusType.btFlexRay, platform.FlexRayBusSystem.Filters.Item(0).BusType);
         }
 
-        // Job 3: a loop over a collection inside a loop over the same collection leaves the outer loop's place alone.
+        // A loop over a collection inside a loop over the same collection leaves the outer loop's place alone.
         [Fact]
         public void NestedLoopsOverOneCollectionEachGoThroughAllItems()
         {
@@ -110,7 +110,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(busSystems.Count * busSystems.Count, busSystemPairs);
         }
 
-        // Job 4: the physical bus accesses of each bus system, typed and generic, and what an access holds by bus type.
+        // The physical bus accesses of each bus system, typed and generic, and what an access holds by bus type.
         [Fact]
         public void PhysicalBusAccessesHoldTheirMonitorsLoggersReplaysAndFiltersByBusType()
         {
@@ -163,7 +163,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(generic.Filters.Count - 1, generic.GetFilters(BusType.btCAN).Count);
         }
 
-        // Job 12: the aggregated queries gather the items of every level of the given bus type (btALL: of all),
+        // The aggregated queries gather the items of every level of the given bus type (btALL: of all),
         // each item once, and follow what is added and removed.
         [Fact]
         public void AggregatedQueriesGatherEveryLevelOfTheirBusType()
@@ -219,7 +219,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Null(system.GetAllMonitors(BusType.btALL).Item("AtAccess"));
         }
 
-        // Jobs 2, 3, 4: a name or an index that is not there (or not of the bus type asked for) answers null and
+        // A name or an index that is not there (or not of the bus type asked for) answers null and
         // false, in each collection and in each temporary one.
         [Fact]
         public void AnItemThatIsNotThereIsNullInEveryCollection()
@@ -245,7 +245,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Null(platform.FlexRayBusSystem.PhysicalBusAccesses.Item(-1));
         }
 
-        // Jobs 2, 3, 4, 12: once the core's objects are invalid, the queries and the temporary collections taken
+        // Once the core's objects are invalid, the queries and the temporary collections taken
         // before answer "Object is not valid any more.".
         [Fact]
         public void QueriesAndTemporaryCollectionsOverInvalidObjectsAreNotValidAnyMore()

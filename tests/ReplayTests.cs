@@ -23,7 +23,7 @@ namespace BusNavigatorAutomation.Tests
             return root.Systems.Item(0).BusPlatforms.Item(0).CANBusSystem.PhysicalBusAccesses.Item(0).Replays;
         }
 
-        // Job 10: add, find, run, remove and clear replays in the generic and the typed CAN collection.
+        // Add, find, run, remove and clear replays in the generic and the typed CAN collection.
         [Fact]
         public void ReplaysAreAddedRunRemovedAndCleared()
         {
@@ -67,7 +67,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(0, canReplays.Count);
         }
 
-        // Job 10: a replay that is not activated neither starts nor stops.
+        // A replay that is not activated neither starts nor stops.
         [Fact]
         public void StartAndStopAreRefusedUntilTheReplayIsActivated()
         {
@@ -83,7 +83,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(RunState.Stopped, canReplay.State);
         }
 
-        // Job 10: harmless mistakes on the collections: a bus type that has no replay, an empty name,
+        // Harmless mistakes on the collections: a bus type that has no replay, an empty name,
         // a name that is not there, Add on a temporary collection.
         [Fact]
         public void CollectionsRefuseMistakesAndAnswerNullForMissingNames()
@@ -108,7 +108,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal(3, replays.Count);
         }
 
-        // Job 10: a temporary collection (GetReplays) clears by removing its items from their own collection.
+        // A temporary collection (GetReplays) clears by removing its items from their own collection.
         [Fact]
         public void ClearOnATemporaryCollectionRemovesOnlyItsItems()
         {
@@ -128,7 +128,7 @@ namespace BusNavigatorAutomation.Tests
             AssertNotValid(() => { string name = can.Name; });
         }
 
-        // Job 10: a removed replay, reached through either collection, is not valid any more.
+        // A removed replay, reached through either collection, is not valid any more.
         [Fact]
         public void ARemovedReplayIsNotValidAnyMoreInBothCollections()
         {
@@ -146,7 +146,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.False(canReplays.Contains("Shared"));
         }
 
-        // Job 11: configure a generic and a typed CAN replay.
+        // Configure a generic and a typed CAN replay.
         [Fact]
         public void ReplayConfigurationsKeepWhatIsSet()
         {
@@ -181,7 +181,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.True(canConfiguration.StartMonitorOnReplay);
         }
 
-        // Job 11: each ReplayMode is the core's RepeatType of the same meaning, both ways.
+        // Each ReplayMode is the core's RepeatType of the same meaning, both ways.
         [Fact]
         public void ModeMapsToTheCoresRepeatType()
         {
@@ -214,7 +214,7 @@ namespace BusNavigatorAutomation.Tests
             }
         }
 
-        // Job 11: every setting is refused while the replay is activated or runs, and an empty log file path always.
+        // Every setting is refused while the replay is activated or runs, and an empty log file path always.
         [Fact]
         public void ConfigurationIsRefusedWhileActivatedOrRunningAndWithoutAPath()
         {

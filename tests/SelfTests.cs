@@ -6,7 +6,7 @@ namespace BusNavigatorAutomation.Tests
 {
     public class SelfTests
     {
-        // Job 15: the project's own automation clients run to their end through the root the example builds.
+        // The project's own automation clients run to their end through the root the example builds.
         [Fact]
         public void TestItAndTestCallsRunToTheirEnd()
         {

@@ -9,7 +9,7 @@ namespace BusNavigatorAutomation.Tests
     {
         private const string Clsid = "{607934ED-8E6E-4323-AA4A-7D9DD521B1FA}";
 
-        // Job 1: the root over a core.
+        // The root over a core.
         [Fact]
         public void TheRootOverTheCoreNamesItselfAndHoldsTheCoresConfigurations()
         {
@@ -20,7 +20,7 @@ namespace BusNavigatorAutomation.Tests
             Assert.Equal("BusConfiguration_0", root.Systems.Item(0).Name);
         }
 
-        // Job 1: the COM registration functions write their keys, and remove them again.
+        // The COM registration functions write their keys, and remove them again.
         [Fact]
         public void RegisterFunctionWritesTheKeysThatUnregisterFunctionRemoves()
         {
