@@ -292,43 +292,43 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 
 			BnMonitors result = new BnMonitors(this, null, KeyAccess);
-			foreach (BnMonitor element1 in GetMonitors(BusType))
+			foreach (BnMonitor monitor in GetMonitors(BusType))
 			{
-				result.AddExistingItem(element1, element1.Key);
+				result.AddExistingItem(monitor, monitor.Key);
 			}
-			foreach (BnFilter element3 in GetFilters(BusType))
+			foreach (BnFilter filter in GetFilters(BusType))
 			{
-				foreach (BnMonitor element2 in element3.GetMonitors(BusType))
+				foreach (BnMonitor monitor in filter.GetMonitors(BusType))
 				{
-					result.AddExistingItem(element2, element2.Key);
+					result.AddExistingItem(monitor, monitor.Key);
 				}
 			}
-			foreach (BnBusPlatform element6 in GetBusPlatforms(BusType))
+			foreach (BnBusPlatform busPlatform in GetBusPlatforms(BusType))
 			{
-				foreach (BnBusSystem element5 in element6.GetBusSystems(BusType))
+				foreach (BnBusSystem busSystem in busPlatform.GetBusSystems(BusType))
 				{
-					foreach (BnMonitor element4 in element5.GetMonitors(BusType))
+					foreach (BnMonitor monitor in busSystem.GetMonitors(BusType))
 					{
-						result.AddExistingItem(element4, element4.Key);
+						result.AddExistingItem(monitor, monitor.Key);
 					}
-					foreach (BnFilter element7 in element5.GetFilters(BusType))
+					foreach (BnFilter filter in busSystem.GetFilters(BusType))
 					{
-						foreach (BnMonitor element8 in element7.GetMonitors(BusType))
+						foreach (BnMonitor monitor in filter.GetMonitors(BusType))
 						{
-							result.AddExistingItem(element8, element8.Key);
+							result.AddExistingItem(monitor, monitor.Key);
 						}
 					}
-					foreach (BnPhysicalBusAccess element10 in element5.GetPhysicalBusAccesses(BusType))
+					foreach (BnPhysicalBusAccess busAccess in busSystem.GetPhysicalBusAccesses(BusType))
 					{
-						foreach (BnMonitor element9 in element10.GetMonitors(BusType))
+						foreach (BnMonitor monitor in busAccess.GetMonitors(BusType))
 						{
-							result.AddExistingItem(element9, element9.Key);
+							result.AddExistingItem(monitor, monitor.Key);
 						}
-						foreach (BnFilter element11 in element10.GetFilters(BusType))
+						foreach (BnFilter filter in busAccess.GetFilters(BusType))
 						{
-							foreach (BnMonitor element12 in element11.GetMonitors(BusType))
+							foreach (BnMonitor monitor in filter.GetMonitors(BusType))
 							{
-								result.AddExistingItem(element12, element12.Key);
+								result.AddExistingItem(monitor, monitor.Key);
 							}
 						}
 					}
@@ -346,43 +346,43 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 
 			BnLoggers result = new BnLoggers(this, null, KeyAccess);
-			foreach (BnLogger element1 in GetLoggers(BusType))
+			foreach (BnLogger logger in GetLoggers(BusType))
 			{
-				result.AddExistingItem(element1, element1.Key);
+				result.AddExistingItem(logger, logger.Key);
 			}
-			foreach (BnFilter element3 in GetFilters(BusType))
+			foreach (BnFilter filter in GetFilters(BusType))
 			{
-				foreach (BnLogger element2 in element3.GetLoggers(BusType))
+				foreach (BnLogger logger in filter.GetLoggers(BusType))
 				{
-					result.AddExistingItem(element2, element2.Key);
+					result.AddExistingItem(logger, logger.Key);
 				}
 			}
-			foreach (BnBusPlatform element6 in GetBusPlatforms(BusType))
+			foreach (BnBusPlatform busPlatform in GetBusPlatforms(BusType))
 			{
-				foreach (BnBusSystem element5 in element6.GetBusSystems(BusType))
+				foreach (BnBusSystem busSystem in busPlatform.GetBusSystems(BusType))
 				{
-					foreach (BnLogger element4 in element5.GetLoggers(BusType))
+					foreach (BnLogger logger in busSystem.GetLoggers(BusType))
 					{
-						result.AddExistingItem(element4, element4.Key);
+						result.AddExistingItem(logger, logger.Key);
 					}
-					foreach (BnFilter element7 in element5.GetFilters(BusType))
+					foreach (BnFilter filter in busSystem.GetFilters(BusType))
 					{
-						foreach (BnLogger element8 in element7.GetLoggers(BusType))
+						foreach (BnLogger logger in filter.GetLoggers(BusType))
 						{
-							result.AddExistingItem(element8, element8.Key);
+							result.AddExistingItem(logger, logger.Key);
 						}
 					}
-					foreach (BnPhysicalBusAccess element10 in element5.GetPhysicalBusAccesses(BusType))
+					foreach (BnPhysicalBusAccess busAccess in busSystem.GetPhysicalBusAccesses(BusType))
 					{
-						foreach (BnLogger element9 in element10.GetLoggers(BusType))
+						foreach (BnLogger logger in busAccess.GetLoggers(BusType))
 						{
-							result.AddExistingItem(element9, element9.Key);
+							result.AddExistingItem(logger, logger.Key);
 						}
-						foreach (BnFilter element11 in element10.GetFilters(BusType))
+						foreach (BnFilter filter in busAccess.GetFilters(BusType))
 						{
-							foreach (BnLogger element12 in element11.GetLoggers(BusType))
+							foreach (BnLogger logger in filter.GetLoggers(BusType))
 							{
-								result.AddExistingItem(element12, element12.Key);
+								result.AddExistingItem(logger, logger.Key);
 							}
 						}
 					}
@@ -400,35 +400,35 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 
 			BnReplays result = new BnReplays(this, null, KeyAccess);
-			foreach (BnFilter element1 in GetFilters(BusType))
+			foreach (BnFilter filter in GetFilters(BusType))
 			{
-				foreach (BnReplay element2 in element1.GetReplays(BusType))
+				foreach (BnReplay replay in filter.GetReplays(BusType))
 				{
-					result.AddExistingItem(element2, element2.Key);
+					result.AddExistingItem(replay, replay.Key);
 				}
 			}
-			foreach (BnBusPlatform element5 in GetBusPlatforms(BusType))
+			foreach (BnBusPlatform busPlatform in GetBusPlatforms(BusType))
 			{
-				foreach (BnBusSystem element4 in element5.GetBusSystems(BusType))
+				foreach (BnBusSystem busSystem in busPlatform.GetBusSystems(BusType))
 				{
-					foreach (BnFilter element6 in element4.GetFilters(BusType))
+					foreach (BnFilter filter in busSystem.GetFilters(BusType))
 					{
-						foreach (BnReplay element7 in element6.GetReplays(BusType))
+						foreach (BnReplay replay in filter.GetReplays(BusType))
 						{
-							result.AddExistingItem(element7, element7.Key);
+							result.AddExistingItem(replay, replay.Key);
 						}
 					}
-					foreach (BnPhysicalBusAccess element9 in element4.GetPhysicalBusAccesses(BusType))
+					foreach (BnPhysicalBusAccess busAccess in busSystem.GetPhysicalBusAccesses(BusType))
 					{
-						foreach (BnReplay element8 in element9.GetReplays(BusType))
+						foreach (BnReplay replay in busAccess.GetReplays(BusType))
 						{
-							result.AddExistingItem(element8, element8.Key);
+							result.AddExistingItem(replay, replay.Key);
 						}
-						foreach (BnFilter element10 in element9.GetFilters(BusType))
+						foreach (BnFilter filter in busAccess.GetFilters(BusType))
 						{
-							foreach (BnReplay element11 in element10.GetReplays(BusType))
+							foreach (BnReplay replay in filter.GetReplays(BusType))
 							{
-								result.AddExistingItem(element11, element11.Key);
+								result.AddExistingItem(replay, replay.Key);
 							}
 						}
 					}
@@ -446,23 +446,23 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 
 			BnFilters result = new BnFilters(this, null, KeyAccess);
-			foreach (BnFilter element1 in GetFilters(BusType))
+			foreach (BnFilter filter in GetFilters(BusType))
 			{
-				result.AddExistingItem(element1, element1.Key);
+				result.AddExistingItem(filter, filter.Key);
 			}
-			foreach (BnBusPlatform element4 in GetBusPlatforms(BusType))
+			foreach (BnBusPlatform busPlatform in GetBusPlatforms(BusType))
 			{
-				foreach (BnBusSystem element3 in element4.GetBusSystems(BusType))
+				foreach (BnBusSystem busSystem in busPlatform.GetBusSystems(BusType))
 				{
-					foreach (BnFilter element2 in element3.GetFilters(BusType))
+					foreach (BnFilter filter in busSystem.GetFilters(BusType))
 					{
-						result.AddExistingItem(element2, element2.Key);
+						result.AddExistingItem(filter, filter.Key);
 					}
-					foreach (BnPhysicalBusAccess element6 in element3.GetPhysicalBusAccesses(BusType))
+					foreach (BnPhysicalBusAccess busAccess in busSystem.GetPhysicalBusAccesses(BusType))
 					{
-						foreach (BnFilter element5 in element6.GetFilters(BusType))
+						foreach (BnFilter filter in busAccess.GetFilters(BusType))
 						{
-							result.AddExistingItem(element5, element5.Key);
+							result.AddExistingItem(filter, filter.Key);
 						}
 					}
 				}
