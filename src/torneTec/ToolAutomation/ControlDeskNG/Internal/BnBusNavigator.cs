@@ -99,20 +99,20 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       AttributeCollection attributes = TypeDescriptor.GetAttributes(t);
       var progIdAttribute = attributes[typeof(ProgIdAttribute)] as ProgIdAttribute;
       string progID = progIdAttribute != null ? progIdAttribute.Value : t.FullName;
-      var guAttribute = attributes[typeof(GuidAttribute)] as GuidAttribute;
-      string strClaId = "{" + guAttribute.Value + "}";
+      var guidAttribute = attributes[typeof(GuidAttribute)] as GuidAttribute;
+      string strClsId = "{" + guidAttribute.Value + "}";
 
       // register server (exe) for GUID
-      using RegistryKey registerGuidKey = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\LocalServer32", strClaId));
+      using RegistryKey registerGuidKey = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\LocalServer32", strClsId));
       registerGuidKey.SetValue(null, t.Module.FullyQualifiedName);
 
       // register program id for GUID
-      using RegistryKey registerProgId = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\ProgId", strClaId));
+      using RegistryKey registerProgId = Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{0}\ProgId", strClsId));
       registerProgId.SetValue(null, progID);
 
       // register GUID for program id
       using RegistryKey registerClsid = Registry.ClassesRoot.CreateSubKey(string.Format(@"{0}\CLSID", progID));
-      registerClsid.SetValue(null, strClaId);
+      registerClsid.SetValue(null, strClsId);
     }
 
     /// <summary>The COM deregistration function.</summary>
