@@ -325,7 +325,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     // added from IBnBusPlatformInternal
     object IBnBusPlatform.Platform
     {
-      get { return (object)dispatcher.PropertyGet(this, typeof(IBnBusPlatformInternal), "Platform", typeof(object), "get_Platform"); }
+      get { return dispatcher.PropertyGet(this, typeof(IBnBusPlatformInternal), "Platform", typeof(object), "get_Platform"); }
     }
 
     // added from IBnBusPlatformInternal

@@ -270,7 +270,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
 			get
 			{
-				return ((object)(dispatcher.PropertyGet(this, typeof(IBnFilterInternal), "Parent", typeof(object), "get_Parent")));
+				return dispatcher.PropertyGet(this, typeof(IBnFilterInternal), "Parent", typeof(object), "get_Parent");
 			}
 		}
 		

@@ -35,7 +35,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
         object IBnFlexRayFilter.Parent
         { 
-            get { return (object)dispatcher.PropertyGet(this, typeof(IBnFlexRayFilterInternal), "Parent", typeof(object), "get_Parent"); }
+            get { return dispatcher.PropertyGet(this, typeof(IBnFlexRayFilterInternal), "Parent", typeof(object), "get_Parent"); }
         }
         BusType IBnFlexRayFilter.BusType
         { 
