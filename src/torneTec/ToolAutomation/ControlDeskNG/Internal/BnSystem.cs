@@ -102,8 +102,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
 
 
-			string result = KeyAccess.GetSerializationInfo(Item);
-			return result;
+			return KeyAccess.GetSerializationInfo(Item);
 		}
 
 
@@ -479,8 +478,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Name", typeof(string), "get_Name");
-					return (string)(value);
+					return (string)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Name", typeof(string), "get_Name");
 				}
 			}
 
@@ -488,8 +486,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Parent", typeof(IBnBusNavigatorInternal), "get_Parent");
-					return (IBnBusNavigator)(value);
+					return (IBnBusNavigator)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Parent", typeof(IBnBusNavigatorInternal), "get_Parent");
 				}
 			}
 
@@ -497,8 +494,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "BusPlatforms", typeof(IBnBusPlatformsInternal), "get_BusPlatforms");
-					return (IBnBusPlatforms)(value);
+					return (IBnBusPlatforms)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "BusPlatforms", typeof(IBnBusPlatformsInternal), "get_BusPlatforms");
 				}
 			}
 
@@ -506,8 +502,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Monitors", typeof(IBnMonitorsInternal), "get_Monitors");
-					return (IBnMonitors)(value);
+					return (IBnMonitors)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Monitors", typeof(IBnMonitorsInternal), "get_Monitors");
 				}
 			}
 
@@ -515,8 +510,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Loggers", typeof(IBnLoggersInternal), "get_Loggers");
-					return (IBnLoggers)(value);
+					return (IBnLoggers)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Loggers", typeof(IBnLoggersInternal), "get_Loggers");
 				}
 			}
 
@@ -524,57 +518,48 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				get
 				{
-					var value = dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Filters", typeof(IBnFiltersInternal), "get_Filters");
-					return (IBnFilters)(value);
+					return (IBnFilters)dispatcher.PropertyGet(this, typeof(IBnSystemInternal), "Filters", typeof(IBnFiltersInternal), "get_Filters");
 				}
 			}
 
 			IBnBusPlatforms IBnSystem.GetBusPlatforms(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetBusPlatforms", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetBusPlatforms( BusType )");
-				return (IBnBusPlatforms)(value);
+				return (IBnBusPlatforms)dispatcher.Method(this, typeof(IBnSystemInternal), "GetBusPlatforms", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetBusPlatforms( BusType )");
 			}
 
 			IBnMonitors IBnSystem.GetMonitors(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetMonitors( BusType )");
-				return (IBnMonitors)(value);
+				return (IBnMonitors)dispatcher.Method(this, typeof(IBnSystemInternal), "GetMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetMonitors( BusType )");
 			}
 
 			IBnLoggers IBnSystem.GetLoggers(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetLoggers( BusType )");
-				return (IBnLoggers)(value);
+				return (IBnLoggers)dispatcher.Method(this, typeof(IBnSystemInternal), "GetLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetLoggers( BusType )");
 			}
 
 			IBnFilters IBnSystem.GetFilters(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetFilters( BusType )");
-				return (IBnFilters)(value);
+				return (IBnFilters)dispatcher.Method(this, typeof(IBnSystemInternal), "GetFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetFilters( BusType )");
 			}
 
 			IBnMonitors IBnSystem.GetAllMonitors(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllMonitors( BusType )");
-				return (IBnMonitors)(value);
+				return (IBnMonitors)dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllMonitors", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllMonitors( BusType )");
 			}
 
 			IBnLoggers IBnSystem.GetAllLoggers(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllLoggers( BusType )");
-				return (IBnLoggers)(value);
+				return (IBnLoggers)dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllLoggers", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllLoggers( BusType )");
 			}
 
 			IBnReplays IBnSystem.GetAllReplays(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllReplays", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllReplays( BusType )");
-				return (IBnReplays)(value);
+				return (IBnReplays)dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllReplays", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllReplays( BusType )");
 			}
 
 			IBnFilters IBnSystem.GetAllFilters(BusType BusType)
 			{
-				var value = dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllFilters( BusType )");
-				return (IBnFilters)(value);
+				return (IBnFilters)dispatcher.Method(this, typeof(IBnSystemInternal), "GetAllFilters", new Object[]{BusType}, new Type[]{typeof(torneTec.ToolAutomation.ControlDeskNG.BusType)}, "GetAllFilters( BusType )");
 			}
 
 		#endregion
