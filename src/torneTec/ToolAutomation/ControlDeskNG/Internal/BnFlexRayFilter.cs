@@ -84,9 +84,9 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     
         public torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter GetItem(string Key)
         {
-            var RawObject1 = (torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter)KeyAccess.GetItem(Key);
-            if (RawObject1 == null) throw new NullReferenceException("Object is not valid any more.");
-            return RawObject1;
+            var item = (torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter)KeyAccess.GetItem(Key);
+            if (item == null) throw new NullReferenceException("Object is not valid any more.");
+            return item;
         }
     
         public string GetKey(object Item)

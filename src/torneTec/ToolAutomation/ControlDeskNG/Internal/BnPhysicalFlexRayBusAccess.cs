@@ -84,12 +84,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         public torneTec.BusNavigator.Automation.Internal.IBnController GetItem(string Key)
         {
-            torneTec.BusNavigator.Automation.Internal.IBnController tempvalue = (torneTec.BusNavigator.Automation.Internal.IBnController)this.KeyAccess.GetItem(Key);
-            if ((tempvalue == null))
+            torneTec.BusNavigator.Automation.Internal.IBnController item = (torneTec.BusNavigator.Automation.Internal.IBnController)this.KeyAccess.GetItem(Key);
+            if ((item == null))
             {
                 throw new global::System.NullReferenceException("Object is not valid any more.");
             }
-            return tempvalue;
+            return item;
         }
         public string GetKey(object Item)
         {
