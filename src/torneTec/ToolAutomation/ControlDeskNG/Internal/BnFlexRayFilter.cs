@@ -171,7 +171,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         #endregion
 
-        #region Constructor (BasedOnConstructorTransformation)
+        #region Constructor
 
         public BnFlexRayFilter(object parent, torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter monitoringFilter, IBnCollectionClearRemoveInternal collection, IBusAccessManager keyAccess)
         {
@@ -189,7 +189,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         #endregion
 
-        #region Cleanup (BasedOnCleanupTransformation)
+        #region Cleanup
 
         /// <summary>
         /// Removes this object from collection.
