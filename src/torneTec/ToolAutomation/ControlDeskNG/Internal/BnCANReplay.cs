@@ -302,7 +302,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     // added from IBnCANReplayInternal
     object IBnCANReplay.Parent
     {
-      get { return (object)dispatcher.PropertyGet(this, typeof(IBnCANReplayInternal), "Parent", typeof(object), "get_Parent"); }
+      get { return dispatcher.PropertyGet(this, typeof(IBnCANReplayInternal), "Parent", typeof(object), "get_Parent"); }
     }
 
     // added from IBnCANReplayInternal
@@ -315,7 +315,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     bool IBnCANReplay.Activated
     {
       get { return (bool)dispatcher.PropertyGet(this, typeof(IBnCANReplayInternal), "Activated", typeof(bool), "get_Activated"); }
-      set { dispatcher.PropertySet(this, typeof(IBnCANReplayInternal), "Activated", (object)value, typeof(bool), "set_Activated"); }
+      set { dispatcher.PropertySet(this, typeof(IBnCANReplayInternal), "Activated", value, typeof(bool), "set_Activated"); }
     }
 
     // added from IBnCANReplayInternal

@@ -254,7 +254,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 	    {
 	        get
 	        {
-	            return (object)dispatcher.PropertyGet(this,
+	            return dispatcher.PropertyGet(this,
 	                                                                                             
 	                                                                                            typeof(IBnFlexRayMonitorInternal),
 	                                                                                             "Parent",

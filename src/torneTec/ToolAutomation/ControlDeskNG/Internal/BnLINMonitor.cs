@@ -197,11 +197,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (string)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Name",typeof(string),"get_Name");
+                return (string)this.dispatcher.PropertyGet(this,typeof(IBnLINMonitorInternal),"Name",typeof(string),"get_Name");
             }
             set
             {
-                this.dispatcher.PropertySet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Name",value,typeof(string),"set_Name");
+                this.dispatcher.PropertySet(this,typeof(IBnLINMonitorInternal),"Name",value,typeof(string),"set_Name");
             }
 		}
 		// parent
@@ -209,7 +209,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Parent",typeof(object),"get_Parent");
+                return this.dispatcher.PropertyGet(this,typeof(IBnLINMonitorInternal),"Parent",typeof(object),"get_Parent");
             }
 		}
 		// bustype
@@ -217,7 +217,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (torneTec.ToolAutomation.ControlDeskNG.BusType)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"BusType",typeof(torneTec.ToolAutomation.ControlDeskNG.BusType),"get_BusType");
+                return (torneTec.ToolAutomation.ControlDeskNG.BusType)this.dispatcher.PropertyGet(this,typeof(IBnLINMonitorInternal),"BusType",typeof(torneTec.ToolAutomation.ControlDeskNG.BusType),"get_BusType");
             }
 		}
 		// state
@@ -225,7 +225,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (torneTec.ToolAutomation.ControlDeskNG.RunState)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"State",typeof(torneTec.ToolAutomation.ControlDeskNG.RunState),"get_State");
+                return (torneTec.ToolAutomation.ControlDeskNG.RunState)this.dispatcher.PropertyGet(this,typeof(IBnLINMonitorInternal),"State",typeof(torneTec.ToolAutomation.ControlDeskNG.RunState),"get_State");
             }
 		}
 		// configuration
@@ -233,33 +233,33 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitorConfiguration)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Configuration",typeof(IBnLINMonitorConfigurationInternal),"get_Configuration");
+                return (torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitorConfiguration)this.dispatcher.PropertyGet(this,typeof(IBnLINMonitorInternal),"Configuration",typeof(IBnLINMonitorConfigurationInternal),"get_Configuration");
             }
 		}
 		// remove
 		void torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor.Remove()
 		{
-            this.dispatcher.MethodVoid((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Remove",new object[]{},new Type[]{},"Remove()");
+            this.dispatcher.MethodVoid(this,typeof(IBnLINMonitorInternal),"Remove",new object[]{},new Type[]{},"Remove()");
 		}
 		// start
 		void torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor.Start()
 		{
-            this.dispatcher.MethodVoid((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Start",new object[]{},new Type[]{},"Start()");
+            this.dispatcher.MethodVoid(this,typeof(IBnLINMonitorInternal),"Start",new object[]{},new Type[]{},"Start()");
 		}
 		// stop
 		void torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor.Stop()
 		{
-            this.dispatcher.MethodVoid((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"Stop",new object[]{},new Type[]{},"Stop()");
+            this.dispatcher.MethodVoid(this,typeof(IBnLINMonitorInternal),"Stop",new object[]{},new Type[]{},"Stop()");
 		}
 		// savedata
 		void torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor.SaveData( string LogFileFullPath, ControlDeskNG.LogFileFormat LogFileFormat)
 		{
-            this.dispatcher.MethodVoid((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"SaveData",new object[]{LogFileFullPath,LogFileFormat},new Type[]{typeof(string),typeof(torneTec.ToolAutomation.ControlDeskNG.LogFileFormat)},"SaveData( String ,  LogFileFormat )");
+            this.dispatcher.MethodVoid(this,typeof(IBnLINMonitorInternal),"SaveData",new object[]{LogFileFullPath,LogFileFormat},new Type[]{typeof(string),typeof(torneTec.ToolAutomation.ControlDeskNG.LogFileFormat)},"SaveData( String ,  LogFileFormat )");
 		}
 		// loaddata
 		void torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor.LoadData( string LogFileFullPath, int LogFileSection)
 		{
-            this.dispatcher.MethodVoid((torneTec.ToolAutomation.ControlDeskNG.IBnLINMonitor)this,typeof(IBnLINMonitorInternal),"LoadData",new object[]{LogFileFullPath,LogFileSection},new Type[]{typeof(string),typeof(int)},"LoadData( String ,  int )");
+            this.dispatcher.MethodVoid(this,typeof(IBnLINMonitorInternal),"LoadData",new object[]{LogFileFullPath,LogFileSection},new Type[]{typeof(string),typeof(int)},"LoadData( String ,  int )");
 		}
 
 

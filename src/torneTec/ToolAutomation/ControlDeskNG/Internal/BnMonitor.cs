@@ -22,7 +22,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
 		object IBnMonitor.Parent
 		{
-			get { return (object)dispatcher.PropertyGet(this, typeof(IBnMonitorInternal), "Parent", typeof(object), "get_Parent"); }
+			get { return dispatcher.PropertyGet(this, typeof(IBnMonitorInternal), "Parent", typeof(object), "get_Parent"); }
 		}
 
 		BusType IBnMonitor.BusType

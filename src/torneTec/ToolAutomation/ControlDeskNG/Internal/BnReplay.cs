@@ -44,7 +44,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (System.Object)this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Parent", typeof(object), "get_Parent");
+        return this.dispatcher.PropertyGet(this, typeof(torneTec.ToolAutomation.ControlDeskNG.Internal.IBnReplayInternal), "Parent", typeof(object), "get_Parent");
       }
     }
 
