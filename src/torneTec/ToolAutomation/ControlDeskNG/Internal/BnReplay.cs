@@ -131,12 +131,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     /// </summary>
     public torneTec.BusNavigator.Automation.Internal.IBnReplay GetItem(string Key)
     {
-      torneTec.BusNavigator.Automation.Internal.IBnReplay t = (torneTec.BusNavigator.Automation.Internal.IBnReplay)KeyAccess.GetItem(Key);
-      if (t == null)
+      torneTec.BusNavigator.Automation.Internal.IBnReplay replay = (torneTec.BusNavigator.Automation.Internal.IBnReplay)KeyAccess.GetItem(Key);
+      if (replay == null)
       {
         throw new NullReferenceException("Object is not valid any more.");
       }
-      return t;
+      return replay;
     }
     /// <summary>
     /// Gets the bus navigator serialization info.
