@@ -54,7 +54,7 @@ namespace Test
 
             {
                 /* Exercise BusNavigator */
-                IBnSystems j;
+                IBnSystems systems;
                 IBnSystems actSystems;
                 string sName;
 
@@ -62,8 +62,8 @@ namespace Test
                 sName = _bnbusnavigator.Name;
 
                 BusType _bustype = default(BusType);
-                j = _bnbusnavigator.GetSystems(_bustype);
-                _bnsystem = j.Item(0);
+                systems = _bnbusnavigator.GetSystems(_bustype);
+                _bnsystem = systems.Item(0);
             }
 
             /* members of IBnSystem */
@@ -78,8 +78,8 @@ namespace Test
                 IBnFilters filters;
                 IBnFilter _flt1;
                 BusType _bustype;
-                IBnBusPlatforms j;
-                IBnMonitors j2;
+                IBnBusPlatforms busPlatforms;
+                IBnMonitors monitorsOfBusType;
 
                 _parent = _bnsystem.Parent;
                 _platforms = _bnsystem.BusPlatforms;
@@ -94,20 +94,20 @@ namespace Test
                 _flt1 = filters.Add(BusType.btFlexRay, null);
 
                 _bustype = default(BusType);
-                j = _bnsystem.GetBusPlatforms(_bustype);
+                busPlatforms = _bnsystem.GetBusPlatforms(_bustype);
 
                 _bustype = default(BusType);
-                j2 = _bnsystem.GetMonitors(_bustype);
+                monitorsOfBusType = _bnsystem.GetMonitors(_bustype);
                 try
                 {
-                    _mon1 = j2.Add(BusType.btCAN, "");
+                    _mon1 = monitorsOfBusType.Add(BusType.btCAN, "");
                 }
                 catch (Exception)
                 {
                     // Ignore error
                 }
                 
-                j2.Clear();
+                monitorsOfBusType.Clear();
 
                 _bustype = default(BusType);
                 _bnsystem.GetLoggers(_bustype);
@@ -127,7 +127,7 @@ namespace Test
                 _bustype = default(BusType);
                 _bnsystem.GetAllFilters(_bustype);
 
-                _bnplatform = j.Item(0);
+                _bnplatform = busPlatforms.Item(0);
             }
 
             /* members of IBnBusPlatform */
@@ -217,15 +217,15 @@ namespace Test
             /**************************************/
             {
                 object b;
-                object j;
+                object _collection;
 
                 _bnphysicalcanbusaccess = _bncanbussystem.PhysicalBusAccesses.Item(0);
                 b = _bnphysicalcanbusaccess.Parent;
 
-                j = _bnphysicalcanbusaccess.Replays;
-                j = _bnphysicalcanbusaccess.Monitors;
-                j = _bnphysicalcanbusaccess.Loggers;
-                j = _bnphysicalcanbusaccess.Filters;
+                _collection = _bnphysicalcanbusaccess.Replays;
+                _collection = _bnphysicalcanbusaccess.Monitors;
+                _collection = _bnphysicalcanbusaccess.Loggers;
+                _collection = _bnphysicalcanbusaccess.Filters;
             }
 
             /* members of IBnPhysicalLINBusAccess */
@@ -233,29 +233,29 @@ namespace Test
 
             {
                 object _parent;
-                object j;
+                object _collection;
 
                 _bnphysicallinbusaccess = _bnlinbussystem.PhysicalBusAccesses.Item(0);
                 _parent = _bnphysicallinbusaccess.Parent;
 
-                j = _bnphysicallinbusaccess.Monitors;
-                j = _bnphysicallinbusaccess.Loggers;
-                j = _bnphysicallinbusaccess.Filters;
+                _collection = _bnphysicallinbusaccess.Monitors;
+                _collection = _bnphysicallinbusaccess.Loggers;
+                _collection = _bnphysicallinbusaccess.Filters;
             }
 
             /* members of IBnPhysicalFlexRayBusAccess */
             /******************************************/
             {
                 object _parent;
-                object j;
+                object _collection;
 
                 _bnphysicalflexraybusaccess = _bnflexraybussystem.PhysicalBusAccesses.Item(0);
                 _parent = _bnphysicalflexraybusaccess.Parent;
 
-                j = _bnphysicalflexraybusaccess.Monitors;
-                j = _bnphysicalflexraybusaccess.Loggers;
+                _collection = _bnphysicalflexraybusaccess.Monitors;
+                _collection = _bnphysicalflexraybusaccess.Loggers;
 
-                IBnFlexRayFilters j6_2 = _bnphysicalflexraybusaccess.Filters;
+                IBnFlexRayFilters _filters = _bnphysicalflexraybusaccess.Filters;
                 _bnfilter = _bnphysicalbusaccess.Filters.Item(0);
             }
 
@@ -278,46 +278,46 @@ namespace Test
             /***************************/
             {
                 IBnPhysicalCANBusAccess b;
-                object j;
+                object _collection;
 
                 /* CAN */
                 _bncanfilter = _bnphysicalcanbusaccess.Filters.Item(0);
 
                 b = (IBnPhysicalCANBusAccess)_bncanfilter.Parent;
 
-                j = _bncanfilter.Monitors;
-                j = _bncanfilter.Loggers;
-                j = _bncanfilter.Replays;
+                _collection = _bncanfilter.Monitors;
+                _collection = _bncanfilter.Loggers;
+                _collection = _bncanfilter.Replays;
             }
 
             /* members of IBnLINFilter */
             /***************************/
             {
                 IBnPhysicalLINBusAccess b;
-                object j;
+                object _collection;
 
                 /* LIN */
                 _bnlinfilter = _bnphysicallinbusaccess.Filters.Item(0);
 
                 b = (IBnPhysicalLINBusAccess)_bnlinfilter.Parent;
 
-                j = _bnlinfilter.Monitors;
-                j = _bnlinfilter.Loggers;
+                _collection = _bnlinfilter.Monitors;
+                _collection = _bnlinfilter.Loggers;
             }
 
             /* members of IBnFlexRayFilter */
             /*******************************/
             {
                 IBnPhysicalFlexRayBusAccess b;
-                object j;
+                object _collection;
 
                 /* FlexRay */
                 _bnflexrayfilter = _bnphysicalflexraybusaccess.Filters.Item(0);
 
                 b = (IBnPhysicalFlexRayBusAccess)_bnflexrayfilter.Parent;
 
-                j = _bnflexrayfilter.Monitors;
-                j = _bnflexrayfilter.Loggers;
+                _collection = _bnflexrayfilter.Monitors;
+                _collection = _bnflexrayfilter.Loggers;
             }
 
             /* members of IBnMonitor */
