@@ -134,15 +134,15 @@ namespace Test
             /*****************************/
             {
                 IBnSystem _s1;
-                IBnBusSystems b;
+                IBnBusSystems busSystems;
 
                 _s1 = _bnplatform.Parent;
-                b = _bnplatform.BusSystems;
+                busSystems = _bnplatform.BusSystems;
                 object _platformType = _bnplatform.Platform;
 
                 BusType _bt = default(BusType);
-                b = _bnplatform.GetBusSystems(_bt);
-                _bnbussystem = (IBnBusSystem)b.Item(0);
+                busSystems = _bnplatform.GetBusSystems(_bt);
+                _bnbussystem = (IBnBusSystem)busSystems.Item(0);
             }
 
             /* members of IBnBusSystem */
@@ -216,11 +216,11 @@ namespace Test
             /* members of IBnPhysicalCANBusAccess */
             /**************************************/
             {
-                object b;
+                object _parent;
                 object _collection;
 
                 _bnphysicalcanbusaccess = _bncanbussystem.PhysicalBusAccesses.Item(0);
-                b = _bnphysicalcanbusaccess.Parent;
+                _parent = _bnphysicalcanbusaccess.Parent;
 
                 _collection = _bnphysicalcanbusaccess.Replays;
                 _collection = _bnphysicalcanbusaccess.Monitors;
@@ -277,13 +277,13 @@ namespace Test
             /* members of IBnCANFilter */
             /***************************/
             {
-                IBnPhysicalCANBusAccess b;
+                IBnPhysicalCANBusAccess _parent;
                 object _collection;
 
                 /* CAN */
                 _bncanfilter = _bnphysicalcanbusaccess.Filters.Item(0);
 
-                b = (IBnPhysicalCANBusAccess)_bncanfilter.Parent;
+                _parent = (IBnPhysicalCANBusAccess)_bncanfilter.Parent;
 
                 _collection = _bncanfilter.Monitors;
                 _collection = _bncanfilter.Loggers;
@@ -293,13 +293,13 @@ namespace Test
             /* members of IBnLINFilter */
             /***************************/
             {
-                IBnPhysicalLINBusAccess b;
+                IBnPhysicalLINBusAccess _parent;
                 object _collection;
 
                 /* LIN */
                 _bnlinfilter = _bnphysicallinbusaccess.Filters.Item(0);
 
-                b = (IBnPhysicalLINBusAccess)_bnlinfilter.Parent;
+                _parent = (IBnPhysicalLINBusAccess)_bnlinfilter.Parent;
 
                 _collection = _bnlinfilter.Monitors;
                 _collection = _bnlinfilter.Loggers;
@@ -308,13 +308,13 @@ namespace Test
             /* members of IBnFlexRayFilter */
             /*******************************/
             {
-                IBnPhysicalFlexRayBusAccess b;
+                IBnPhysicalFlexRayBusAccess _parent;
                 object _collection;
 
                 /* FlexRay */
                 _bnflexrayfilter = _bnphysicalflexraybusaccess.Filters.Item(0);
 
-                b = (IBnPhysicalFlexRayBusAccess)_bnflexrayfilter.Parent;
+                _parent = (IBnPhysicalFlexRayBusAccess)_bnflexrayfilter.Parent;
 
                 _collection = _bnflexrayfilter.Monitors;
                 _collection = _bnflexrayfilter.Loggers;
@@ -345,24 +345,24 @@ namespace Test
             /* members of IBnCANMonitor */
             /*****************************/
             {
-                IBnCANFilter b;
+                IBnCANFilter _filter;
 
                 /* CAN */
                 _bncanmonitor = _bncanfilter.Monitors.Item(0);
-                b = (IBnCANFilter)_bncanmonitor.Parent;
+                _filter = (IBnCANFilter)_bncanmonitor.Parent;
                 _canmonitorconfiguration = _bncanmonitor.Configuration;
             }
 
             /* members of IBnLINMonitor */
             /*****************************/
             {
-                IBnLINFilter c;
-                IBnLINMonitorConfiguration d;
+                IBnLINFilter _filter;
+                IBnLINMonitorConfiguration _configuration;
 
                 /* LIN */
                 _bnlinmonitor = _bnlinfilter.Monitors.Item(0);
-                c = (IBnLINFilter)_bnlinmonitor.Parent;
-                d = _bnlinmonitor.Configuration;
+                _filter = (IBnLINFilter)_bnlinmonitor.Parent;
+                _configuration = _bnlinmonitor.Configuration;
 
                 _bnlinmonitor.Remove();
             }
@@ -433,14 +433,14 @@ namespace Test
             /* members of IBnCANLogger */
             /***************************/
             {
-                IBnCANFilter b;
-                IBnCANLoggerConfiguration c;
+                IBnCANFilter _filter;
+                IBnCANLoggerConfiguration _configuration;
 
                 /* CAN */
                 _bncanlogger = _bncanfilter.Loggers.Item(0);
 
-                b = (IBnCANFilter)_bncanlogger.Parent;
-                c = _bncanlogger.Configuration;
+                _filter = (IBnCANFilter)_bncanlogger.Parent;
+                _configuration = _bncanlogger.Configuration;
 
                 _bncanlogger.Remove();
             }
@@ -448,26 +448,26 @@ namespace Test
             /* members of IBnLINLogger */
             /***************************/
             {
-                IBnLINFilter b;
+                IBnLINFilter _filter;
 
                 /* LIN */
                 _bnlinlogger = _bnlinfilter.Loggers.Item(0);
 
-                b = (IBnLINFilter)_bnlinlogger.Parent;
+                _filter = (IBnLINFilter)_bnlinlogger.Parent;
                 _linloggerconfiguration = _bnlinlogger.Configuration;
             }
 
             /* members of IBnFlexRayLogger */
             /***************************/
             {
-                IBnFlexRayFilter b;
-                IBnFlexRayLoggerConfiguration c;
+                IBnFlexRayFilter _filter;
+                IBnFlexRayLoggerConfiguration _configuration;
 
                 /* FlexRay */
                 _bnflexraylogger = _bnflexrayfilter.Loggers.Item(0);
 
-                b = (IBnFlexRayFilter)_bnflexraylogger.Parent;
-                c = _bnflexraylogger.Configuration;
+                _filter = (IBnFlexRayFilter)_bnflexraylogger.Parent;
+                _configuration = _bnflexraylogger.Configuration;
 
                 _bnflexraylogger.Remove();
             }
