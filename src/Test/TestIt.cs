@@ -399,13 +399,13 @@ namespace Test
             /* members of IBnCANMonitorConfiguration */
             /*********************************************/
             {
-                bool b;
+                bool _j1939PGNResolving;
 
                 /* CAN */
                 _bncanmonitorconfiguration = _canmonitorconfiguration;
 
-                b = _bncanmonitorconfiguration.J1939PGNResolving;
-                _bncanmonitorconfiguration.J1939PGNResolving = b;
+                _j1939PGNResolving = _bncanmonitorconfiguration.J1939PGNResolving;
+                _bncanmonitorconfiguration.J1939PGNResolving = _j1939PGNResolving;
             }
 
             /* members of IBnCANMonitor */
@@ -418,11 +418,11 @@ namespace Test
             /* members of IBnLogger */
             /************************/
             {
-                bool b;
+                bool _activated;
                 _bnlogger = _bnbussystem.Loggers.Item(0);
                 BusType _eType;
                 _eType = _bnlogger.BusType;
-                b = _bnlogger.Activated;
+                _activated = _bnlogger.Activated;
                 _bnlogger.Activated = true;
                 RunState _runState = _bnlogger.State;
 
@@ -475,20 +475,20 @@ namespace Test
             /* members of IBnLoggerConfiguration */
             /*************************************/
             {
-                string s;
-                double d;
-                bool b;
+                string _logFileFullPath;
+                double _duration;
+                bool _overwriteMode;
 
                 _bnloggerconfiguration = _bnsystem.GetAllLoggers(BusType.btLIN).Item(0).Configuration;
 
-                s = _bnloggerconfiguration.LogFileFullPath;
-                _bnloggerconfiguration.LogFileFullPath = s;
+                _logFileFullPath = _bnloggerconfiguration.LogFileFullPath;
+                _bnloggerconfiguration.LogFileFullPath = _logFileFullPath;
 
-                d = _bnloggerconfiguration.Duration;
-                _bnloggerconfiguration.Duration = d;
+                _duration = _bnloggerconfiguration.Duration;
+                _bnloggerconfiguration.Duration = _duration;
 
-                b = _bnloggerconfiguration.OverwriteMode;
-                _bnloggerconfiguration.OverwriteMode = b;
+                _overwriteMode = _bnloggerconfiguration.OverwriteMode;
+                _bnloggerconfiguration.OverwriteMode = _overwriteMode;
             }
 
             /* members of IBnLINLogger */
@@ -500,12 +500,12 @@ namespace Test
             /* members of IBnReplay */
             /************************/
             {
-                bool b;
+                bool _activated;
                 _bnreplay = _bnsystem.GetAllReplays(BusType.btCAN).Item(0);
                 BusType _eType;
                 _bnreplay.Name = "CANReplay";
                 _eType = _bnreplay.BusType;
-                b = _bnreplay.Activated;
+                _activated = _bnreplay.Activated;
                 _bnreplay.Activated = true;
                 RunState _runState = _bnreplay.State;
 
@@ -530,13 +530,13 @@ namespace Test
             /* members of IBnReplayConfiguration */
             /*************************************/
             {
-                string s;
+                string _logFileFullPath;
                 int i;
-                double d;
+                double _duration;
                 ReplayMode eMode;
 
-                s = _bnreplayconfiguration.LogFileFullPath;
-                _bnreplayconfiguration.LogFileFullPath = s;
+                _logFileFullPath = _bnreplayconfiguration.LogFileFullPath;
+                _bnreplayconfiguration.LogFileFullPath = _logFileFullPath;
 
                 i = _bnreplayconfiguration.LogFileSection;
                 _bnreplayconfiguration.LogFileSection = i;
@@ -544,8 +544,8 @@ namespace Test
                 i = _bnreplayconfiguration.NumberOfPasses;
                 _bnreplayconfiguration.NumberOfPasses = i;
 
-                d = _bnreplayconfiguration.Duration;
-                _bnreplayconfiguration.Duration = d;
+                _duration = _bnreplayconfiguration.Duration;
+                _bnreplayconfiguration.Duration = _duration;
 
                 eMode = _bnreplayconfiguration.Mode;
                 _bnreplayconfiguration.Mode = eMode;
