@@ -332,14 +332,14 @@ namespace Test
 
                 string sFileName;
                 LogFileFormat eLogFileFormat;
-                int resyncMode;
+                int logFileSection;
 
                 sFileName = "aString";
                 eLogFileFormat = LogFileFormat.lffMDF;
                 _bnmonitor.SaveData(sFileName, eLogFileFormat);
                 sFileName = "aString";
-                resyncMode = 0;
-                _bnmonitor.LoadData(sFileName, resyncMode);
+                logFileSection = 0;
+                _bnmonitor.LoadData(sFileName, logFileSection);
             }
 
             /* members of IBnCANMonitor */
