@@ -41,30 +41,30 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util
 		/// </summary>
         public string GetSerializationInfo(object item)
         {
-            var id = (item as IIdentity);
+            var identity = (item as IIdentity);
 
             string key = null;
 
             // 1. The given item is in the db
-            if (db.ContainsKey(id.ID))
+            if (db.ContainsKey(identity.ID))
             {             
                 //the item is valid, fine
-                if (id.IsValid)
+                if (identity.IsValid)
                 {
-                    key = id.ID;
+                    key = identity.ID;
                 }
                 //should never happen...
                 else
                 {
-                    db.Remove(id.ID);
+                    db.Remove(identity.ID);
                 }
             }
             
             // 2. The item is not in the db but valid: register it
-            else if (id.IsValid)
+            else if (identity.IsValid)
             {
-                db.Add(id.ID, item);                
-                key = id.ID;
+                db.Add(identity.ID, item);                
+                key = identity.ID;
             }
 
             return key;
@@ -82,12 +82,12 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util
             // 2. Get item
             object item = db[serializationInfo];
 
-            IIdentity id = item as IIdentity;
+            IIdentity identity = item as IIdentity;
             // 3. Check for consistence
-            if (id.IsValid == false)
+            if (identity.IsValid == false)
             {
                 // remove from db
-                db.Remove(id.ID);
+                db.Remove(identity.ID);
 
                 // return null
                 return null;
