@@ -29,27 +29,27 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
         void addObjects(int count, BusType busType)
         {
-            String name = "";
+            String postfix = "";
 
             if ( Parent is IBnBusConfiguration)
-               name="BusConfiguration";
+               postfix="BusConfiguration";
             if ( Parent is IBnController)
-               name="Controller";
+               postfix="Controller";
             if ( Parent is IBnHardware)
-               name="Hardware";
+               postfix="Hardware";
 
             for (int i = 0; i < count; i++)
             {
                 switch (busType)
                 {
                     case BusType.FlexRay:
-                        loggings.Add(new BnLogging(Parent, "Logger_FlexRay_"+i + "_"+ name,ProtocolType.FlexRay));
+                        loggings.Add(new BnLogging(Parent, "Logger_FlexRay_"+i + "_"+ postfix,ProtocolType.FlexRay));
                         break;
                     case BusType.CAN:
-                        loggings.Add(new BnLogging(Parent, "Logger_CAN_" + i + "_" + name,ProtocolType.CAN));
+                        loggings.Add(new BnLogging(Parent, "Logger_CAN_" + i + "_" + postfix,ProtocolType.CAN));
                         break;
                     case BusType.LIN:
-                        loggings.Add(new BnLogging(Parent, "Logger_LIN_" + i + "_" + name,ProtocolType.LIN));
+                        loggings.Add(new BnLogging(Parent, "Logger_LIN_" + i + "_" + postfix,ProtocolType.LIN));
                         break;
                 }
                 
