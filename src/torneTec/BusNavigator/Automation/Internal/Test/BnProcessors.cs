@@ -18,7 +18,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
             for (int i = 0; i < count; i++)
             {
-                this.procs.Add((IBnProcessor)new BnProcessor(parent, "Processor" + (i), count));
+                this.procs.Add(new BnProcessor(parent, "Processor" + (i), count));
             }
 
         }
