@@ -31,8 +31,7 @@ namespace torneTec.BusNavigator.Automation.Internal.Test
 
         public static IBusNavigator CreateExample()
         {
-            IBusNavigator busNavigator = new XaBusNavigator(1);
-            return busNavigator;
+            return new XaBusNavigator(1);
         }
 
         #endregion
