@@ -45,7 +45,7 @@ namespace GalviTia.Automation.Util
 
         private readonly object _myLock = new object();
 
-        public object PropertyGet(object target, Type propertyOwnerType, string propertyName, Type valueType, string hashCode)
+        public object PropertyGet(object target, Type propertyOwnerType, string propertyName, Type valueType, string cacheKey)
         {
             
             
@@ -56,14 +56,14 @@ namespace GalviTia.Automation.Util
 
             _theParams = null;
 
-            if (!_delegateCache.TryGetValue(hashCode, out _dynamicDelegate))
+            if (!_delegateCache.TryGetValue(cacheKey, out _dynamicDelegate))
             {
                 MethodInfo method = _type.GetProperty(_memberName, _bindingFlags).GetGetMethod();
                 Type funcType = Expression.GetFuncType(new[]{valueType});
 
                 _dynamicDelegate = Delegate.CreateDelegate(funcType, target, method);
 
-                _delegateCache.Add(hashCode, _dynamicDelegate);
+                _delegateCache.Add(cacheKey, _dynamicDelegate);
             }
             InvokeMethodLevel1();
 
@@ -72,7 +72,7 @@ namespace GalviTia.Automation.Util
             }
         }
 
-        public void PropertySet(object target, Type propertyOwnerType, string propertyName, object value, Type valueType, string hashCode)
+        public void PropertySet(object target, Type propertyOwnerType, string propertyName, object value, Type valueType, string cacheKey)
         {
             lock(_myLock) {
                 _type = propertyOwnerType;
@@ -81,20 +81,20 @@ namespace GalviTia.Automation.Util
 
                 _theParams = new[] { value };
 
-                if (!_delegateCache.TryGetValue(hashCode, out _dynamicDelegate))
+                if (!_delegateCache.TryGetValue(cacheKey, out _dynamicDelegate))
                 {
                     MethodInfo method = _type.GetProperty(_memberName, _bindingFlags).GetSetMethod();
                     Type actionType = Expression.GetActionType(new[] { valueType });
 
                     _dynamicDelegate = Delegate.CreateDelegate(actionType, target, method);
 
-                    _delegateCache.Add(hashCode, _dynamicDelegate);
+                    _delegateCache.Add(cacheKey, _dynamicDelegate);
                 }
                 InvokeMethodLevel1(); 
             }
         }
 
-        public object Method(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string hashCode)
+        public object Method(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string cacheKey)
         {
             lock(_myLock) {
                 _type = methodOwnerType;
@@ -104,7 +104,7 @@ namespace GalviTia.Automation.Util
                 _theParams = argumentValues;
 
 
-                if (!_delegateCache.TryGetValue(hashCode, out _dynamicDelegate))
+                if (!_delegateCache.TryGetValue(cacheKey, out _dynamicDelegate))
                 {
                     MethodInfo method = _type.GetMethod(_memberName, argumentTypes);
                     List<Type> types = new List<Type>(argumentTypes);
@@ -114,7 +114,7 @@ namespace GalviTia.Automation.Util
 
                     _dynamicDelegate = Delegate.CreateDelegate(funcType, target, method);
 
-                    _delegateCache.Add(hashCode, _dynamicDelegate);
+                    _delegateCache.Add(cacheKey, _dynamicDelegate);
                 }
 
                 InvokeMethodLevel1();
@@ -123,7 +123,7 @@ namespace GalviTia.Automation.Util
             }
         }
 
-        public void MethodVoid(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string hashCode)
+        public void MethodVoid(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string cacheKey)
         {
             lock(_myLock) {
                 _type = methodOwnerType;
@@ -133,14 +133,14 @@ namespace GalviTia.Automation.Util
                 _theParams = argumentValues;
 
 
-                if (!_delegateCache.TryGetValue(hashCode, out _dynamicDelegate))
+                if (!_delegateCache.TryGetValue(cacheKey, out _dynamicDelegate))
                 {
                     MethodInfo method = _type.GetMethod(_memberName, argumentTypes);
                     Type actionType = Expression.GetActionType(argumentTypes);
 
                     _dynamicDelegate = Delegate.CreateDelegate(actionType, target, method);
 
-                    _delegateCache.Add(hashCode, _dynamicDelegate);
+                    _delegateCache.Add(cacheKey, _dynamicDelegate);
                 }
 
                 InvokeMethodLevel1();

@@ -6,9 +6,9 @@ namespace GalviTia.Automation.Util
 	public interface IAutomationDispatcher
 	{
 		//Dispatcher Interface
-		object PropertyGet(object target, Type propertyOwnerType, string propertyName, Type valueType, string hashCode);
-		void PropertySet(object target, Type propertyOwnerType, string propertyName, object value, Type valueType, string hashCode);
-		object Method(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string hashCode);
-		void MethodVoid(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string hashCode);
+		object PropertyGet(object target, Type propertyOwnerType, string propertyName, Type valueType, string cacheKey);
+		void PropertySet(object target, Type propertyOwnerType, string propertyName, object value, Type valueType, string cacheKey);
+		object Method(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string cacheKey);
+		void MethodVoid(object target, Type methodOwnerType, string methodName, object[] argumentValues, Type[] argumentTypes, string cacheKey);
 	}
 }
