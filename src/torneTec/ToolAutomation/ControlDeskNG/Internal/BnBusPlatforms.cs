@@ -174,11 +174,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 else
                 {
-                    IBnProcessor internalItem = null;
-                    {
-                        global::torneTec.BusNavigator.Automation.Internal.IBnProcessor tmp = (global::torneTec.BusNavigator.Automation.Internal.IBnProcessor)this.InternalEnumerator.Current;
-                        internalItem = tmp;
-                    }
+                    IBnProcessor internalItem = (global::torneTec.BusNavigator.Automation.Internal.IBnProcessor)this.InternalEnumerator.Current;
                     string key = GetKey(internalItem);
 
                     if (null == internalItem)

@@ -194,8 +194,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 else
                 {
                     // generates a wrapper object if necessary and return the Cache
-                    IBnHardware unwrapped = null;
-                    unwrapped = (IBnHardware)InternalEnumerator.Current;
+                    IBnHardware unwrapped = (IBnHardware)InternalEnumerator.Current;
 
                     string key = GetKey(unwrapped);
                     if (unwrapped == null) return null;

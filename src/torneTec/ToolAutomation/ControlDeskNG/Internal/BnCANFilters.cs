@@ -207,8 +207,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     return Cache[ ( string ) InternalEnumerator.Current ];
                 else
                 {
-                    IBnMonitoringFilter localitem = null ;
-                    localitem = ( IBnMonitoringFilter ) InternalEnumerator.Current;
+                    IBnMonitoringFilter localitem = ( IBnMonitoringFilter ) InternalEnumerator.Current;
                     string localkey = GetKey(localitem);
                     if( localitem == null )
                         return null;

@@ -384,7 +384,6 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             get
             {
-                torneTec.BusNavigator.Automation.Internal.IBnLogging opaqueObject;
                 if (this.InternalEnumerator == null)
                 {
                     return null;
@@ -393,8 +392,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     return this.Cache[this.InternalEnumerator.Current as string];
                 }
-                opaqueObject = null;
-                opaqueObject = (torneTec.BusNavigator.Automation.Internal.IBnLogging) this.InternalEnumerator.Current;
+                torneTec.BusNavigator.Automation.Internal.IBnLogging opaqueObject = (torneTec.BusNavigator.Automation.Internal.IBnLogging) this.InternalEnumerator.Current;
                 string key = this.GetKey(opaqueObject);
                 if (opaqueObject == null)
                 {

@@ -108,8 +108,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				{
 					return this.Cache[(string)InternalEnumerator.Current];
 				}
-                torneTec.BusNavigator.Automation.Internal.IBnMonitor item = null;
-                item = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)InternalEnumerator.Current;
+                torneTec.BusNavigator.Automation.Internal.IBnMonitor item = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)InternalEnumerator.Current;
                 var key = this.GetKey(item);
                 if (item == null) { return null; }
                 if (key == null) { return null; }

@@ -155,8 +155,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 else
                 {
-                    torneTec.BusNavigator.Automation.Internal.IBnReplay item = null;
-                    item = (torneTec.BusNavigator.Automation.Internal.IBnReplay)InternalEnumerator.Current;
+                    torneTec.BusNavigator.Automation.Internal.IBnReplay item = (torneTec.BusNavigator.Automation.Internal.IBnReplay)InternalEnumerator.Current;
                     string key = GetKey(item);
 
                     if (item == null)

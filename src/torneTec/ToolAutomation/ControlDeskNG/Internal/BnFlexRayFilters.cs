@@ -97,8 +97,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
 
         //next step
-        BNAI.IBnMonitoringFilter item = null;
-        item = (BNAI.IBnMonitoringFilter)InternalEnumerator.Current;
+        BNAI.IBnMonitoringFilter item = (BNAI.IBnMonitoringFilter)InternalEnumerator.Current;
         string Key = GetKey(item);
 
         if (item == null)

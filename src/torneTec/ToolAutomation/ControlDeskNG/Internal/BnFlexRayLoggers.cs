@@ -197,8 +197,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				}
 				
 				//add a new one by an internal item
-				BnInternal.IBnLogging tmpInternalItem = null;
-				tmpInternalItem = (BnInternal.IBnLogging)InternalEnumerator.Current;
+				BnInternal.IBnLogging tmpInternalItem = (BnInternal.IBnLogging)InternalEnumerator.Current;
 
 				string key = GetKey(tmpInternalItem);
 				

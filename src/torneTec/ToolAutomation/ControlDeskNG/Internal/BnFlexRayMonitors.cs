@@ -186,11 +186,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 else
                 {
-                    IBnMonitor internalItem = null;
-                    {
-                        torneTec.BusNavigator.Automation.Internal.IBnMonitor tmp = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)this.InternalEnumerator.Current;
-                        internalItem = tmp;
-                    }
+                    IBnMonitor internalItem = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)this.InternalEnumerator.Current;
                     string key = GetKey(internalItem);
 
                     if (null == internalItem)

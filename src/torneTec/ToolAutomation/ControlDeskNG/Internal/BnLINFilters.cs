@@ -184,8 +184,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 					return Cache[(string)InternalEnumerator.Current];
 				}
 
-				torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter internalitem = null;
-				internalitem = (torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter)InternalEnumerator.Current;
+				torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter internalitem = (torneTec.BusNavigator.Automation.Internal.IBnMonitoringFilter)InternalEnumerator.Current;
 
 				string key = GetKey(internalitem);
 

@@ -195,8 +195,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 else
                 {
-                    IBnLogging ret = null;
-                    ret = (IBnLogging)InternalEnumerator.Current;
+                    IBnLogging ret = (IBnLogging)InternalEnumerator.Current;
                     string Key = GetKey(ret);
                     if ((ret == null) || (Key == null))
                         return (null);

@@ -165,10 +165,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
           return Cache[(string)InternalEnumerator.Current];
         }
-        IBnMonitor bustype = null;
-        {
-          bustype = (IBnMonitor)InternalEnumerator.Current;
-        }
+        IBnMonitor bustype = (IBnMonitor)InternalEnumerator.Current;
         string key = this.GetKey(bustype);
         if (bustype == null)
         {

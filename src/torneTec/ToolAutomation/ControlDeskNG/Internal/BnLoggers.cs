@@ -135,9 +135,7 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
 				return Cache[(String)InternalEnumerator.Current];
 			}
 			// Dynamic shadow
-			IBnLogging Current = null;
-
-			Current = (IBnLogging)InternalEnumerator.Current;
+			IBnLogging Current = (IBnLogging)InternalEnumerator.Current;
 			string strSerInfo = GetKey(Current);
 
       if (Current == null) 

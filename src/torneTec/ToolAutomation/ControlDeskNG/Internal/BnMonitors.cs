@@ -165,8 +165,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			if(IsTemporary)
 				return Cache[(string)InternalEnumerator.Current];
 			
-			torneTec.BusNavigator.Automation.Internal.IBnMonitor _item = null;
-			_item = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)InternalEnumerator.Current;
+			torneTec.BusNavigator.Automation.Internal.IBnMonitor _item = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)InternalEnumerator.Current;
 			string _key = GetKey(_item);
 			
 			if(_item is null)

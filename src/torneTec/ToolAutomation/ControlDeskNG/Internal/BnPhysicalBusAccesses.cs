@@ -79,8 +79,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     return Cache[(string)InternalEnumerator.Current];
                 }
 
-                IBnController item = null;
-                item = (IBnController)InternalEnumerator.Current;
+                IBnController item = (IBnController)InternalEnumerator.Current;
                 string key = GetKey(item);
                 if (item == null) return null;
                 if (key == null) return null;

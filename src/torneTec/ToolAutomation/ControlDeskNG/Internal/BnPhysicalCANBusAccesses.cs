@@ -191,8 +191,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     return this.Cache[(string)this.InternalEnumerator.Current];
                 }
 
-                IBnController internalItem = null;
-                internalItem = (IBnController)this.InternalEnumerator.Current;
+                IBnController internalItem = (IBnController)this.InternalEnumerator.Current;
                 string key = this.GetKey(internalItem);
                 if (null == internalItem) return null;
                 if (null == key) return null;

@@ -181,9 +181,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 else
                 {
                     // Get the controller instance.
-                    torneTec.BusNavigator.Automation.Internal.IBnController item = null;
-
-                    item = (torneTec.BusNavigator.Automation.Internal.IBnController)InternalEnumerator.Current;
+                    torneTec.BusNavigator.Automation.Internal.IBnController item = (torneTec.BusNavigator.Automation.Internal.IBnController)InternalEnumerator.Current;
                                         
                     // Get the key of the item
                     string key = GetKey(item);

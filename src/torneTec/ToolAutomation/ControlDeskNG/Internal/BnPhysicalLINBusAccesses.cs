@@ -306,8 +306,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     return this.Cache[(string)this.InternalEnumerator.Current];
                 }
-                torneTec.BusNavigator.Automation.Internal.IBnController internalItem = null;
-                internalItem = (torneTec.BusNavigator.Automation.Internal.IBnController)this.InternalEnumerator.Current;
+                torneTec.BusNavigator.Automation.Internal.IBnController internalItem = (torneTec.BusNavigator.Automation.Internal.IBnController)this.InternalEnumerator.Current;
                 string key = this.GetKey(internalItem);
                 if (internalItem == null)
                 {

@@ -142,8 +142,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     return Cache[ ( string ) InternalEnumerator.Current ];
                 else
                 {
-                    torneTec.BusNavigator.Automation.Internal.IBnReplay localitem = null ;
-                    localitem = ( torneTec.BusNavigator.Automation.Internal.IBnReplay ) InternalEnumerator.Current;
+                    torneTec.BusNavigator.Automation.Internal.IBnReplay localitem = ( torneTec.BusNavigator.Automation.Internal.IBnReplay ) InternalEnumerator.Current;
                     string localkey = GetKey(localitem);
                     if( localitem == null )
                         return null;

@@ -101,8 +101,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				{
 					return this.Cache[(string)InternalEnumerator.Current];
 				}
-				torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration item = null;
-                item = (torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration)InternalEnumerator.Current;
+				torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration item = (torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration)InternalEnumerator.Current;
                 var key = this.GetKey(item);
                 if (item == null) { return null; }
                 if (key == null) { return null; }
