@@ -259,8 +259,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 return null;
             }
 
-            string key;
-            key = GetKey(item);          
+            string key = GetKey(item);          
 
             if (key == null)
             {
@@ -354,10 +353,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         public IBnCANReplayInternal CreateItem(Object parent, torneTec.BusNavigator.Automation.Internal.IBnReplay internalItem)
         {
             // Generate automation object from internal object
-            BnCANReplay newItem = new BnCANReplay(parent, (torneTec.BusNavigator.Automation.Internal.IBnReplay)(internalItem), this, KeyAccess);
-
-            // Done
-            return newItem;
+            return new BnCANReplay(parent, (torneTec.BusNavigator.Automation.Internal.IBnReplay)(internalItem), this, KeyAccess);
         }
 
         /// <summary>

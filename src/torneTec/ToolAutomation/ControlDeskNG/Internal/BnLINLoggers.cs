@@ -471,8 +471,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 Cache.Add(ItemKey, CreateItem(Parent, item));
             }
-            IBnLINLoggerInternal ret = Cache[ItemKey];
-            return (ret);
+            return Cache[ItemKey];
         }
 
         /// <summary>

@@ -268,8 +268,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     /// </summary>
     public bool Contains(object Index)
     {
-      IBnLINMonitorInternal item = Item(Index);
-      return !(item == null);
+      return !(Item(Index) == null);
     }
     /// <summary>
     /// Internal only.

@@ -23,8 +23,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             get
             {
-                object obj = dispatcher.PropertyGet(this, typeof(IBnMonitorsInternal), "Parent", typeof(object), "get_Parent");
-                return obj;
+                return dispatcher.PropertyGet(this, typeof(IBnMonitorsInternal), "Parent", typeof(object), "get_Parent");
             }
         }
 
@@ -44,8 +43,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             get
             {
-                int val = (int)dispatcher.PropertyGet(this, typeof(IBnMonitorsInternal), "Count", typeof(int), "get_Count");
-                return val;
+                return (int)dispatcher.PropertyGet(this, typeof(IBnMonitorsInternal), "Count", typeof(int), "get_Count");
             }
         }
 
@@ -55,26 +53,22 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         bool IBnMonitors.Contains(object Index)
         {
-            bool val = (bool)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Contains", new object[] { Index }, new Type[] { typeof(object) }, "Contains( object )");
-            return val;
+            return (bool)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Contains", new object[] { Index }, new Type[] { typeof(object) }, "Contains( object )");
         }
 
         IBnMonitor IBnMonitors.Item(object Index)
         {
-            IBnMonitor val = (IBnMonitor)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Item", new object[] { Index }, new Type[] { typeof(object) }, "Item( object )");
-            return val;
+            return (IBnMonitor)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Item", new object[] { Index }, new Type[] { typeof(object) }, "Item( object )");
         }
 
         System.Collections.IEnumerator IBnMonitors.GetEnumerator()
         {
-            System.Collections.IEnumerator val = (System.Collections.IEnumerator)dispatcher.Method(this, typeof(IBnMonitorsInternal), "GetEnumerator", new object[0], new Type[0], "GetEnumerator()");
-            return val;
+            return (System.Collections.IEnumerator)dispatcher.Method(this, typeof(IBnMonitorsInternal), "GetEnumerator", new object[0], new Type[0], "GetEnumerator()");
         }
 
         IBnMonitor IBnMonitors.Add(torneTec.ToolAutomation.ControlDeskNG.BusType BusType, string Name)
         {
-            IBnMonitor val = (IBnMonitor)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Add", new object[] { BusType, Name }, new Type[] { typeof(torneTec.ToolAutomation.ControlDeskNG.BusType), typeof(string) }, "Add( BusType ,  String )");
-            return val;
+            return (IBnMonitor)dispatcher.Method(this, typeof(IBnMonitorsInternal), "Add", new object[] { BusType, Name }, new Type[] { typeof(torneTec.ToolAutomation.ControlDeskNG.BusType), typeof(string) }, "Add( BusType ,  String )");
         }
 
         void IBnMonitors.Clear()

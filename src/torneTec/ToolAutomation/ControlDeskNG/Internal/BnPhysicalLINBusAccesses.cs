@@ -124,7 +124,6 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         public IBnPhysicalLINBusAccessInternal ItemFromCache(object Index)
         {
-            int num;
             if (!this.IsTemporary)
             {
                 throw new InvalidOperationException("Call only valid for temporary collection.");
@@ -133,7 +132,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             torneTec.BusNavigator.Automation.Internal.IBnController controller = null;
             if (Index is int)
             {
-                num = (int)Index;
+                int num = (int)Index;
                 if ((num >= 0) && (num < list.Count))
                 {
                     controller = this.GetItemItem(list[num]);
