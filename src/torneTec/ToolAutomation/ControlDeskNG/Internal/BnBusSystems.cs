@@ -248,7 +248,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 int i = (int)Index;
                 if (i >= 0 && i < internalCollection.Count)
                 {
-                    subelement = (IBnHardware)internalCollection.Item(i);
+                    subelement = internalCollection.Item(i);
                 }
             }
             else if (Index is string)

@@ -238,7 +238,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 int indexInt = (Int32)Index;
                 if ((indexInt >= 0) && (indexInt < internalCollection.Count))
                 {
-                    item = (torneTec.BusNavigator.Automation.Internal.IBnReplay)internalCollection.Item(indexInt);
+                    item = internalCollection.Item(indexInt);
                 }
             }
             else if (Index is String)
@@ -353,7 +353,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         public IBnCANReplayInternal CreateItem(Object parent, torneTec.BusNavigator.Automation.Internal.IBnReplay internalItem)
         {
             // Generate automation object from internal object
-            return new BnCANReplay(parent, (torneTec.BusNavigator.Automation.Internal.IBnReplay)(internalItem), this, KeyAccess);
+            return new BnCANReplay(parent, internalItem, this, KeyAccess);
         }
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
             torneTec.BusNavigator.Automation.Internal.IBnReplay innerItem = GetItemItem(tmpKey);
             // Remove
-            GetItem(Key).Remove((torneTec.BusNavigator.Automation.Internal.IBnReplay)(innerItem));
+            GetItem(Key).Remove(innerItem);
         }
 
         /// <summary>

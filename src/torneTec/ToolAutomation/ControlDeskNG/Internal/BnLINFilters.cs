@@ -17,7 +17,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		private readonly IAutomationDispatcher dispatcher = new AutomationDispatcher();
 		object IBnLINFilters.Parent
 		{
-			get { return (object)dispatcher.PropertyGet(this, typeof(IBnLINFiltersInternal), "Parent", typeof(object), "get_Parent"); }
+			get { return dispatcher.PropertyGet(this, typeof(IBnLINFiltersInternal), "Parent", typeof(object), "get_Parent"); }
 		}
 
 		int IBnLINFilters.Count

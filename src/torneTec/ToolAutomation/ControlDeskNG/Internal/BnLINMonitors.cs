@@ -39,7 +39,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
     {
       get
       {
-        return (System.Object)this.dispatcher.PropertyGet(this, typeof(IBnLINMonitorsInternal), "Parent", typeof(object), "get_Parent");
+        return this.dispatcher.PropertyGet(this, typeof(IBnLINMonitorsInternal), "Parent", typeof(object), "get_Parent");
       }
     }
 

@@ -265,8 +265,8 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			int _index = (int)Index;
 			if (_index >= 0 && _index < _keys.Count)
 			{
-				_item = GetItemItem(_keys[_index] as string);
-				return Cache[_keys[_index] as string];
+				_item = GetItemItem(_keys[_index]);
+				return Cache[_keys[_index]];
 			}
 		}
 		else
@@ -349,7 +349,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		
 		if(childCollection == null)
 		{
-			Key = (string)null;
+			Key = null;
 			return;
 		}
 		Key = GetKey(childCollection);

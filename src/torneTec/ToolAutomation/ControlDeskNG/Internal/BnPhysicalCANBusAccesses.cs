@@ -65,7 +65,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 }
                 else
                 {
-                    return ((IBnControllers)this.GetItem(this.Key)).Count;
+                    return this.GetItem(this.Key).Count;
                 }
 			}
 		}
@@ -102,7 +102,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                     int idx = (int)Index;
                     if (idx >= 0 && idx < internalColl.Count)
                     {
-                        internalItem = (IBnController)internalColl.Item(idx);
+                        internalItem = internalColl.Item(idx);
                     }
                 }
                 else if (Index is string)
@@ -124,7 +124,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     this.Cache.Add(key, CreateItem(Parent, internalItem));
                 }
-                return (IBnPhysicalCANBusAccessInternal)this.Cache[key];
+                return this.Cache[key];
             }
 		}
 
@@ -199,7 +199,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     this.Cache.Add(key, this.CreateItem(Parent, internalItem));
                 }
-                return (IBnPhysicalCANBusAccessInternal) this.Cache[key];
+                return this.Cache[key];
 
 
 				}
@@ -264,7 +264,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			}
 			else
 			{
-				this.InternalEnumerator = ((IBnControllers)this.GetItem(this.Key)).GetEnumerator();
+				this.InternalEnumerator = this.GetItem(this.Key).GetEnumerator();
 			}
 			this.Reset();
 			return (System.Collections.IEnumerator)this.MemberwiseClone();
@@ -293,7 +293,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (torneTec.ToolAutomation.ControlDeskNG.IBnCANBusSystem)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses)this,typeof(IBnPhysicalCANBusAccessesInternal),"Parent",typeof(IBnCANBusSystemInternal),"get_Parent");
+                return (torneTec.ToolAutomation.ControlDeskNG.IBnCANBusSystem)this.dispatcher.PropertyGet(this,typeof(IBnPhysicalCANBusAccessesInternal),"Parent",typeof(IBnCANBusSystemInternal),"get_Parent");
             }
 		}
 		// count
@@ -301,21 +301,21 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		{
             get
             {
-                return (int)this.dispatcher.PropertyGet((torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses)this,typeof(IBnPhysicalCANBusAccessesInternal),"Count",typeof(int),"get_Count");
+                return (int)this.dispatcher.PropertyGet(this,typeof(IBnPhysicalCANBusAccessesInternal),"Count",typeof(int),"get_Count");
             }
 		}
 		bool torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses.Contains( object Index)
 		{
-            return (bool)this.dispatcher.Method((torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses)this,typeof(IBnPhysicalCANBusAccessesInternal),"Contains",new object[]{Index},new Type[]{typeof(object)},"Contains( object )");
+            return (bool)this.dispatcher.Method(this,typeof(IBnPhysicalCANBusAccessesInternal),"Contains",new object[]{Index},new Type[]{typeof(object)},"Contains( object )");
 		}
 		torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccess torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses.Item( object Index)
 		{
-            return (torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccess)this.dispatcher.Method((torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses)this,typeof(IBnPhysicalCANBusAccessesInternal),"Item",new object[]{Index},new Type[]{typeof(object)},"Item( object )");
+            return (torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccess)this.dispatcher.Method(this,typeof(IBnPhysicalCANBusAccessesInternal),"Item",new object[]{Index},new Type[]{typeof(object)},"Item( object )");
 		}
 		
 		System.Collections.IEnumerator torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses.GetEnumerator()
 		{
-            return (System.Collections.IEnumerator)this.dispatcher.Method((torneTec.ToolAutomation.ControlDeskNG.IBnPhysicalCANBusAccesses)this,typeof(IBnPhysicalCANBusAccessesInternal),"GetEnumerator",new object[]{},new Type[]{},"GetEnumerator()");
+            return (System.Collections.IEnumerator)this.dispatcher.Method(this,typeof(IBnPhysicalCANBusAccessesInternal),"GetEnumerator",new object[]{},new Type[]{},"GetEnumerator()");
 		}
 		// for enumerator support
 
