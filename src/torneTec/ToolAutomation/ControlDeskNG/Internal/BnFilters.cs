@@ -108,21 +108,21 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 
         //next step
         BNAI.IBnMonitoringFilter item = (BNAI.IBnMonitoringFilter)InternalEnumerator.Current;
-        string Key = GetKey(item);
+        string key = GetKey(item);
 
         if (item == null)
         {
           return null;
         }
-        if (Key == null)
+        if (key == null)
         {
           return null;
         }
-        if (!Cache.ContainsKey(Key))
+        if (!Cache.ContainsKey(key))
         {
-          Cache.Add(Key, CreateItem(Parent, item));
+          Cache.Add(key, CreateItem(Parent, item));
         }
-        return Cache[Key];
+        return Cache[key];
       }
     }
 

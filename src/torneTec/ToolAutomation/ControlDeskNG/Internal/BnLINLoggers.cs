@@ -196,14 +196,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 else
                 {
                     IBnLogging ret = (IBnLogging)InternalEnumerator.Current;
-                    string Key = GetKey(ret);
-                    if ((ret == null) || (Key == null))
+                    string key = GetKey(ret);
+                    if ((ret == null) || (key == null))
                         return (null);
-                    if (!Cache.ContainsKey(Key))
+                    if (!Cache.ContainsKey(key))
                     {
-                        Cache.Add(Key, CreateItem(Parent, ret));
+                        Cache.Add(key, CreateItem(Parent, ret));
                     }
-                    return Cache[Key];
+                    return Cache[key];
                 }
             }
         }

@@ -135,16 +135,16 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
 				return Cache[(String)InternalEnumerator.Current];
 			}
 			// Dynamic shadow
-			IBnLogging Current = (IBnLogging)InternalEnumerator.Current;
-			string strSerInfo = GetKey(Current);
+			IBnLogging instance = (IBnLogging)InternalEnumerator.Current;
+			string strSerInfo = GetKey(instance);
 
-      if (Current == null) 
+      if (instance == null) 
         return null;
       if (strSerInfo == null) 
         return null;
       if (!Cache.ContainsKey(strSerInfo))
       {
-        Cache.Add(strSerInfo, CreateItem(Parent, Current));
+        Cache.Add(strSerInfo, CreateItem(Parent, instance));
       }
       return Cache[strSerInfo];
     }

@@ -160,16 +160,16 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				return Cache[(string)InternalEnumerator.Current];
 			
 			torneTec.BusNavigator.Automation.Internal.IBnMonitor _item = (torneTec.BusNavigator.Automation.Internal.IBnMonitor)InternalEnumerator.Current;
-			string _key = GetKey(_item);
+			string key = GetKey(_item);
 			
 			if(_item is null)
 				return null;
-			if(_key == null)
+			if(key == null)
 				return null;
 
-			if(!Cache.ContainsKey(_key))
-				Cache.Add(_key, CreateItem(Parent, _item));//Add Item to Dictionary
-			return Cache[_key];
+			if(!Cache.ContainsKey(key))
+				Cache.Add(key, CreateItem(Parent, _item));//Add Item to Dictionary
+			return Cache[key];
 		}
 	}
 	
@@ -235,14 +235,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		if(_item is null)
 			return null;
 		
-		string _key = GetKey(_item);
+		string key = GetKey(_item);
 		
-		if(_key == null)
+		if(key == null)
 			return null;
 
-		if(!Cache.ContainsKey(_key))
-			Cache.Add(_key, CreateItem(_parent, _item));//Add Item to Dictionary
-		return Cache[_key];
+		if(!Cache.ContainsKey(key))
+			Cache.Add(key, CreateItem(_parent, _item));//Add Item to Dictionary
+		return Cache[key];
 	}
 
 	public IBnMonitorInternal Item(object Index)
@@ -275,11 +275,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			{
 				string _name = Index as string;
 				//iterate
-				foreach(string _key in _keys)
+				foreach(string key in _keys)
 				{
-					_item = GetItemItem(_key);
+					_item = GetItemItem(key);
 					if(_item.Name == _name)
-						return Cache[_key];
+						return Cache[key];
 					
 				}
 			
@@ -399,16 +399,16 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 				throw new InvalidOperationException("Can not add another item.");
 		}
 		
-		string _key = GetKey(_item);
+		string key = GetKey(_item);
 		
-		if(_key == null)
+		if(key == null)
 			throw new InvalidOperationException("Can not add item, internal error.");
 		
-		if(!Cache.ContainsKey(_key))
-			Cache.Add(_key, CreateItem(Parent, _item));//Add Item to Dictionary
+		if(!Cache.ContainsKey(key))
+			Cache.Add(key, CreateItem(Parent, _item));//Add Item to Dictionary
 
 		
-		return Cache[_key];
+		return Cache[key];
 	}
 
 	public IBnMonitorInternal Add(torneTec.ToolAutomation.ControlDeskNG.BusType BusType, string Name)
@@ -426,8 +426,8 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 			throw new InvalidOperationException("Can not remove from temporary collection.");
 		if(Item == null)
 			return;
-		string _key = (Item as BnMonitor).Key;
-		torneTec.BusNavigator.Automation.Internal.IBnMonitor _item = GetItemItem(_key);
+		string key = (Item as BnMonitor).Key;
+		torneTec.BusNavigator.Automation.Internal.IBnMonitor _item = GetItemItem(key);
 		GetItem(Key).Remove(_item);
 
 	}
