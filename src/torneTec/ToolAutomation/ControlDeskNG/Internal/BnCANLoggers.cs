@@ -122,13 +122,13 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             else if (Index is string)
             {
-                string key = Index as string;
-                foreach (string str2 in list)
+                string name = Index as string;
+                foreach (string key in list)
                 {
-                    logging = this.GetItemItem(str2);
-                    if (logging.Name == key)
+                    logging = this.GetItemItem(key);
+                    if (logging.Name == name)
                     {
-                        return this.Cache[str2];
+                        return this.Cache[key];
                     }
                 }
             }

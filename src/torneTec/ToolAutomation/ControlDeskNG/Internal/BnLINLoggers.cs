@@ -269,11 +269,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             else if (Index is string)
             {
                 string sIndex = Index as string;
-                foreach (IBnLogging i in collection)
+                foreach (IBnLogging logging in collection)
                 {
-                    if (i.Name == sIndex)
+                    if (logging.Name == sIndex)
                     {
-                        item = i;
+                        item = logging;
                         break;
                     }
                 }

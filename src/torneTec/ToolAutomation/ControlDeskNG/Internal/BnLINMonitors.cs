@@ -165,9 +165,9 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
           return Cache[(string)InternalEnumerator.Current];
         }
-        IBnMonitor bustype = (IBnMonitor)InternalEnumerator.Current;
-        string key = this.GetKey(bustype);
-        if (bustype == null)
+        IBnMonitor internalitem = (IBnMonitor)InternalEnumerator.Current;
+        string key = this.GetKey(internalitem);
+        if (internalitem == null)
         {
           return null;
         }
@@ -177,7 +177,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
         if (!Cache.ContainsKey(key))
         {
-          Cache.Add(key, CreateItem(Parent, bustype));
+          Cache.Add(key, CreateItem(Parent, internalitem));
         }
         return Cache[key];
       }
@@ -447,8 +447,8 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
       {
         throw new System.InvalidOperationException("Can not add to temporary collection.");
       }
-      IBnMonitor grandchild = GetItem(Key).Add(ProtocolType);
-      if (grandchild == null)
+      IBnMonitor internalitem = GetItem(Key).Add(ProtocolType);
+      if (internalitem == null)
       {
         if (Count == 0)
         {
@@ -456,14 +456,14 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
         throw new System.InvalidOperationException("Can not add another item.");
       }
-			string key = this.GetKey(grandchild);
+			string key = this.GetKey(internalitem);
 			if (key == null)
 			{
 				throw new System.InvalidOperationException("Can not add item, internal error.");
 			}
 			if (!Cache.ContainsKey(key))
       {
-        Cache.Add(key, CreateItem(Parent, grandchild));
+        Cache.Add(key, CreateItem(Parent, internalitem));
       }
       return Cache[key];
     }

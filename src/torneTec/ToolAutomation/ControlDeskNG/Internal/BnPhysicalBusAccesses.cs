@@ -177,12 +177,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             else if (Index is string)
             {
-                string idx = Index as string;
-                foreach (IBnController i in col)
+                string name = Index as string;
+                foreach (IBnController controller in col)
                 {
-                    if (i.Name == idx)
+                    if (controller.Name == name)
                     {
-                        item = i;
+                        item = controller;
                         break;
                     }
                 }
@@ -230,11 +230,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             else if (Index is string)
             {
-                string idx = Index as string;
+                string name = Index as string;
                 foreach (string key in keyList)
                 {
                     item = GetItemItem(key);
-                    if (item.Name == idx)
+                    if (item.Name == name)
                     {
                         return Cache[key];
                     }

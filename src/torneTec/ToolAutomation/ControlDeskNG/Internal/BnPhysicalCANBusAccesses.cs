@@ -108,11 +108,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 else if (Index is string)
                 {
                     string id = Index as string;
-                    foreach (IBnController i in internalColl)
+                    foreach (IBnController controller in internalColl)
                     {
-                        if (i.Name == id)
+                        if (controller.Name == id)
                         {
-                            internalItem = i;
+                            internalItem = controller;
                             break;
                         }
                     }
