@@ -77,12 +77,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             }
             else if (Index is string)
             {
-                string str = Index as string;
-                foreach (torneTec.BusNavigator.Automation.Internal.IBnLogging logging2 in items)
+                string name = Index as string;
+                foreach (torneTec.BusNavigator.Automation.Internal.IBnLogging logging in items)
                 {
-                    if (logging2.Name == str)
+                    if (logging.Name == name)
                     {
-                        itemItem = logging2;
+                        itemItem = logging;
                         break;
                     }
                 }
@@ -168,12 +168,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 throw new InvalidOperationException("Can not add to temporary collection.");
             }
-            IBnCANLoggerInternal internal2 = this.Add();
-            if ((internal2 != null) && ((Name != "") && (Name != null)))
+            IBnCANLoggerInternal logger = this.Add();
+            if ((logger != null) && ((Name != "") && (Name != null)))
             {
-                internal2.Name = Name;
+                logger.Name = Name;
             }
-            return internal2;
+            return logger;
         }
 
         public void Clear()
@@ -185,9 +185,9 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
                 {
                     list.Add(logger);
                 }
-                foreach (BnCANLogger logger2 in list)
+                foreach (BnCANLogger logger in list)
                 {
-                    logger2.Remove();
+                    logger.Remove();
                 }
             }
             this.Cache.Clear();

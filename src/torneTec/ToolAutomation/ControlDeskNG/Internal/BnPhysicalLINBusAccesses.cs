@@ -144,13 +144,13 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             {
                 return null;
             }
-            string str = Index as string;
-            foreach (string str2 in list)
+            string name = Index as string;
+            foreach (string key in list)
             {
-                controller = this.GetItemItem(str2);
-                if (controller.Name == str)
+                controller = this.GetItemItem(key);
+                if (controller.Name == name)
                 {
-                    return this.Cache[str2];
+                    return this.Cache[key];
                 }
             }
             return null;
@@ -175,11 +175,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
             else if (Index is string)
             {
                 string name = Index as string;
-                foreach (torneTec.BusNavigator.Automation.Internal.IBnController controller2 in items)
+                foreach (torneTec.BusNavigator.Automation.Internal.IBnController controller in items)
                 {
-                    if (controller2.Name == name)
+                    if (controller.Name == name)
                     {
-                        item = controller2;
+                        item = controller;
                         break;
                     }
                 }
