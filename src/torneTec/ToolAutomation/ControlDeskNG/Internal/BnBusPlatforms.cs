@@ -389,12 +389,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         /// <returns>An internal object model object.</returns>
         public IBnProcessor GetItemItem(string Key)
         {
-            IBnProcessor childCollection = (IBnProcessor)KeyAccess.GetItem(Key);
-            if (null == childCollection)
+            IBnProcessor childItem = (IBnProcessor)KeyAccess.GetItem(Key);
+            if (null == childItem)
             {
                 throw new System.NullReferenceException("Object is not valid any more.");
             }
-            return (childCollection);
+            return (childItem);
         }
 
         /// <summary>Internal only: Return the matching key.</summary>

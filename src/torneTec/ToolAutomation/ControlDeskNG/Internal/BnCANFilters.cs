@@ -523,10 +523,10 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             if( IsTemporary )
             {
-                List<BnCANFilter> item = new List<BnCANFilter>() ;
+                List<BnCANFilter> filters = new List<BnCANFilter>() ;
                 foreach( BnCANFilter filter in this )
-                    item.Add( filter ) ;
-                foreach( BnCANFilter filter in item )
+                    filters.Add( filter ) ;
+                foreach( BnCANFilter filter in filters )
                     filter.Remove();
              }
              

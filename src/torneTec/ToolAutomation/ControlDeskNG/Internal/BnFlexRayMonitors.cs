@@ -399,12 +399,12 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         /// <returns>An internal object model object.</returns>
         public IBnMonitor GetItemItem(string Key)
         {
-            IBnMonitor childCollection = (IBnMonitor)KeyAccess.GetItem(Key);
-            if (null == childCollection)
+            IBnMonitor childItem = (IBnMonitor)KeyAccess.GetItem(Key);
+            if (null == childItem)
             {
                 throw new System.NullReferenceException("Object is not valid any more.");
             }
-            return (childCollection);
+            return (childItem);
         }
 
         /// <summary>Internal only: Return the matching key.</summary>

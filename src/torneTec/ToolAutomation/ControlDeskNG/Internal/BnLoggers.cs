@@ -275,11 +275,11 @@ public class BnLoggers : IEnumerable, IEnumerator, IBnCollectionClearRemoveInter
 
 	public IBnLoggings GetItem(string Key)
 	{
-		IBnLoggings Item = (IBnLoggings)KeyAccess.GetItem(Key);
-		if (Item == null)
+		IBnLoggings collection = (IBnLoggings)KeyAccess.GetItem(Key);
+		if (collection == null)
 			throw new NullReferenceException("Object is not valid any more.");
 
-		return Item;
+		return collection;
 	}
 
 	public IBnLogging GetItemItem(string Key)

@@ -444,11 +444,11 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
             if( IsTemporary )
             {
-                List<BnReplay> item = new List<BnReplay>() ;
-                foreach( BnReplay filter in this )
-                    item.Add( filter );
-                foreach( BnReplay filter in item )
-                    filter.Remove();
+                List<BnReplay> replays = new List<BnReplay>() ;
+                foreach( BnReplay replay in this )
+                    replays.Add( replay );
+                foreach( BnReplay replay in replays )
+                    replay.Remove();
             }
             
             Cache.Clear() ;
