@@ -437,7 +437,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 		}
 
 		/// <summary>
-		/// Internal only:05.
+		/// Internal only:
 		///  Adds an already created item (in the cache or non-temporay collection). Use with care.
 		/// </summary>
 		/// <param name="Item"></param>
