@@ -26,7 +26,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         /// <summary>Internal only: Constructor.</summary>
         /// <param name="parent">System Object.</param>
         /// <param name="childCollection">The collection returned from the internal object model.</param>
-        /// <param name="keyAccess">The KeyAccess_ProjectService instance.</param>
+        /// <param name="keyAccess">The IBusAccessManager instance.</param>
         public BnBusPlatforms(IBnSystemInternal parent, IBnProcessors childCollection, IBusAccessManager keyAccess)
         {
             this.Parent = parent;

@@ -115,7 +115,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
 
         /// <summary>
-        /// Internal only: Gets the corresponding native object for a given key via the IAccessManager service.
+        /// Internal only: Gets the corresponding native object for a given key via the IBusAccessManager service.
         /// </summary>
         /// <param name="Key">The key to look for.</param>
         /// <returns>The corresponding native object.</returns>

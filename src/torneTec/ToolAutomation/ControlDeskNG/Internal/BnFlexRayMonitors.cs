@@ -27,7 +27,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         /// <summary>Internal only: Constructor.</summary>
         /// <param name="parent">System Object.</param>
         /// <param name="childCollection">The collection returned from the internal object model.</param>
-        /// <param name="keyAccess">The KeyAccess_ProjectService instance.</param>
+        /// <param name="keyAccess">The IBusAccessManager instance.</param>
         public BnFlexRayMonitors(object parent, IBnMonitors childCollection, IBusAccessManager keyAccess)
         {
             this.Parent = parent;

@@ -358,7 +358,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
 
         /// <summary>
-        /// Gets the corresponding native object for a given key via the IAccessManager service.
+        /// Gets the corresponding native object for a given key via the IBusAccessManager service.
         /// </summary>
         /// <param name="Key">The key to look for.</param>
         /// <returns>The corresponding native object.</returns>
@@ -371,7 +371,7 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
 
         /// <summary>
-        /// Gets the corresponding native object for a given key via the IAccessManager service.
+        /// Gets the corresponding native object for a given key via the IBusAccessManager service.
         /// </summary>
         /// <param name="Key">The key to look for.</param>
         /// <returns>The corresponding native object.</returns>
