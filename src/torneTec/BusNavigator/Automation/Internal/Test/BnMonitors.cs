@@ -1,11 +1,7 @@
 using System.Collections;
-using System.Diagnostics.CodeAnalysis;
-using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.Automation.Internal;
-using torneTec.BusNavigator.BusNavigatorInterfaces.Automation;
 using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Util;
-using torneTec.BusNavigator.BusNavigatorInterfaces.Interfaces;
 
 namespace torneTec.BusNavigator.Automation.Internal.Test
 {
